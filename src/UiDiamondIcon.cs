@@ -1,0 +1,59 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+/// <summary>
+/// Shows an empty diamond, and once state turns true it plays the empty icon's animation and then
+/// swaps it for the full one.
+/// </summary>
+public class UiDiamondIcon : MonoBehaviour {
+    public Image DiamondEmty;
+    public Image DiamondFull;
+    public bool state;
+    private bool check;
+    private float i;
+
+	// Use this for initialization
+	void Start ()
+    {
+        DiamondEmty.GetComponent<Image>().enabled = false;
+        DiamondFull.GetComponent<Image>().enabled = false;
+        DiamondEmty.GetComponent<Animator>().enabled = false;
+	}
+	
+	// Update is called once per frame
+	void Update () 
+    {
+        if (state)
+        {
+            // The check latch makes the animate-then-swap sequence start only once per component.
+            if (!check)
+            {
+                check = true;
+                if (DiamondEmty != null)
+                {
+                    DiamondEmty.GetComponent<Image>().enabled = true;
+                    DiamondEmty.GetComponent<Animator>().enabled = true;
+                    StartCoroutine("WaitForDiamond");
+                }
+
+            }
+        }
+        else
+        {
+            DiamondEmty.GetComponent<Image>().enabled = true;
+        }
+	}
+    IEnumerator WaitForDiamond()
+    {
+        // The 0.5 s wait lets the empty icon's animation play before the full icon replaces it.
+        yield return new WaitForSeconds(0.5f);
+        DiamondFull.GetComponent<Image>().enabled = true;
+        // After this, DiamondEmty is a destroyed object, so the else branch below must not run
+        // again on it.
+        Destroy(DiamondEmty);
+    }
+    public void SetDiamond(bool x)
+    {
+        state = x;
+    }
+}
