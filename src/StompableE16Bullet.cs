@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MoreMountains.CorgiEngine;
-using MoreMountains.Tools;
 
 /// <summary>
 /// Senses the player with short rays from its box collider every frame. The top rays test for

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MoreMountains.CorgiEngine;
-using MoreMountains.Tools;
 
 /// <summary>
 /// This matches StompableE16Bullet except for longer top rays, so stomps are sensed from farther

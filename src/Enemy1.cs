@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the flags other scripts read when they touch this enemy; nothing in src sets them.
+/// </summary>
+public class Enemy1 : MonoBehaviour {
+    public Enemy1State EnemyState { get; protected set; }
+    public bool FrozenHold;
+    public bool holding;
+
+    void Awake () {
+        EnemyState = new Enemy1State();
+        EnemyState.Initialize();
+    }
+}

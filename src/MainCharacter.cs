@@ -1,0 +1,88 @@
+using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
+
+/// <summary>
+/// The player's character. It registers itself as GameManager's Player when it starts, reads the
+/// input axes every frame, walks by the horizontal one while it may move freely and jumps on "Jump"
+/// from the ground while jumping is allowed. Its Controller moves it.
+/// </summary>
+public class MainCharacter : MonoBehaviour
+{
+    public float WalkSpeed = 6f;
+    public float JumpForce = 15f;
+    /// with SmoothMovement on, the speed follows the input at this rate, so pushes (conveyor, seesaw, boss platform) last
+    public float Acceleration = 10f;
+    public bool JumpEnabled = true;
+    public bool SmoothMovement;
+    /// power level: 0 small, above 0 powered up
+    public int status;
+    /// the coins the player has picked up
+    public int Coin;
+    public bool NeverDie;
+    public float _horizontalMove;
+    public float _verticalMove;
+    public Controller _controller;
+    public MainCharacterState BehaviorState { get; protected set; }
+
+    bool _gravityActive = true;
+    bool _gravity = true;
+
+    void Awake()
+    {
+        _controller = GetComponent<Controller>();
+        BehaviorState = new MainCharacterState();
+    }
+
+    void Start()
+    {
+        PersistentSingleton<GameManager>.Instance.Player = this;
+    }
+
+    void Update()
+    {
+        _horizontalMove = CrossPlatformInputManager.GetAxis("Horizontal");
+        _verticalMove = CrossPlatformInputManager.GetAxis("Vertical");
+        if (BehaviorState.CanMoveFreely)
+        {
+            float speed = _horizontalMove * WalkSpeed;
+            _controller.SetHorizontalForce(SmoothMovement ? Mathf.Lerp(_controller.Speed.x, speed, Acceleration * Time.deltaTime) : speed);
+        }
+        if (CrossPlatformInputManager.GetButtonDown("Jump") && JumpEnabled && BehaviorState.CanJump && _controller.State.IsGrounded)
+            _controller.SetVerticalForce(JumpForce);
+    }
+
+    public void SetSmoothMovement(bool smooth) { SmoothMovement = smooth; }
+    public void SetNeverDie(bool neverDie) { NeverDie = neverDie; }
+    public void CalculatorCoin(int coin) { Coin += coin; }
+
+    /// Two separate gravity switches (TelePortIn turns both off for an upward entry, and each is
+    /// turned back on by its own caller): the controller's gravity runs only while both are on.
+    public void GravityActive(bool state)
+    {
+        _gravityActive = state;
+        _controller.UseGravity = _gravityActive && _gravity;
+    }
+
+    public void SetGravity(bool state)
+    {
+        _gravity = state;
+        _controller.UseGravity = _gravityActive && _gravity;
+    }
+}
+
+/// <summary>
+/// The player's flags. The pipes clear CanJump, CanShoot and CanMoveFreely to take control away and
+/// set them again to give it back.
+/// </summary>
+public class MainCharacterState
+{
+    public bool CanJump { get; set; } = true;
+    public bool CanShoot { get; set; } = true;
+    public bool CanMoveFreely { get; set; } = true;
+    public bool Stop { get; set; }
+    public bool Running { get; set; }
+    public bool RunFast { get; set; }
+    public bool WallClinging { get; set; }
+    public bool HoldBottom { get; set; }
+    public bool IsDead { get; set; }
+}
