@@ -21,7 +21,7 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => o != null;
-        public override bool Equals(object o) => o is Object other ? this == other : o is null && destroyed;
+        public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
@@ -207,6 +207,7 @@ namespace UnityEngine
             parent_?.children.Remove(this);
             parent_ = p;
             p?.children.Add(this);
+            if (p != null && p.go.prefab) World.Unregister(go);
             position = pos; rotation = rot;
             var ps = p == null ? new Vector3(1, 1, 1) : p.lossyScale;
             localScale = new Vector3(ps.x == 0 ? scale.x : scale.x / ps.x, ps.y == 0 ? scale.y : scale.y / ps.y, ps.z == 0 ? scale.z : scale.z / ps.z);

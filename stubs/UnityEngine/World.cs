@@ -64,9 +64,14 @@ namespace UnityEngine
         /// <summary>Turns a scene object into a template: it and its children leave the scene and never run.</summary>
         public static GameObject MakePrefab(GameObject go)
         {
-            foreach (var t in go.GetComponentsInChildren<Transform>(true)) { t.go.prefab = true; objects.Remove(t.go); }
             go.transform.SetParent(null);
+            Unregister(go);
             return go;
+        }
+
+        internal static void Unregister(GameObject go)
+        {
+            foreach (var t in go.GetComponentsInChildren<Transform>(true)) { t.go.prefab = true; objects.Remove(t.go); }
         }
 
         internal static void Register(GameObject go) => objects.Add(go);
