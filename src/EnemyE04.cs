@@ -127,7 +127,7 @@ public class EnemyE04 : MonoBehaviour {
         // This is reasserted every frame. While not frozen and not dying it is on layer 12,
         // stompable, under gravity, with ground off and no parent.
         if (!EnemyState.Frozen) {
-            if (!EnemyState.Die1 && !EnemyState.Die2) {
+            if (!EnemyState.Die1 && !EnemyState.Die2 && !EnemyState.DieBurn) {
                 gameObject.layer = 12;
                 stompable.setTeen(true);
             }

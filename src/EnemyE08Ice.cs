@@ -238,6 +238,7 @@ public class EnemyE08Ice : MonoBehaviour
 		checkIce = false;
 		EnemyState.Idle = true;
 		gameObject.transform.SetParent(null);
+		checkIdle = false;
 	}
 	/// <summary>
 	/// The attack phase lasts 1 second, then idle for timeIdle seconds (WaitForIdle), then attack
