@@ -30,12 +30,25 @@ public class ControllerEnemy : MonoBehaviour
     {
         _speed.y += Gravity * Time.deltaTime;
         if (_collisions)
+        {
+            // the rays below look every frame: a box resting on ground is grounded even while a force lifts it
+            bool resting = _speed.y > 0 && OnGround();
             Controller.Move(_box, ref _speed, movementDirection, PlatformMask, OneWayPlatformMask, State);
+            if (resting) State.IsGrounded = true;
+        }
         else
         {
             State.IsGrounded = State.IsCollidingAbove = State.IsCollidingLeft = State.IsCollidingRight = false;
             transform.position += (Vector3)(_speed * Time.deltaTime);
         }
+    }
+
+    bool OnGround()
+    {
+        Bounds b = _box.bounds;
+        foreach (RaycastHit2D h in Physics2D.RaycastAll(b.center, Vector2.down, b.extents.y + Controller.Skin, PlatformMask | OneWayPlatformMask))
+            if (h.distance > 0 && !h.collider.isTrigger && !h.transform.IsChildOf(transform)) return true;
+        return false;
     }
 
     public void SetForce(Vector2 force) { _speed = force; }

@@ -404,7 +404,7 @@ public class EnemyE15 : MonoBehaviour
 
 	bool CheckRangerPlayer()
 	{
-		if (Mathf.Abs(player.position.x - transform.position.x * transform.localScale.x) < rangerThrow)
+		if (Mathf.Abs((player.position.x - transform.position.x) * transform.localScale.x) < rangerThrow)
 		{
 			if (Mathf.Abs(player.position.x - transform.position.x) > 3f)
 			{

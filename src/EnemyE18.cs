@@ -260,7 +260,7 @@ public class EnemyE18 : MonoBehaviour {
 			var x = SpeedDie.x * direction;
 			SpeedDie = new Vector2 (x, SpeedDie.y);
 			aiSimpleWalk.SetSpeedJump (SpeedDie);
-			StartCoroutine ("WaitForDie");
+			StartCoroutine ("WaitForDie2");
 		}
     }
 	public Vector2 SpeedDie;
