@@ -24,9 +24,6 @@ public class MainCharacter : MonoBehaviour
     public Controller _controller;
     public MainCharacterState BehaviorState { get; protected set; }
 
-    bool _gravityActive = true;
-    bool _gravity = true;
-
     void Awake()
     {
         _controller = GetComponent<Controller>();
@@ -52,22 +49,21 @@ public class MainCharacter : MonoBehaviour
     }
 
     public void SetSmoothMovement(bool smooth) { SmoothMovement = smooth; }
-    public void SetNeverDie(bool neverDie) { NeverDie = neverDie; }
+    /// Every pipe entry turns it on as it takes control away, and every exit turns it off once the
+    /// player is clear; that is all a side exit gives back, so turning it off gives control back.
+    public void SetNeverDie(bool neverDie)
+    {
+        NeverDie = neverDie;
+        if (!neverDie) BehaviorState.CanMoveFreely = BehaviorState.CanJump = BehaviorState.CanShoot = JumpEnabled = true;
+    }
     public void CalculatorCoin(int coin) { Coin += coin; }
 
-    /// Two separate gravity switches (TelePortIn turns both off for an upward entry, and each is
-    /// turned back on by its own caller): the controller's gravity runs only while both are on.
-    public void GravityActive(bool state)
-    {
-        _gravityActive = state;
-        _controller.UseGravity = _gravityActive && _gravity;
-    }
+    /// One gravity switch under two names, the last call wins: a pipe entry turns it off, TelePortIn's
+    /// Delay turns it back on at the teleport (so side exits come out with gravity), and an Up exit
+    /// turns it off again while it lowers the player out.
+    public void GravityActive(bool state) { _controller.UseGravity = state; }
 
-    public void SetGravity(bool state)
-    {
-        _gravity = state;
-        _controller.UseGravity = _gravityActive && _gravity;
-    }
+    public void SetGravity(bool state) { _controller.UseGravity = state; }
 }
 
 /// <summary>

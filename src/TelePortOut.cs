@@ -56,7 +56,7 @@ public class TelePortOut : MonoBehaviour {
             // Called every frame while any ray hits, not only once.
             UIManager.Instance.SetActiveUIBlackImage (false);
             // While the player is still within 0.65 of the pipe along the exit axis, keep pushing
-            // at 2 units; once past that, the later branches release control.
+            // at 2 units (1 for Up); once past that, the later branches release control.
             if ( Down && player.transform.position.y - transform.position.y < 0.65f)
             {
                 this.gameObject.layer = 10 ;
@@ -64,7 +64,7 @@ public class TelePortOut : MonoBehaviour {
                 PersistentSingleton<GameManager>.Instance.Player._controller.SetVerticalForce (2) ;
                 
             }
-            else if (Right && player.transform.position.x - transform.position.x < 0.65f )
+            else if (Right && transform.position.x - player.transform.position.x < 0.65f )
             {
                 this.gameObject.layer = 10 ;
                 PersistentSingleton<GameManager>.Instance.Player._controller.SetHorizontalForce (-2) ;
@@ -78,7 +78,7 @@ public class TelePortOut : MonoBehaviour {
                 PersistentSingleton<GameManager>.Instance.Player._controller.SetVerticalForce (0) ;
               
             }
-                else if ( Up)
+                else if ( Up && transform.position.y - player.transform.position.y < 0.65f)
                 {
                     this.gameObject.layer = 10 ;
                     PersistentSingleton<GameManager>.Instance.Player.GravityActive (false);
