@@ -5,7 +5,19 @@ using UnityEngine;
 /// "Kill") instead of cracking by itself; its EffectCubeDestroy is the explosion (BoomInIce).
 /// </summary>
 public class CubeIceBoom : CubeIce {
+    bool exploding;
+
     void Start () {
         animator = GetComponent<tk2dSpriteAnimator>();
+    }
+
+    // Cracks and sets off its one explosion once (CubeIce's Update queues CubeDestroy every frame of
+    // the crack, which here would set off an explosion, with its sound and hit box, each time).
+    void Update () {
+        if (startCubeCrack && !exploding) {
+            exploding = true;
+            animator.Play("Cube Crack");
+            Invoke("CubeDestroy", timeCubeDestroy);
+        }
     }
 }

@@ -61,7 +61,7 @@ public class checkFlag : MonoBehaviour {
             }
             else 
             {
-                            if ((collider.gameObject.transform.position.y - Origin.transform.position.y < hight2000) &&
+                            if ((collider.gameObject.transform.position.y - Origin.transform.position.y <= hight2000) &&
                             (collider.gameObject.transform.position.y - Origin.transform.position.y > hight1000))
                             {
                                 PersistentSingleton<GameManager>.Instance.AddPoints(1000);
