@@ -1,5 +1,5 @@
 /// <summary>
-/// Flags of Enemy1; several may be true at once.
+/// Flags of Enemy1 and EnemyE03IdleBullet; several may be true at once.
 /// </summary>
 public class Enemy1State {
     public bool Frozen { get; set; }

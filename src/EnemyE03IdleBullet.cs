@@ -4,11 +4,11 @@ using UnityEngine;
 /// Holds the flags other scripts read when they touch this enemy; nothing in src sets them.
 /// </summary>
 public class EnemyE03IdleBullet : MonoBehaviour {
-    public EnemyE03State EnemyState { get; protected set; }
+    public Enemy1State EnemyState { get; protected set; }
     public bool FrozenHold;
 
     void Awake () {
-        EnemyState = new EnemyE03State();
+        EnemyState = new Enemy1State();
         EnemyState.Initialize();
     }
 }

@@ -4,11 +4,11 @@ using UnityEngine;
 /// Holds the flags other scripts read when they touch this enemy; nothing in src sets them.
 /// </summary>
 public class EnemyE07 : MonoBehaviour {
-    public EnemyE07State EnemyState { get; protected set; }
+    public EnemyE02State EnemyState { get; protected set; }
     public bool FrozenHold;
 
     void Awake () {
-        EnemyState = new EnemyE07State();
+        EnemyState = new EnemyE02State();
         EnemyState.Initialize();
     }
 }

@@ -9,7 +9,7 @@ namespace DG.Tweening
     public enum LoopType { Restart, Yoyo, Incremental }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
-    public abstract class Tween
+    public class Tween
     {
         static readonly List<Tween> running = new List<Tween>();
         static Tween()
@@ -22,14 +22,17 @@ namespace DG.Tweening
         internal float duration, delay, elapsed;
         internal int loops = 1;
         internal LoopType loopType;
-        internal bool paused, started, complete, autoKill = true;
+        internal bool paused, started, complete;
 
-        protected Tween(Transform target, float duration) { this.target = target; this.duration = duration; running.Add(this); }
+        /// <summary>begin reads the start value when the tween starts; apply sets the progress, 0 at the start value and 1 at the end.</summary>
+        readonly Action begin;
+        readonly Action<float> apply;
 
-        /// <summary>Reads the start value when the tween starts.</summary>
-        protected abstract void Begin();
-        /// <summary>Applies the eased progress, 0 at the start value and 1 at the end.</summary>
-        protected abstract void Apply(float t);
+        private protected Tween(Transform target, float duration, Action begin, Action<float> apply)
+        {
+            this.target = target; this.duration = duration; this.begin = begin; this.apply = apply;
+            running.Add(this);
+        }
 
         public bool IsPlaying() => !paused && !complete && running.Contains(this);
         public void Pause() => paused = true;
@@ -41,37 +44,27 @@ namespace DG.Tweening
             if (target == null) { running.Remove(this); return; }
             elapsed += dt;
             if (elapsed < delay) return;
-            if (!started) { started = true; Begin(); }
+            if (!started) { started = true; begin(); }
             float run = elapsed - delay, total = duration * (loops < 0 ? float.PositiveInfinity : loops);
             if (run >= total) { run = total; complete = true; running.Remove(this); }
             int loop = duration <= 0 ? 0 : (int)(run / duration);
             float t = duration <= 0 ? 1 : run / duration - loop;
             if (complete && loops > 0) { loop = loops - 1; t = 1; }
             if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1 - t;
-            Apply(t);
+            apply(t);
         }
-
-        protected static float OutQuad(float t) => -t * (t - 2);
     }
 
+    /// <summary>A tween of one value, eased out (DOTween's default ease).</summary>
     public class Tweener : Tween
     {
-        readonly Action begin;
-        readonly Action<float> apply;
-        internal Tweener(Transform target, float duration, Action begin, Action<float> apply) : base(target, duration)
-        { this.begin = begin; this.apply = apply; }
-        protected override void Begin() => begin();
-        protected override void Apply(float t) => apply(OutQuad(t));
+        internal Tweener(Transform target, float duration, Action begin, Action<float> apply)
+            : base(target, duration, begin, t => apply(-t * (t - 2))) { }
     }
 
     public class Sequence : Tween
     {
-        readonly Action begin;
-        readonly Action<float> apply;
-        internal Sequence(Transform target, float duration, Action begin, Action<float> apply) : base(target, duration)
-        { this.begin = begin; this.apply = apply; }
-        protected override void Begin() => begin();
-        protected override void Apply(float t) => apply(t);
+        internal Sequence(Transform target, float duration, Action begin, Action<float> apply) : base(target, duration, begin, apply) { }
     }
 
     public static class ShortcutExtensions
@@ -112,7 +105,7 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         { t.loops = loops; t.loopType = loopType; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween { t.autoKill = autoKill; return t; }
+        public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween => t;
         public static T Play<T>(this T t) where T : Tween { t.Resume(); return t; }
     }
 }
