@@ -9,6 +9,6 @@ public class BomBoss : MonoBehaviour {
     public float Speed = 5f;
 
     void Update () {
-        transform.Translate(0f, (check ? -Speed : Speed) * Time.deltaTime, 0f);
+        transform.Translate(Vector3.up * (check ? -Speed : Speed) * Time.deltaTime);
     }
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
         public static void Log(object message) { Lines.Add(message?.ToString()); Console.WriteLine(message); }
         public static void LogError(object message) { Lines.Add(message?.ToString()); Console.WriteLine("Error: " + message); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
     }
 
     /// <summary>Kept in a file beside the program, so that a value lasts from one run to the next.</summary>
@@ -45,7 +44,7 @@ namespace UnityEngine
         public static void DeleteAll() => File.Delete(path);
     }
 
-    public enum KeyCode { None, Escape, Space, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { None, Escape }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
@@ -61,11 +60,9 @@ namespace UnityEngine
         static Dictionary<string, int> buttonsDown = new Dictionary<string, int>();
         static Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Touch[] touches = new Touch[0];
-        public static int touchCount => touches.Length;
 
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
         public static bool GetButtonDown(string name) => buttonsDown.TryGetValue(name, out var f) && f == World.frameCount;
-        public static bool GetButton(string name) => buttonsDown.ContainsKey(name);
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
 
         // host calls
@@ -137,15 +134,13 @@ namespace UnityEngine
         public AudioRolloffMode rolloffMode;
         public float spatialBlend, volume = 1;
         public void Play() { isPlaying = true; Played.Add(clip); }
-        public void Stop() => isPlaying = false;
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
         public float aspect = 16f / 9;
-        public bool orthographic = true;
-        public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => World.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
     }
 }
 

@@ -56,7 +56,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : class => go.GetComponentInChildren<T>();
         public T GetComponentInParent<T>() where T : class => go.GetComponentInParent<T>();
         public T[] GetComponentsInChildren<T>() where T : class => go.GetComponentsInChildren<T>();
-        public bool CompareTag(string t) => go.tag == t;
     }
 
     public class Behaviour : Component
@@ -85,7 +84,6 @@ namespace UnityEngine
             if (m == null) { Debug.LogError($"Coroutine '{methodName}' couldn't be started: no such method on {GetType().Name}"); return null; }
             return World.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
         }
-        public void StopAllCoroutines() => World.StopCoroutines(this);
         public void Invoke(string methodName, float time) => World.Invoke(this, methodName, time);
     }
 
@@ -111,7 +109,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => activeSelf_ && (transform.parent is null || transform.parent.go.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
         public void SetActive(bool value)
         {
             if (activeSelf_ == value) return;
@@ -156,8 +153,6 @@ namespace UnityEngine
         }
         public static GameObject FindGameObjectWithTag(string tag)
             => World.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy && !g.destroyed);
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-            => World.objects.Where(g => g.tag == tag && g.activeInHierarchy && !g.destroyed).ToArray();
     }
 
     public class Transform : Component, IEnumerable
@@ -169,11 +164,9 @@ namespace UnityEngine
         public Vector3 localScale = new Vector3(1, 1, 1);
 
         public Transform parent { get => parent_; set => SetParent(value); }
-        public Transform root => parent_ == null ? this : parent_.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public Transform FindChild(string n) => children.FirstOrDefault(c => c.name == n);
-        public Transform Find(string n) => FindChild(n);
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 lossyScale => parent_ == null ? localScale : Vector3.Scale(parent_.lossyScale, localScale);
@@ -187,10 +180,7 @@ namespace UnityEngine
             get => parent_ == null ? localRotation : parent_.rotation * localRotation;
             set => localRotation = parent_ == null ? value : Quaternion.Inverse(parent_.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -214,8 +204,6 @@ namespace UnityEngine
         }
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parent_) if (t == p) return true; return false; }
         public void Translate(Vector3 v) => position += rotation * v;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
-        public void Rotate(Vector3 e) => Rotate(e.x, e.y, e.z);
     }
 }

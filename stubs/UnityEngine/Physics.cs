@@ -9,7 +9,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
         public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
@@ -35,7 +34,6 @@ namespace UnityEngine
             }
             return layers.TryGetValue(name, out var l) ? l : -1;
         }
-        public static int GetMask(params string[] names) => names.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
     }
 
     public class Collider2D : Behaviour
@@ -67,9 +65,8 @@ namespace UnityEngine
         internal bool asleep;
         public float gravityScale = 1;
         public bool isKinematic;
-        public float mass = 1;
         public Vector2 velocity { get => _velocity; set { _velocity = value; asleep = false; } }
-        public void AddForce(Vector2 force) => velocity = _velocity + force * (Time.deltaTime / mass);
+        public void AddForce(Vector2 force) => velocity = _velocity + force * Time.deltaTime;
         public void Sleep() { asleep = true; _velocity = Vector2.zero; }
     }
 
@@ -95,7 +92,7 @@ namespace UnityEngine
                 var b = c.bounds;
                 float tMin = 0, tMax = distance;
                 if (!Slab(origin.x, d.x, b.min.x, b.max.x, ref tMin, ref tMax) || !Slab(origin.y, d.y, b.min.y, b.max.y, ref tMin, ref tMax)) continue;
-                if (tMin < bestT) { bestT = tMin; best = new RaycastHit2D { collider = c, distance = tMin, point = origin + d * tMin }; }
+                if (tMin < bestT) { bestT = tMin; best = new RaycastHit2D { collider = c, distance = tMin }; }
             }
             return best;
         }
@@ -111,7 +108,7 @@ namespace UnityEngine
                 var b = c.bounds;
                 float tMin = 0, tMax = distance;
                 if (Slab(origin.x, d.x, b.min.x, b.max.x, ref tMin, ref tMax) && Slab(origin.y, d.y, b.min.y, b.max.y, ref tMin, ref tMax))
-                    hits.Add(new RaycastHit2D { collider = c, distance = tMin, point = origin + d * tMin });
+                    hits.Add(new RaycastHit2D { collider = c, distance = tMin });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }

@@ -35,6 +35,7 @@ public class tk2dSpriteAnimator : Behaviour
     public void AddClip(string name, int frames, float fps, bool loop) => clips[name] = new tk2dSpriteAnimationClip { name = name, frames = frames, fps = fps, loop = loop };
 
     public bool Playing => playing;
+    /// <summary>For a host: whether this clip is the one playing.</summary>
     public bool IsPlaying(string name) => playing && CurrentClip?.name == name;
 
     public void Play(string name)
