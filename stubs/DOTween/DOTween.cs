@@ -32,7 +32,6 @@ namespace DG.Tweening
         protected abstract void Apply(float t);
 
         public bool IsPlaying() => !paused && !complete && running.Contains(this);
-        public void Pause() => paused = true;
         internal void Resume() { paused = false; if (!complete && !running.Contains(this)) running.Add(this); }
 
         void Advance(float dt)
@@ -114,5 +113,11 @@ namespace DG.Tweening
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween { t.autoKill = autoKill; return t; }
         public static T Play<T>(this T t) where T : Tween { t.Resume(); return t; }
+    }
+
+    public static class TweenExtensions
+    {
+        /// <summary>An extension, as in DOTween: on a null tween it does nothing.</summary>
+        public static T Pause<T>(this T t) where T : Tween { if (t != null) t.paused = true; return t; }
     }
 }
