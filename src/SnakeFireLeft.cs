@@ -164,13 +164,12 @@ public class SnakeFireLeft : MonoBehaviour
             }
 
         }
-        // This is the same hold for 270 degrees, but the stop point is the start position, and it
-        // matches only when the x offset is exactly 0.
+        // This is the same hold for 270 degrees, but the stop point is the start position.
         if (Rotate == 270 && !checkIce)
         {
             if (checkPlayer)
             {
-                if (GetComponent<Transform>().position.x - positionSnakeStart == 0)
+                if (GetComponent<Transform>().position.x - positionSnakeStart <= 0)
                 {
                     startSnake = false;
                 }

@@ -131,9 +131,7 @@ public class SnakeLeft : MonoBehaviour {
 		if (Rotate == -90) {
 			if (!checkIce) {
 				if (check) {
-					// Exact float equality, so this hold only triggers when x lands exactly on
-					// posStart, which the physics step rarely gives.
-					if (GetComponent<Transform> ().position.x - posStart  == 0) {
+					if (GetComponent<Transform> ().position.x - posStart  <= 0) {
 						startSnake = false;
 						return;
 					}
