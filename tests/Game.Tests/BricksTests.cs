@@ -486,12 +486,10 @@ public class BricksTests : SceneTest
     static MainCharacter Player(float x = 0, float y = 1, int status = 0, bool floating = false)
     {
         if (!floating) { var g = Obj("ground", x, 0); g.layer = 8; Box(g, 20, 1); }
-        var p = Obj("player", x, y, "Player");
-        p.layer = 9;
-        Box(p);
-        Add<Rigidbody2D>(p, r => r.isKinematic = true);
-        Add<Controller>(p, c => c.UseGravity = !floating);
-        return Add<MainCharacter>(p, m => m.status = status);
+        var m = PlayerAt(x, y);
+        m.GetComponent<Controller>().UseGravity = !floating;
+        m.status = status;
+        return m;
     }
 
     static void PressJump() { Input.SetButton("Jump", false); Input.SetButton("Jump", true); }

@@ -33,12 +33,7 @@ public class Enemies2Tests : SceneTest
 
     GameObject Player(float x, float y = 0.5f)
     {
-        player = Obj("player", x, y, "Player");
-        player.layer = 9;
-        Box(player, 0.8f, 1);
-        Add<Rigidbody2D>(player, r => r.isKinematic = true);
-        Add<Controller>(player); Add<MainCharacter>(player);
-        return player;
+        return player = PlayerAt(x, y, 0.8f).gameObject;
     }
 
     /// a floor whose top is at y = 0

@@ -24,16 +24,7 @@ public class EnemiesTests : SceneTest
         return g;
     }
 
-    static GameObject Player(float x, float y)
-    {
-        var p = Obj("player", x, y, "Player");
-        p.layer = 9;
-        Box(p, 0.8f, 1);
-        Add<Rigidbody2D>(p, r => r.isKinematic = true);
-        Add<Controller>(p);
-        Add<MainCharacter>(p);
-        return p;
-    }
+    static GameObject Player(float x, float y) => PlayerAt(x, y, 0.8f).gameObject;
 
     /// A trigger with a body and the tag the scripts test: a player's shot, a kill volume, lava, an enemy.
     static GameObject Volume(string tag, float x, float y, string projectile = null)

@@ -6,15 +6,7 @@ using Xunit;
 
 public class LevelPartsTests : SceneTest
 {
-    static MainCharacter Player(float x, float y)
-    {
-        var p = Obj("player", x, y, "Player");
-        p.layer = 9;
-        Box(p);
-        Add<Rigidbody2D>(p, r => r.isKinematic = true);
-        Add<Controller>(p);
-        return Add<MainCharacter>(p);
-    }
+    static MainCharacter Player(float x, float y) => PlayerAt(x, y);
 
     static GameObject Solid(float x, float y, float w, float h = 1, int layer = 8)
     {

@@ -24,6 +24,17 @@ public abstract class SceneTest
         return c;
     }
 
+    /// <summary>The player as a scene holds it: tagged "Player" on its layer, with its box, a kinematic body, its mover and MainCharacter.</summary>
+    protected static MainCharacter PlayerAt(float x, float y, float width = 1)
+    {
+        var p = Obj("player", x, y, "Player");
+        p.layer = 9;
+        Box(p, width, 1);
+        Add<Rigidbody2D>(p, r => r.isKinematic = true);
+        Add<Controller>(p);
+        return Add<MainCharacter>(p);
+    }
+
     protected static BoxCollider2D Box(GameObject go, float w = 1, float h = 1, bool trigger = false)
         => Add<BoxCollider2D>(go, b => { b.size = new Vector2(w, h); b.isTrigger = trigger; });
 }

@@ -9,12 +9,7 @@ public class SnakesFishBossTests : SceneTest
 {
     static GameObject Player(float x, float y = 0, float groundWidth = 3)
     {
-        var p = Obj("player", x, y, "Player");
-        p.layer = 9;
-        Box(p, 0.8f, 1);
-        Add<Rigidbody2D>(p, r => r.isKinematic = true);
-        Add<Controller>(p);
-        Add<MainCharacter>(p);
+        var p = PlayerAt(x, y, 0.8f).gameObject;
         if (groundWidth > 0) Box(Obj("ground", x, y - 1), groundWidth, 1).gameObject.layer = 8;
         return p;
     }

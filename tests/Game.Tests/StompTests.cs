@@ -8,15 +8,7 @@ public class StompTests : SceneTest
 
     static void Ground(float x, float y, float w, float h = 1) { var g = Obj("ground", x, y); g.layer = 8; Box(g, w, h); }
 
-    static Controller Player(float x, float y)
-    {
-        var p = Obj("player", x, y, "Player");
-        p.layer = 9;
-        Box(p);
-        Add<Rigidbody2D>(p, r => r.isKinematic = true);
-        Add<MainCharacter>(p);
-        return Add<Controller>(p);
-    }
+    static Controller Player(float x, float y) => PlayerAt(x, y).GetComponent<Controller>();
 
     /// <summary>An enemy 1x1 at the origin, standing on ground, with the named sensor and the enemy class it reads.</summary>
     static dynamic Enemy(string kind)
