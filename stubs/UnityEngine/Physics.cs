@@ -81,21 +81,9 @@ namespace UnityEngine
         internal static IEnumerable<Collider2D> Colliders()
             => World.objects.ToList().SelectMany(g => g.components.OfType<Collider2D>().ToList()).Where(c => c.Live);
 
+        /// <summary>The nearest collider the ray meets on a layer of the mask (a trigger, or one that holds the origin, at 0, too).</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -5)
-        {
-            var best = new RaycastHit2D();
-            float bestT = float.PositiveInfinity;
-            var d = direction.magnitude > 0 ? direction * (1 / direction.magnitude) : direction;
-            foreach (var c in Colliders())
-            {
-                if ((layerMask & 1 << c.go.layer) == 0) continue;
-                var b = c.bounds;
-                float tMin = 0, tMax = distance;
-                if (!Slab(origin.x, d.x, b.min.x, b.max.x, ref tMin, ref tMax) || !Slab(origin.y, d.y, b.min.y, b.max.y, ref tMin, ref tMax)) continue;
-                if (tMin < bestT) { bestT = tMin; best = new RaycastHit2D { collider = c, distance = tMin }; }
-            }
-            return best;
-        }
+            => RaycastAll(origin, direction, distance, layerMask).FirstOrDefault();
 
         /// <summary>Every collider the ray meets (as Raycast finds them), nearest first.</summary>
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -5)
