@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class GameManager : PersistentSingleton<GameManager>
 {
-    // Registered by the player's MainCharacter when it starts.
+    // Registered by the player's MainCharacter when it wakes.
     public MainCharacter Player;
     public int Points;
     public int Coins;

@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
-/// The player's character. It registers itself as GameManager's Player when it starts, reads the
-/// input axes every frame, walks by the horizontal one while it may move freely and jumps on "Jump"
+/// The player's character. It registers itself as GameManager's Player when it wakes, before any
+/// Start reads it, reads the input axes every frame, walks by the horizontal one while it may move
+/// freely, facing that way (the sign of localScale.x, which the enemies read), and jumps on "Jump"
 /// from the ground while jumping is allowed. Its Controller moves it.
 /// </summary>
 public class MainCharacter : MonoBehaviour
@@ -28,10 +29,6 @@ public class MainCharacter : MonoBehaviour
     {
         _controller = GetComponent<Controller>();
         BehaviorState = new MainCharacterState();
-    }
-
-    void Start()
-    {
         PersistentSingleton<GameManager>.Instance.Player = this;
     }
 
@@ -43,6 +40,8 @@ public class MainCharacter : MonoBehaviour
         {
             float speed = _horizontalMove * WalkSpeed;
             _controller.SetHorizontalForce(SmoothMovement ? Mathf.Lerp(_controller.Speed.x, speed, Acceleration * Time.deltaTime) : speed);
+            if (_horizontalMove != 0)
+                transform.localScale = new Vector3(Mathf.Sign(_horizontalMove) * Mathf.Abs(transform.localScale.x), transform.localScale.y, transform.localScale.z);
         }
         if (CrossPlatformInputManager.GetButtonDown("Jump") && JumpEnabled && BehaviorState.CanJump && _controller.State.IsGrounded)
             _controller.SetVerticalForce(JumpForce);
@@ -59,7 +58,7 @@ public class MainCharacter : MonoBehaviour
     public void CalculatorCoin(int coin) { Coin += coin; }
 
     /// One gravity switch under two names, the last call wins: a pipe entry turns it off, TelePortIn's
-    /// Delay turns it back on at the teleport (so side exits come out with gravity), and an Up exit
+    /// Delay and ConverCamera turn it back on at the teleport (so side exits come out with gravity), and an Up exit
     /// turns it off again while it lowers the player out.
     public void GravityActive(bool state) { _controller.UseGravity = state; }
 

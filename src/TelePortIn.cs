@@ -306,6 +306,7 @@ public class TelePortIn : MonoBehaviour {
         }
 
         this.gameObject.layer = 11 ;
+        PersistentSingleton<GameManager>.Instance.Player.SetGravity (true);
         GameObjOut.GetComponent<Teleporter> ().Ground.SetActive (false);
         GameObjOut.GetComponent<BoxCollider2D> ().enabled = true ;
         if ( !GameObjOut.GetComponent<Teleporter>().Left && !GameObjOut.GetComponent<Teleporter>().Right)

@@ -175,6 +175,43 @@ public class LevelPartsTests : SceneTest
         Assert.Equal(cam2.transform.position.x, strip.transform.position.x, 3);
     }
 
+    [Fact]
+    public void CameraSwitchPipeToASideExitGivesGravityBack()
+    {
+        var (mc, pipeIn, _) = Pipes("Right");
+        Solid(20, -2, 10);
+        var t = pipeIn.GetComponent<TelePortIn>();
+        t.CameraDownOut = true; t.Camera1 = Obj("camera1"); t.Camera2 = Obj("camera2");
+        World.Step();
+        Input.SetAxis("Vertical", -1);
+        World.Run(2.5f);
+        Input.SetAxis("Vertical", 0);
+        World.Run(1f);
+        Assert.False(mc.NeverDie);
+        float y = mc.transform.position.y;
+        Assert.True(mc._controller.State.IsGrounded);
+        Input.SetButton("Jump", true);
+        World.Run(1.5f);
+        Assert.True(mc._controller.State.IsGrounded);
+        Assert.Equal(y, mc.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void PlayerFacesTheWayItWalks()
+    {
+        var mc = Player(0, 1);
+        Solid(0, 0, 20);
+        Input.SetAxis("Horizontal", -1);
+        World.Step();
+        Assert.Equal(-1, mc.transform.localScale.x);
+        Input.SetAxis("Horizontal", 0);
+        World.Step();
+        Assert.Equal(-1, mc.transform.localScale.x);
+        Input.SetAxis("Horizontal", 1);
+        World.Step();
+        Assert.Equal(1, mc.transform.localScale.x);
+    }
+
     // ---- B2 to B9 level parts ----
 
     [Fact]
@@ -442,9 +479,9 @@ public class LevelPartsTests : SceneTest
     public void FollowCameraFollowsTheRunningPlayerAndZoomsOut()
     {
         Limits(-100, 100, -50, 50);
+        var cam = Add<CameraController>(Camera(0, 0)); // made before the player: its Start still finds it
         Solid(0, -0.5f, 200);
         var player = Player(0, 0.5f);
-        var cam = Add<CameraController>(Camera(0, 0));
         World.Step();
         Input.SetAxis("Horizontal", 1);
         World.Run(2f);
