@@ -84,16 +84,21 @@ namespace UnityEngine
                         if (c is MonoBehaviour b && b.enabled && b.started && !b.destroyed && !go.destroyed && go.activeInHierarchy) yield return b;
         }
 
+        /// <summary>Wakes and starts every new behaviour, again until none is left: those a Start makes start before the physics too.</summary>
         static void StartPending()
         {
-            var list = objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.ToList()).OfType<Behaviour>().ToList();
-            foreach (var b in list) if (!b.awoken) Awake(b);
-            foreach (var b in list)
-                if (!b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy)
-                {
-                    b.started = true;
-                    if (b is MonoBehaviour m && Send(m, "Start") is IEnumerator e) StartCoroutine(m, e);
-                }
+            List<Behaviour> list;
+            while ((list = objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.ToList()).OfType<Behaviour>()
+                .Where(b => !b.awoken || !b.started && b.enabled && !b.destroyed).ToList()).Count > 0)
+            {
+                foreach (var b in list) if (!b.awoken) Awake(b);
+                foreach (var b in list)
+                    if (!b.started && b.enabled && !b.destroyed && b.go.activeInHierarchy)
+                    {
+                        b.started = true;
+                        if (b is MonoBehaviour m && Send(m, "Start") is IEnumerator e) StartCoroutine(m, e);
+                    }
+            }
         }
 
         internal static void Awake(Component c)

@@ -234,6 +234,34 @@ public class EnemiesTests : SceneTest
         Assert.Equal(0, Count("spawner(Clone)") + Count("fireball(Clone)"));
     }
 
+    [Fact]
+    public void ThrowersBombsMadeWithTheirDamageBoxOnWaitForTheirFuse()
+    {
+        Ground(0, -0.5f, 20, 1);
+        Player(-8, 0.5f);
+        var bomb = Prefab("bomb", g =>
+        {
+            Box(g, 0.8f, 0.8f, true);
+            Add<Rigidbody2D>(g, r => r.isKinematic = true);
+            Add<tk2dSpriteAnimator>(g);
+            GameObject Part(string n, string tag = "Untagged") => Obj(n, tag: tag, parent: g.transform);
+            var damage = Part("Damage", "Boom");
+            Box(damage, 1.5f, 1.5f, true); // on in the prefab: FireBoom.Start switches it off
+            var fb = Add<FireBoom>(g, f => { f.hold = Part("hold"); f.Damage = damage; f.ground = Part("ground"); f.LayerMask = 1 << 8; f.layerCheckPlayer = 1 << 9; });
+            fb._controller = Add<ControllerEnemy>(g);
+        });
+        var spawner = Prefab("spawner", g => Add<FireE10>(g, f =>
+        {
+            f.item = new[] { bomb, bomb, bomb };
+            f.speed1 = new Vector2(-2, 3); f.speed2 = new Vector2(0, 4); f.speed3 = new Vector2(2, 3);
+        }));
+        Enemy<EnemyE10>(0, 0.5f, e => e.FireE10 = spawner);
+        World.Run(4.6f);
+        var bombs = World.Objects.Where(g => g.name == "bomb(Clone)").Select(g => g.GetComponent<FireBoom>()).ToList();
+        Assert.Equal(3, bombs.Count);
+        Assert.All(bombs, b => Assert.False(b.boom3 || b.Damage.activeSelf));
+    }
+
     // ---- C8 crawler ----
     [Fact]
     public void CrawlerCrawlsRoundItsBlockTurningAtEachCorner()
