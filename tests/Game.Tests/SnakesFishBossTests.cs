@@ -605,7 +605,7 @@ public class SnakesFishBossTests : SceneTest
         });
         var down = Obj("floor", 0, -5);
         Box(down, 20, 1, trigger: true);
-        Add<checkBomDown>(down, c => { c.bo2gun = a.gun; c.bo2gear = a.gear; c.bo2platform1 = a.left; c.bo2platform2 = a.right; c.FirePillarSmall = Prefab("pillar"); });
+        a.gun.bomDown = Add<checkBomDown>(down, c => { c.bo2gun = a.gun; c.bo2gear = a.gear; c.bo2platform1 = a.left; c.bo2platform2 = a.right; c.FirePillarSmall = Prefab("pillar"); });
         return a;
     }
 
@@ -650,6 +650,23 @@ public class SnakesFishBossTests : SceneTest
         Assert.Equal(38, Pillars().Length);
         Assert.True(Pos(a.gear).x > 0.5f);
         Assert.Equal(0, a.left.b);
+    }
+
+    [Fact]
+    public void Boss2GunFiresItsBombsAndEachVolleyKindStartsTheGearInItsTurn()
+    {
+        var a = Boss2(smallVolley: true, leftSide: true);
+        a.gun.Bom = BomPrefab("boss bomb", 0.6f);
+        float gx = Pos(a.gear).x;
+        Run(6.1f); // the gun's bomb caught near 1.1 s: three small bombs land
+        Assert.Equal(3, Pillars().Length);
+        Assert.True(a.gear.start);
+        Run(4.4f); // t 10.5: the gear went out and home; one big bomb of the next volley has landed
+        Assert.Equal((22, false), (Pillars().Length, a.gear.start));
+        Assert.Equal(gx, Pos(a.gear).x, 3);
+        Run(2.3f); // t 12.8: the second big bomb starts the gear again
+        Assert.Equal(41, Pillars().Length);
+        Assert.True(Pos(a.gear).x - gx > 1);
     }
 
     [Fact]
