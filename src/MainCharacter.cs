@@ -58,8 +58,8 @@ public class MainCharacter : MonoBehaviour
     public void CalculatorCoin(int coin) { Coin += coin; }
 
     /// One gravity switch under two names, the last call wins: a pipe entry turns it off, TelePortIn's
-    /// Delay and ConverCamera turn it back on at the teleport (so side exits come out with gravity), and an Up exit
-    /// turns it off again while it lowers the player out.
+    /// Delay and ConverCamera turn it back on at the teleport (so side exits come out with gravity),
+    /// and an Up exit turns it off again while it lowers the player out.
     public void GravityActive(bool state) { _controller.UseGravity = state; }
 
     public void SetGravity(bool state) { _controller.UseGravity = state; }
