@@ -19,8 +19,8 @@ public class AddKey : MonoBehaviour {
         if (collider.tag == "Player" && PlayerPrefs.GetInt(mapAddKey) != 1)
         {
             PlayerPrefs.SetInt(mapAddKey, 1);
-            // The count is read once in Start, and this adds to that local copy.
-            key++;
+            // The count is read again here, so keys picked up since Start are kept.
+            key = PersistentSingleton<GameManager>.Instance.KeyItem + 1;
             PersistentSingleton<GameManager>.Instance.SetKeyItem(key);
            
           

@@ -92,8 +92,9 @@ public class Brick : MonoBehaviour {
     }
     public IEnumerator WaitForInstantiate() {
         yield return new WaitForSeconds(0.1f);
-        // The index is read only after the 0.1 s wait, so two hits in that gap both use the same
-        // x, and x then goes up by two.
+        // The index is read only after the 0.1 s wait, so a hit in that gap may find the items
+        // already given out by the one before it.
+        if (CheckBrickDisable.x > item.Length - 1) yield break;
         GameObject Item = Instantiate(item[CheckBrickDisable.x]) as GameObject;
         Item.transform.position = new Vector3(GetComponent<Transform>().position.x, GetComponent<Transform>().position.y +0.2f, 0f);
         CheckBrickDisable.x++;

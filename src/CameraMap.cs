@@ -52,13 +52,14 @@ public class CameraMap : MonoBehaviour
             moveX = (invertMoveX) ? moveX : moveX * -1;
             float moveY = (touchDeltaPosition.y * moveSensivityY * Time.deltaTime);
             moveY = (invertMoveY) ? moveY : moveY * -1;
-            // Only x and y of _newPos are used, and z comes from the camera. _newPos itself is not
-            // clamped, so a drag past an edge has to be undone before the camera moves again.
+            // Only x and y of _newPos are used, and z comes from the camera. _newPos is kept
+            // clamped, so a drag back from an edge moves the camera at once.
             _newPos += new Vector3(moveX, moveY, -10);
 
             float clampedX = Mathf.Clamp(_newPos.x, _xMin, _xMax);
             float clampedY = Mathf.Clamp(_newPos.y, _yMin, _yMax);
             float z = _camera.transform.position.z;
+            _newPos = new Vector3(clampedX, clampedY, z);
             _camera.transform.position = new Vector3(clampedX, clampedY, z);
         }
         if (myTouches.Length == 2)

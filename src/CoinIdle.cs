@@ -19,9 +19,8 @@ public class CoinIdle : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D collider)
     {
-        // Every player contact in the 0.5 s before destruction adds score again; only the popup
-        // text is limited to once.
-        if (collider.tag == "Player")
+        // check makes a player contact in the 0.5 s before destruction count only once.
+        if (collider.tag == "Player" && !check)
         {    
             if (animator != null)
             {

@@ -11,6 +11,7 @@ public class CubeIce : MonoBehaviour {
     public float timeCubeDestroy;
     public GameObject EffectCubeDestroy;
     private GameObject EffecCube;
+    private bool checkDestroy;
 	// Use this for initialization
 	void Start () 
     {
@@ -20,10 +21,11 @@ public class CubeIce : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // While startCubeCrack stays set this runs every frame, replaying the crack and queuing a
-        // new CubeDestroy each frame until the object is gone.
-        if (startCubeCrack)
+        // startCubeCrack stays set, so checkDestroy makes the crack play and CubeDestroy be
+        // queued once.
+        if (startCubeCrack && !checkDestroy)
         {
+            checkDestroy = true;
             animator.Play("Cube Crack");
             Invoke("CubeDestroy", timeCubeDestroy);
         }

@@ -11,8 +11,7 @@ public class CubeIceBoom : CubeIce {
         animator = GetComponent<tk2dSpriteAnimator>();
     }
 
-    // Cracks and sets off its one explosion once (CubeIce's Update queues CubeDestroy every frame of
-    // the crack, which here would set off an explosion, with its sound and hit box, each time).
+    // Cracks and sets off its one explosion once, with its sound and hit box.
     void Update () {
         if (startCubeCrack && !exploding) {
             exploding = true;

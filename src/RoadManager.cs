@@ -217,16 +217,16 @@ public class RoadManager : MonoBehaviour
             tangent = nodes[n1] - nodes[n2];
             tangent = tangent.normalized;                         //当前线段的方向向量 
             Vector3 up = Vector3.up;                              //当前面朝上的向量
-            // A segment pointing straight up would make Cross(tangent, up) zero, so the previous
-            // segment's direction serves as up.
-            if (tangent.Equals(Vector3.up))
+            // A segment pointing straight up or down would make Cross(up, tangent) zero, so the
+            // previous segment's direction serves as up.
+            if (tangent.Equals(Vector3.up) || tangent.Equals(-Vector3.up))
             {
                 Vector3 tangent2 = (nodes[n2] - nodes[n3]);         //上段线段的方向向量
                 up = tangent2.normalized;                           //归一化矩阵
             }
-            Vector3 right = Vector3.Cross(tangent, up);           //计算右向量【两向量叉积】
-            // Operand order sets the handedness of right and forward, and both come out
-            // perpendicular to tangent.
+            Vector3 right = Vector3.Cross(up, tangent);           //计算右向量【两向量叉积】
+            // Operand order sets the handedness: right is to the right of the way along, and
+            // forward comes out on the up side; both are perpendicular to tangent.
             Vector3 forward = Vector3.Cross(tangent, right);      //根据右向量算前方向量【两向量叉积】
             position = Vector3.Lerp(nodes[n2], nodes[n1], mul);   //插值计算坐标矩阵
             return new Vector3[] { position, tangent, forward, right };

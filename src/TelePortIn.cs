@@ -26,8 +26,7 @@ public class TelePortIn : MonoBehaviour {
     public GameObject groundTank ;
     /// <summary>
     /// Set once entry starts so the per-frame ray check cannot trigger the sequence again. Delay
-    /// clears it; ConverCamera does not, so on the camera-switch path the pipe cannot trigger a
-    /// second time.
+    /// or ConverCamera clears it at the teleport.
     /// </summary>
     private bool checkPress ;
     public GameObject BackGround ;
@@ -342,6 +341,7 @@ public class TelePortIn : MonoBehaviour {
             BackGround.GetComponent<FindCamera> ().FindCameraInChil ();
         }
         checkTimeWait = false ;
+        checkPress = false ;
             yield return null  ;
     }
 

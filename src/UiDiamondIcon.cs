@@ -38,7 +38,7 @@ public class UiDiamondIcon : MonoBehaviour {
 
             }
         }
-        else
+        else if (DiamondEmty != null)
         {
             DiamondEmty.GetComponent<Image>().enabled = true;
         }
@@ -48,8 +48,7 @@ public class UiDiamondIcon : MonoBehaviour {
         // The 0.5 s wait lets the empty icon's animation play before the full icon replaces it.
         yield return new WaitForSeconds(0.5f);
         DiamondFull.GetComponent<Image>().enabled = true;
-        // After this, DiamondEmty is a destroyed object, so the else branch below must not run
-        // again on it.
+        // After this, DiamondEmty is a destroyed object, which the else branch in Update skips.
         Destroy(DiamondEmty);
     }
     public void SetDiamond(bool x)

@@ -41,10 +41,9 @@ public class checkColliderEnemy : MonoBehaviour {
 					brick.InstantiateIem ();
 				}
 			}
-			// An Enemy1 that is both RunFast and Spin passes this block and the one above, so
-			// InstantiateIem is called twice.
+			// An Enemy1 that is both RunFast and Spin was served by the block above.
 			if (collider.gameObject.GetComponent<Enemy1>() != null) {
-				if (collider.gameObject.GetComponent<Enemy1>().EnemyState.Spin) {
+				if (collider.gameObject.GetComponent<Enemy1>().EnemyState.Spin && !collider.gameObject.GetComponent<Enemy1>().EnemyState.RunFast) {
 					
 					if (myAnim == null || !myAnim.IsPlaying())
 						myAnim = transform.parent.DOMoveY (transform.parent.position.y + 0.3f, 0.1f).SetLoops(2, LoopType.Yoyo).SetDelay(0.05f).SetAutoKill().Play();

@@ -85,6 +85,17 @@ public class BricksTests : SceneTest
         Assert.Single(Clones("mushroom"));
     }
 
+    [Fact]
+    public void TwoHitsAtOnceOnTheLastItemReleaseItOnce()
+    {
+        var brick = ItemBrick(Prefab("mushroom"));
+        Hitter("Boom", 0, 4.2f);
+        Hitter("Kill", 0, 4.2f);
+        World.Run(0.3f);
+        Assert.Single(Clones("mushroom"));
+        Assert.True(brick.GetComponent<tk2dSpriteAnimator>().IsPlaying("BrickDisable"));
+    }
+
     [Theory]
     [InlineData("E00 RunFast", true)]
     [InlineData("Enemy1 RunFast", true)]
@@ -278,6 +289,14 @@ public class BricksTests : SceneTest
         Assert.Equal(300, popup.GetComponent<MoveText>().Points);
         Assert.Equal(2f, popup.transform.position.x, 3);
         Assert.InRange(popup.transform.position.y, 1.8f, 2f);
+        Input.SetAxis("Horizontal", 0);
+        player.transform.position = new Vector3(-3, 1, 0); // off the coin and back onto it
+        World.Step();
+        player.transform.position = new Vector3(2, 1, 0);
+        World.Step();
+        Assert.Equal(1, GameManager.Instance.Coins);
+        Assert.Equal(300, GameManager.Instance.Points);
+        Assert.Equal(1, player.Coin);
         World.Run(0.5f);
         Assert.True(go == null);
     }
@@ -301,6 +320,21 @@ public class BricksTests : SceneTest
         }
     }
 
+    [Fact]
+    public void TwoKeysInOneSceneBothCount()
+    {
+        Player();
+        foreach (var (x, name) in new[] { (2f, "Key_1_1"), (4f, "Key_1_2") })
+        {
+            var key = Obj("key", x, 1);
+            Box(key, 1, 1, true);
+            Add<AddKey>(key, k => k.mapAddKey = name);
+        }
+        Input.SetAxis("Horizontal", 1);
+        World.Run(1f);
+        Assert.Equal(2, GameManager.Instance.KeyItem);
+    }
+
     // ---- A9 - A11 ice blocks ----
 
     [Fact]
@@ -316,8 +350,7 @@ public class BricksTests : SceneTest
         Assert.Empty(Clones("shards"));
         World.Run(0.4f);
         Assert.True(ice == null);
-        Assert.NotEmpty(Clones("shards"));
-        Near(new Vector3(0, 3.5f, 0), Clones("shards")[0].transform.position);
+        Near(new Vector3(0, 3.5f, 0), Assert.Single(Clones("shards")).transform.position);
     }
 
     [Theory]

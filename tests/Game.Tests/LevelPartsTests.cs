@@ -197,6 +197,27 @@ public class LevelPartsTests : SceneTest
     }
 
     [Fact]
+    public void CameraSwitchPipeTakesThePlayerInAgainOnTheWayBack()
+    {
+        var (mc, pipeIn, _) = Pipes("Right");
+        Solid(20, -2, 10);
+        var t = pipeIn.GetComponent<TelePortIn>();
+        t.CameraDownOut = true; t.Camera1 = Obj("camera1"); t.Camera2 = Obj("camera2");
+        World.Step();
+        Input.SetAxis("Vertical", -1);
+        World.Run(2.5f);
+        Input.SetAxis("Vertical", 0);
+        World.Run(1f);
+        Assert.False(mc.NeverDie);
+        mc.transform.position = new Vector3(0, 1, 0); // back on the pipe
+        World.Step();
+        Input.SetAxis("Vertical", -1);
+        World.Step();
+        Assert.True(mc.NeverDie);
+        Assert.False(mc.BehaviorState.CanMoveFreely);
+    }
+
+    [Fact]
     public void PlayerFacesTheWayItWalks()
     {
         var mc = Player(0, 1);
@@ -470,6 +491,7 @@ public class LevelPartsTests : SceneTest
         var at = road.GetPointInfo(distance, out object[] nodeInfo);
         Assert.Equal(x, at[0].x, 3); Assert.Equal(y, at[0].y, 3);
         Assert.Equal(tx, at[1].x, 3); Assert.Equal(ty, at[1].y, 3);
+        Assert.Equal(1, at[2].magnitude, 3); Assert.Equal(1, at[3].magnitude, 3); // forward and right
         Assert.Equal(info, (string)nodeInfo?[1]);
     }
 
