@@ -224,9 +224,13 @@ public float SpeedIdle;
                 _controller.Gravity = 0;
                 _controller.GetComponent<Rigidbody2D>().gravityScale = 0;
                 MoveAttack();
-                // Started on every Attack frame; the first coroutine to finish returns the enemy
-                // to Idle 2 s after the attack began.
-                StartCoroutine("StartOfIdle");
+                // checkIdle starts one StartOfIdle per attack; it returns the enemy to Idle 2 s
+                // after the attack began.
+                if (!checkIdle)
+                {
+                    checkIdle = true;
+                    StartCoroutine("StartOfIdle");
+                }
 
             }
         }
@@ -259,6 +263,7 @@ public float SpeedIdle;
         yield return new WaitForSeconds(2);
         EnemyState.Attack = false;
         EnemyState.Idle = true;
+        checkIdle = false;
     }
 
     void MoveAttack()
@@ -276,6 +281,7 @@ public float SpeedIdle;
     public GameObject CubeIce;
     public bool testAttack;
     private bool checkAttack;
+    private bool checkIdle;
     private bool checkIce;
     public void Ice()
     {

@@ -181,7 +181,8 @@ public class EnemyE14 : MonoBehaviour
             return;
         }
         // Every frozen frame re-applies normal gravity (-15 and a scale of 1) and collisions so
-        // the block falls. The ice visual is spawned only once per freeze through checkIce.
+        // the block falls. The ice visual and the 6 s WaitForFrozen start only once per freeze
+        // through checkIce.
         if (EnemyState.Frozen)
         {
             transform.rotation = Quaternion.Euler(0, 0, 0);
@@ -196,10 +197,8 @@ public class EnemyE14 : MonoBehaviour
             {
                 Invoke("Ice", 0);
                 checkIce = true;
+                StartCoroutine("WaitForFrozen");
             }
-            // This starts a new 6 s WaitForFrozen on every frozen frame. The first one to finish
-            // ends the freeze, and the later ones repeat the same reset.
-            StartCoroutine("WaitForFrozen");
         }
         if (EnemyState.Attack)
         {

@@ -136,13 +136,12 @@ public class EnemyE18 : MonoBehaviour {
 				EnemyState.Idle = false;
 				aiSimpleWalk.SetSpeedRun(0);
 				GetComponent<Rigidbody2D> ().velocity = new Vector3 (0, 0, 0);
+				// checkIce makes the ice and the 6 s thaw timer start once per freeze.
 				if (!checkIce) {					
 					Invoke ("Ice", 0f);				
 					checkIce = true;
+					StartCoroutine (WaitForFrozen());
 				}
-				// This coroutine is started again on every frame while Frozen is true. After the
-				// first one finishes, Frozen is false and no more are started.
-				StartCoroutine (WaitForFrozen());
 
 			}
 			if (EnemyState.Idle) {

@@ -132,6 +132,20 @@ public class Enemies2Tests : SceneTest
     }
 
     [Fact]
+    public void E13LeapsItsFullTwoSecondsWhenThePlayerWalksOffDuringTheWindUp()
+    {
+        Floor(); Player(2);
+        var e = (EnemyE13)Make("E13", 5, 3);
+        e.rangerAttaCkMin = 1; e.rangerAttackMax = 4; e.HightJump = 1; e.tg = 0.5f; // leaps on the spot, in its window
+        World.Run(3.2f); // wind-up 1 s, leap 2 s, hovering again
+        Assert.True(e.idle);
+        World.Run(0.3f);
+        player.transform.position = new Vector3(-6, 0.5f, 0); // out of the window once the next wind-up has begun
+        World.Run(1.4f);
+        Assert.True(e.attack); // 0.8 s into the second leap
+    }
+
+    [Fact]
     public void E14ClimbsWithinRangerMoveAndShootsOneFireE14AtAPlayerInItsWindow()
     {
         Floor(); Player(-8);
@@ -321,6 +335,22 @@ public class Enemies2Tests : SceneTest
         World.Run(0.2f);
         Assert.False(d.EnemyState.Frozen);
         Assert.Empty(e.GetComponentsInChildren<CubeIce>());
+    }
+
+    [Theory]
+    [InlineData("E14")]
+    [InlineData("E18")]
+    public void FrozenAgainAfterAThawItKeepsItsNewIce(string kind)
+    {
+        var e = Ready(kind);
+        dynamic d = e;
+        Hit(e, "Ice");
+        World.Run(6.5f);
+        Assert.False(d.EnemyState.Frozen);
+        Hit(e, "Ice");
+        World.Run(1f);
+        Assert.True(d.EnemyState.Frozen);
+        Assert.Single(e.GetComponentsInChildren<CubeIce>());
     }
 
     [Theory]
