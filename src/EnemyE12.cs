@@ -158,8 +158,9 @@ public class EnemyE12 : MonoBehaviour
         else
         {
             // Layer 12 must match the layer set in Start; it is reapplied every frame that the
-            // enemy is not frozen.
-            gameObject.layer = 12;
+            // enemy is not frozen or dying (Die and DieBurn put it on layer 0).
+            if (!EnemyState.Die && !EnemyState.DieBurn)
+                gameObject.layer = 12;
             ground.SetActive(false);
             
         }

@@ -273,14 +273,14 @@ public class EnemyE15 : MonoBehaviour
 				}
 				else
 				{
-					// coFire allows one Fire per throw. WaitForThrow clears it after 0.6 s and
-					// moves the enemy to DigDown.
+					// coFire allows one Fire and one WaitForThrow per throw. WaitForThrow clears it
+					// after 0.6 s and moves the enemy to DigDown.
 					if (!coFire)
 					{
 						coFire = true;
 						Invoke("Fire", 0f);
+						StartCoroutine("WaitForThrow");
 					}
-					StartCoroutine("WaitForThrow");
 				}
 			}
 		}

@@ -25,8 +25,6 @@ public class EnemyE16State {
     /// Resets the state flags.
     /// </summary>
     public virtual void Initialize() {
-        // Attack is not among the flags cleared here, so it keeps whatever value it had before
-        // Initialize.
         Idle = false;
         Die1 = false;
         Fly = false;
@@ -38,5 +36,6 @@ public class EnemyE16State {
         Die2 = false;
         Frozen = false;
         DieBurn = false;
+        Attack = false;
     }
 }
