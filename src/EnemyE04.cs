@@ -140,7 +140,7 @@ public class EnemyE04 : MonoBehaviour {
             gameObject.layer = 0;
             stompable.setTeen(false);
             // checkParent latches once the enemy has been given a parent, so after being picked up
-            // this branch never turns ground or gravity back on.
+            // this branch turns ground and gravity back on only at the next freeze.
             if (!checkParent) {
                 ground.SetActive(true);
                 TurnOffGravity();
@@ -856,6 +856,7 @@ public class EnemyE04 : MonoBehaviour {
         stompable.setTeen(true);
         DestroyObject(cloneIce);
         checkIce = false;
+        checkParent = false;
     }
 
     /// <summary>

@@ -155,7 +155,7 @@ public class EnemyE05 : MonoBehaviour
 						randomSpeed.y=Random.Range(MinSpeed.y,MaxSpeed.y);
 					}
 					
-					GetComponent<Rigidbody2D>().velocity=new Vector2(randomSpeed.x*transform.localScale.x,randomSpeed.y);
+					GetComponent<Rigidbody2D>().velocity=new Vector2(-randomSpeed.x*transform.localScale.x,randomSpeed.y);
 				}
 			}
 			// The swoop ends once the enemy is more than 1 unit below its start height.

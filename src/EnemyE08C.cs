@@ -68,7 +68,7 @@ public class EnemyE08C : MonoBehaviour
 			}
 			// Having a parent means something is holding the frozen block; the ground is dropped
 			// and walking checks are disabled, and checkParent stops the hang-in-place step from
-			// coming back.
+			// coming back until the thaw.
 			if (gameObject.transform.parent != null) {
 				ground.SetActive (false);
 				checkParent = true;
@@ -230,6 +230,7 @@ public class EnemyE08C : MonoBehaviour
 		gameObject.transform.SetParent (null);
 		checkIdle = false;
 		checkAttack = false;
+		checkParent = false;
 	}
 
 	IEnumerator WaitForAttack()

@@ -75,9 +75,9 @@ public class EnemyE08Ice : MonoBehaviour
 				ground.SetActive(true);
 				TurnOffGravity();
 			}
-			// Once something parents this enemy while it is frozen, checkParent stays true. From
-			// then on the ground object and gravity changes at 79-80 are skipped, because the
-			// parent moves it.
+			// Once something parents this enemy while it is frozen, checkParent stays true until
+			// the thaw. Till then the ground object and gravity changes above are skipped, because
+			// the parent moves it.
 			if (gameObject.transform.parent != null)
 			{
 				ground.SetActive(false);
@@ -239,6 +239,7 @@ public class EnemyE08Ice : MonoBehaviour
 		EnemyState.Idle = true;
 		gameObject.transform.SetParent(null);
 		checkIdle = false;
+		checkParent = false;
 	}
 	/// <summary>
 	/// The attack phase lasts 1 second, then idle for timeIdle seconds (WaitForIdle), then attack

@@ -325,6 +325,7 @@ public class EnemyE10 : MonoBehaviour {
 		
 		stompable.setTeen(true);
 		checkIce=false;
+		checkParent=false;
     }
 	
 	public void Fire()

@@ -92,9 +92,8 @@ public class FireEnemyBossB03 : MonoBehaviour {
    }   
 
    public void OnTriggerEnter2D (Collider2D collider2D) {
+      // Run sees checkEnemy in this frame's Update and bounces it back as a wall does.
       if (collider2D.tag == "Player") {
-         Die = true;
-         Fire = false;
          checkEnemy = true;
       }
    }

@@ -129,12 +129,16 @@ public class EnemiesTests : SceneTest
         });
     }
 
-    [Fact]
-    public void SwooperDivesAtAPlayerInRangeAndClimbsBackToItsHeight()
+    /// Issue 22: a random swoop goes the way a chosen one does.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SwooperDivesAtAPlayerInRangeAndClimbsBackToItsHeight(bool random)
     {
         Ground(0, -0.5f, 20, 1);
         var player = Player(6, 0.5f);
         var e = Swooper(0, 3);
+        if (random) { e.chooseVelocity = false; e.MinSpeed = e.MaxSpeed = e.speed; }
         World.Run(1f);
         Assert.Equal(new Vector3(0, 3, 0), e.transform.position);
         player.transform.position = new Vector3(2, 0.5f, 0);
@@ -408,6 +412,34 @@ public class EnemiesTests : SceneTest
         Assert.True(cube == null);
         World.Run(3.1f);
         Assert.Equal(1, Count("shot(Clone)"));
+    }
+
+    /// Issue 22: an enemy carried in one freeze and let go at its thaw is a block to stand on at its next freeze.
+    [Fact]
+    public void AnEnemyCarriedThroughOneFreezeIsABlockToStandOnAtTheNext()
+    {
+        void Refreeze<T>(Action<T> set) where T : MonoBehaviour, new()
+        {
+            World.Reset();
+            Ground(0, -0.5f, 40, 1);
+            var player = Player(-8, 0.5f);
+            var e = Enemy<T>(0, 0.5f, set);
+            World.Run(1f);
+            for (int i = 0; i < 2; i++)
+            {
+                var ice = Volume("ProjectileMain", e.transform.position.x, 0.5f, "Ice");
+                World.Step();
+                UnityEngine.Object.Destroy(ice);
+                if (i == 0) { e.transform.SetParent(player.transform); World.Run(6.5f); }
+            }
+            player.transform.position = e.transform.position + new Vector3(0, 2, 0);
+            World.Run(1f);
+            Assert.Equal(1.5f, player.transform.position.y, 2);
+        }
+        Refreeze<EnemyE08Ice>(x => x.FireE08 = Shot());
+        Refreeze<EnemyE08C>(x => x.FireE08 = Shot());
+        Refreeze<EnemyE04>(x => x.Heath = 1);
+        Refreeze<EnemyE10>(x => x.FireE10 = Prefab("spawner", g => Add<FireE10>(g, f => f.item = new GameObject[0])));
     }
 
     [Fact]

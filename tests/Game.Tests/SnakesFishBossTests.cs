@@ -418,6 +418,16 @@ public class SnakesFishBossTests : SceneTest
         Assert.True(f == null);
     }
 
+    /// Issue 22: the player bounces it back as a wall does.
+    [Fact]
+    public void BossFireballThatTouchesThePlayerBouncesBackAtHalfSpeed()
+    {
+        Player(2);
+        var f = BossFireball(new Vector2(4, 1));
+        while (Clip(f) != "Die" && Time.time < 1) Step();
+        Assert.Equal(new Vector2(-2, 0.5f), V(f));
+    }
+
     // ---- D6, D7: fish ----
 
     static GameObject FishPrefab()
