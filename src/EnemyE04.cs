@@ -184,6 +184,7 @@ public class EnemyE04 : MonoBehaviour {
         // cleared, Die1 starts the knockout arc, and throwDie makes the cube break instead of
         // vanishing.
         if (checkHoldDown && EnemyState.Frozen && _controller.State.IsGrounded) {
+            checkaddtest = false;
             holding = false;
             FrozenHold = false;
             EnemyState.Frozen = false;

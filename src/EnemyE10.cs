@@ -1006,6 +1006,7 @@ public class EnemyE10 : MonoBehaviour {
 		if(checkHoldDown && _controller.State.IsGrounded)
 		{
 			
+			checkaddtest=false;
 			FrozenHold=false;
 			EnemyState.Frozen=false;
 			EnemyState.Die1=true;

@@ -134,7 +134,7 @@ public class FireBodyB01 : MonoBehaviour {
 			if (collider.gameObject.GetComponent<ProjectileB> ().NameProjectile == "Fire") {
 				checkDie = true;
 			}
-			if (collider.gameObject.GetComponent<ProjectileB> ().NameProjectile == "Ice") {
+			if (collider.gameObject.GetComponent<ProjectileB> ().NameProjectile == "Ice" && !checkfrozen) {
 				frozen = true;
 			}
 		}
