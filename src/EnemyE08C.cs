@@ -579,7 +579,7 @@ public class EnemyE08C : MonoBehaviour
 			_controller.CollisionsOff ();
 			Vector3 EndValueDie1;
 			// The jump target is mirrored by the facing: EndValueDie.x is scaled by localScale.x,
-			// so with x = 2 and scale -1 the body lands 2 units to the right.
+			// so with x = 2 and scale -1 the body lands 2 units to the left.
 			EndValueDie1 = new Vector3 (transform.position.x + transform.localScale.x * EndValueDie.x,
 				transform.position.y + EndValueDie.y, 0);		
 			// A new jump starts only when none is playing, so calls each frame do not restart the
