@@ -68,7 +68,7 @@ public class EnemyE08C : MonoBehaviour
 			}
 			// Having a parent means something is holding the frozen block; the ground is dropped
 			// and walking checks are disabled, and checkParent stops the hang-in-place step from
-			// coming back.
+			// coming back until the thaw.
 			if (gameObject.transform.parent != null) {
 				ground.SetActive (false);
 				checkParent = true;
@@ -230,6 +230,7 @@ public class EnemyE08C : MonoBehaviour
 		gameObject.transform.SetParent (null);
 		checkIdle = false;
 		checkAttack = false;
+		checkParent = false;
 	}
 
 	IEnumerator WaitForAttack()
@@ -578,7 +579,7 @@ public class EnemyE08C : MonoBehaviour
 			_controller.CollisionsOff ();
 			Vector3 EndValueDie1;
 			// The jump target is mirrored by the facing: EndValueDie.x is scaled by localScale.x,
-			// so with x = 2 and scale -1 the body lands 2 units to the right.
+			// so with x = 2 and scale -1 the body lands 2 units to the left.
 			EndValueDie1 = new Vector3 (transform.position.x + transform.localScale.x * EndValueDie.x,
 				transform.position.y + EndValueDie.y, 0);		
 			// A new jump starts only when none is playing, so calls each frame do not restart the

@@ -325,6 +325,7 @@ public class EnemyE10 : MonoBehaviour {
 		
 		stompable.setTeen(true);
 		checkIce=false;
+		checkParent=false;
     }
 	
 	public void Fire()
@@ -1005,6 +1006,7 @@ public class EnemyE10 : MonoBehaviour {
 		if(checkHoldDown && _controller.State.IsGrounded)
 		{
 			
+			checkaddtest=false;
 			FrozenHold=false;
 			EnemyState.Frozen=false;
 			EnemyState.Die1=true;
