@@ -135,7 +135,7 @@ public class EnemyE12 : MonoBehaviour
 
         // Frozen enemies move to layer 10 and show the ground object so they can be stood on. Once
         // the player has parented it (picked it up), checkParent latches and the ground stays
-        // hidden from then on.
+        // hidden until the thaw.
         if (EnemyState.Frozen)
         {
             gameObject.layer = 10;
@@ -660,6 +660,7 @@ public class EnemyE12 : MonoBehaviour
         EnemyState.Idle = true;
         DestroyObject(cloneIce);
         checkIce = false;
+        checkParent = false;
     }
 
     public void Ice()

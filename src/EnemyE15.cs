@@ -1102,6 +1102,7 @@ public class EnemyE15 : MonoBehaviour
 		{
 			if (_controller.State.IsGrounded)
 			{
+				checkaddtest = false;
 				FrozenHold = false;
 				EnemyState.Die1 = true;
 				EnemyState.Frozen = false;

@@ -184,6 +184,7 @@ public class EnemyE18 : MonoBehaviour {
 		EnemyState.Idle = true;
 		DestroyObject (cloneIce);
 		stompable.setTeen (true);
+		checkParent = false;
 	}
 	GameObject cloneIce;
 	public void Ice(){

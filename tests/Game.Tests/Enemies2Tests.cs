@@ -345,12 +345,16 @@ public class Enemies2Tests : SceneTest
         var e = Ready(kind);
         dynamic d = e;
         Hit(e, "Ice");
+        World.Step();
+        e.transform.SetParent(player.transform); // carried through the first freeze, let go at the thaw
         World.Run(6.5f);
         Assert.False(d.EnemyState.Frozen);
+        e.transform.SetParent(null);
         Hit(e, "Ice");
         World.Run(1f);
         Assert.True(d.EnemyState.Frozen);
         Assert.Single(e.GetComponentsInChildren<CubeIce>());
+        if (kind == "E18") Assert.True(((EnemyE18)e).ground.activeSelf);
     }
 
     [Theory]
