@@ -34,8 +34,8 @@ public class Snake : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Only the y scale comes from Scale. The check at line 94 auto-starts motion only when
-        // Scale is exactly 1.
+        // Only the y scale comes from Scale. The Scale check in Update auto-starts motion only
+        // when Scale is exactly 1.
         GetComponent<Transform>().localScale = new Vector3((float)1.0f,(float)Scale, (float)1.0f);
         // Keeps the configured speed, because VelocityY is later flipped to negative for the way
         // down.
@@ -52,8 +52,8 @@ public class Snake : MonoBehaviour
     void Update()
     {
         
-        // Marks the player as horizontally within 1 unit. Line 96 uses this to hold the snake at
-        // its start point.
+        // Marks the player as horizontally within 1 unit. The Scale check below uses this to hold
+        // the snake at its start point.
         if (Mathf.Abs(GetComponent<Transform>().position.x- Mainchar.transform.position.x)<=1)
         {
             check = true;
@@ -76,36 +76,42 @@ public class Snake : MonoBehaviour
         else GetComponent<BoxCollider2D>().enabled = false;
         if (Up)
         {
-            // Top of the path. Sleeping the body stops it at once, and VelocityDown reverses it 2
-            // seconds later.
+            // Top of the path. Sleeping the body stops it at once, and again each frame it waits
+            // there. The turn is queued once: VelocityDown reverses it 2 seconds later.
             if ((GetComponent<Transform>().position.y - posStart)>= Length)
             {
                 GetComponent<Rigidbody2D>().Sleep();
-                Sleep = true;
+                if (!StartDown)
+                {
+                    Sleep = true;
 
-                StartDown = true;
-                StartUp = false;
-                Up = false;
-                // VelocityDown runs 2 seconds after this. WaitForSleep clears Sleep after 1
-                // second, so the catch-up at lines 114 to 127 stays blocked for the first second.
-                Invoke("VelocityDown", 2f);
-                StartCoroutine("WaitForSleep");
+                    StartDown = true;
+                    StartUp = false;
+                    Up = false;
+                    // VelocityDown runs 2 seconds after this. WaitForSleep clears Sleep after 1
+                    // second, so the speed catch-up below stays blocked for the first second.
+                    Invoke("VelocityDown", 2f);
+                    StartCoroutine("WaitForSleep");
+                }
             }
         }
         if (!Up)
         {
             // The snake is back at or below its start point. It pauses, then VelocityUp sends it
-            // up again after 2 seconds.
+            // up again after 2 seconds, queued once as at the top.
             if ((posStart-GetComponent<Transform>().position.y) >= 0)
             {
                 GetComponent<Rigidbody2D>().Sleep();
-                Sleep = true;
+                if (!StartUp)
+                {
+                    Sleep = true;
 
-                StartUp = true;
-                StartDown = false;
-                Up = true;
-                Invoke("VelocityUp", 2f);
-                StartCoroutine("WaitForSleep");
+                    StartUp = true;
+                    StartDown = false;
+                    Up = true;
+                    Invoke("VelocityUp", 2f);
+                    StartCoroutine("WaitForSleep");
+                }
             }
         }
 

@@ -84,31 +84,38 @@ public class SnakeFire: MonoBehaviour {
 
 		if(Up == true)
 		{
-			// At the top the body is stopped, the reverse move is queued for 2 s, and Sleep is
-			// lifted after 1 s.
+			// At the top the body is stopped, again each frame it waits there. The reverse move is
+			// queued once, for 2 s, and Sleep is lifted after 1 s.
 			if(transform.GetComponent<Transform>().position.y-positionSnakeStart>= Length)
 			{
 				GetComponent<Rigidbody2D>().Sleep();
-				Sleep = true;
-				StartDown = true;
-				StartUp = false;
-				Up = false;
-				Invoke("VelocityDown",2f);
-				StartCoroutine("WaitForSleep");
+				if(StartDown == false)
+				{
+					Sleep = true;
+					StartDown = true;
+					StartUp = false;
+					Up = false;
+					Invoke("VelocityDown",2f);
+					StartCoroutine("WaitForSleep");
+				}
 			}
 		}
 		if(Up == false)
 		{
-			// The bottom is reached at or below the base height, with no margin.
+			// The bottom is reached at or below the base height, with no margin. As at the top, the
+			// turn is queued once.
 			if(positionSnakeStart - transform.GetComponent<Transform>().position.y >= 0)
 			{
 				GetComponent<Rigidbody2D>().Sleep();
-				Sleep = true;
-				StartUp = true;
-				StartDown = false;
-				Up = true;
-				Invoke("VelocityUp",2f);
-				StartCoroutine("WaitForSleep");
+				if(StartUp == false)
+				{
+					Sleep = true;
+					StartUp = true;
+					StartDown = false;
+					Up = true;
+					Invoke("VelocityUp",2f);
+					StartCoroutine("WaitForSleep");
+				}
 			}
 		}
 

@@ -110,20 +110,24 @@ public class SnakeFireLeft : MonoBehaviour
         {
             gameObject.layer = LayerMask.NameToLayer("Enemy");
         }
-        // At the far end the snake turns around. The body is put to sleep, Sleep blocks the speed
-        // restatement below for 1 s, and VelocityRight flips VelocityX after 2 s. Left is cleared
-        // only for the rest of this frame, because the next frame derives it from VelocityX again.
+        // At the far end the snake turns around. The body is put to sleep each frame it waits
+        // there, and the turn is queued once: Sleep blocks the speed restatement below for 1 s,
+        // and VelocityRight flips VelocityX after 2 s. Left is cleared only for the rest of this
+        // frame, because the next frame derives it from VelocityX again.
         if (Left)
         {
             if (GetComponent<Transform>().position.x - positionSnakeStart >= Length)
             {
                 GetComponent<Rigidbody2D>().Sleep();
-                Sleep = true;
-                StartRight = true;
-                StartLeft = false;
-                Left = false;
-                Invoke("VelocityRight", 2);
-                StartCoroutine("WaitForSleep");
+                if (!StartRight)
+                {
+                    Sleep = true;
+                    StartRight = true;
+                    StartLeft = false;
+                    Left = false;
+                    Invoke("VelocityRight", 2);
+                    StartCoroutine("WaitForSleep");
+                }
             }
         }
         // The same turnaround happens at the start point, this time scheduling VelocityLeft.
@@ -132,12 +136,15 @@ public class SnakeFireLeft : MonoBehaviour
             if (positionSnakeStart - GetComponent<Transform>().position.x >= 0)
             {
                 GetComponent<Rigidbody2D>().Sleep();
-                Sleep = true;
-                StartLeft = true;
-                StartRight = false;
-                Left = true;
-                Invoke("VelocityLeft", 2);
-                StartCoroutine("WaitForSleep");
+                if (!StartLeft)
+                {
+                    Sleep = true;
+                    StartLeft = true;
+                    StartRight = false;
+                    Left = true;
+                    Invoke("VelocityLeft", 2);
+                    StartCoroutine("WaitForSleep");
+                }
             }
 
         }

@@ -63,26 +63,30 @@ public class SnakeLeft : MonoBehaviour {
 			// reversed two seconds later by VelocityRight.
 			if (TF1.x - posStart >= Length) {
 				GetComponent<Rigidbody2D> ().Sleep ();
-				Sleep = true;
-				StartRight = true;
-				StartLeft = false;
-				Left = false;
-				// Invoke and the coroutine start every frame the snake sits past the end, so
-				// several reversals can be queued before it moves back inside the range.
-				Invoke ("VelocityRight", 2);
-				StartCoroutine ("WaitForSleep");
+				// The Sleep above holds the snake each frame it sits past the end; the turn, its
+				// Invoke and the coroutine start only on the first.
+				if (!StartRight) {
+					Sleep = true;
+					StartRight = true;
+					StartLeft = false;
+					Left = false;
+					Invoke ("VelocityRight", 2);
+					StartCoroutine ("WaitForSleep");
+				}
 			}
 		}
 		if (!Left) {
 			// Turning point on the start side: any x at or below posStart.
 			if (posStart - GetComponent<Transform>().position.x >= 0) {
 				GetComponent<Rigidbody2D> ().Sleep ();
-				Sleep = true;
-				StartLeft = true;
-				StartRight = false;
-				Left = true;
-				Invoke ("VelocityLeft", 2);
-				StartCoroutine ("WaitForSleep");
+				if (!StartLeft) {
+					Sleep = true;
+					StartLeft = true;
+					StartRight = false;
+					Left = true;
+					Invoke ("VelocityLeft", 2);
+					StartCoroutine ("WaitForSleep");
+				}
 			}
 		}
 		if (Left) {
