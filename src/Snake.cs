@@ -466,11 +466,15 @@ public class Snake : MonoBehaviour
         this.enabled = true;
         GetComponent<tk2dSpriteAnimator>().enabled = true;
         GetComponent<tk2dSprite>().enabled = true;
-        startSnake = true;
+        // A frozen snake stays still; WaitForFrozen restarts it.
+        if (!checkIce)
+        {
+            startSnake = true;
+        }
     }
     /// <summary>
     /// Off screen, Update stops, the sprite and animation are hidden, and the body is put to sleep.
-    /// The snake resumes from where it stopped once it is visible again.
+    /// The snake resumes from where it stopped once it is visible again and not frozen.
     /// </summary>
     public void OnBecameInvisible()
     {

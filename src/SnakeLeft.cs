@@ -367,12 +367,15 @@ public class SnakeLeft : MonoBehaviour {
 		enabled = true;
 		GetComponent<tk2dSpriteAnimator> ().enabled = true;
 		GetComponent<tk2dSprite> ().enabled = true;
-		startSnake = true;
+		// A frozen snake stays still; the thaw restarts it.
+		if (!checkIce) {
+			startSnake = true;
+		}
 	}
 
 	/// <summary>
 	/// Offscreen snakes stop updating, drawing and moving; OnBecameVisible restores all of it and
-	/// restarts the patrol.
+	/// restarts the patrol, unless the snake is frozen.
 	/// </summary>
 	public void OnBecameInvisible () {
 		enabled = false;

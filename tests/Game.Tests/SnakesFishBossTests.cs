@@ -171,6 +171,25 @@ public class SnakesFishBossTests : SceneTest
         Assert.NotEqual(at, Pos(s));
     }
 
+    [Fact]
+    public void FrozenSnakeLeftStaysInItsCubeWhenItLeavesTheViewAndComesBack()
+    {
+        Player(20);
+        var cam = Obj("camera", 0, 0, "MainCamera");
+        Add<Camera>(cam);
+        var s = Snake("SnakeLeft", 2, 2);
+        Add<MeshRenderer>(s.gameObject);
+        Run(0.5f);
+        Ice(s);
+        Step();
+        var at = Pos(s);
+        cam.transform.position = new Vector3(40, 0, 0);
+        Step();
+        cam.transform.position = Vector3.zero;
+        Run(1f);
+        Assert.Equal(at, Pos(s));
+    }
+
     static GameObject Fireball()
     {
         var f = Body("fire", 0, 0, "Untagged", 0.3f, 0.3f);
