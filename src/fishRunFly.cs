@@ -91,8 +91,9 @@ public class FishRunFly : MonoBehaviour {
             Invoke("FishJump", 0.1f);
             startJump = false;
         }
-        // Falling just below start height ends the jump and begins the climb back up.
-        if (transform.position.y <= startPositionY - 0.1f) {
+        // Falling just below start height ends the jump and begins the climb back up. A fish in
+        // ice or dying stays put or falls, and after a thaw ReturnIdle alone brings it back up.
+        if (transform.position.y <= startPositionY - 0.1f && !FishCubeIce && !Die && !startReturnIdle) {
             fishSwingUp = true;
             checkFishJump = false;
 
@@ -211,7 +212,9 @@ public class FishRunFly : MonoBehaviour {
     public void ReturnIdle() {
         animator.Play("Idle");
         GetComponent<BoxCollider2D>().enabled = true;
-        if (transform.position.y <= startPositionY) {
+        // Lifts a fish that thawed above the start and dropped below it; one that thawed below
+        // climbs in the second branch only, at its one speed.
+        if (transform.position.y <= startPositionY && positionFrozenY >= startPositionY) {
             Vector2 speedReturnIdle = new Vector2(speedUpDownAfterFrozen.x, Mathf.Abs(speedUpDownAfterFrozen.y));
             transform.Translate(speedReturnIdle * Time.deltaTime);
         }

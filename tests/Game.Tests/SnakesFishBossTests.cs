@@ -584,6 +584,24 @@ public class SnakesFishBossTests : SceneTest
         Assert.True(Mathf.Abs(Pos(f).x - at.x) > 0.2f);
     }
 
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void RunningFishIcedOrKilledOnItsClimbBackStaysInIceOrFalls(bool iced)
+    {
+        var p = Player(1.2f, -3, 40);
+        var f = RunningFish();
+        Run(1f);
+        p.transform.position = new Vector3(10, -3, 0);
+        Run(0.3f); // t 1.3: landed under its start, climbing back
+        if (iced) Ice(f);
+        else { Killer("Kill", Pos(f)); Step(); }
+        var at = Pos(f);
+        Run(0.5f);
+        if (iced) Assert.Equal(at, Pos(f));
+        else Assert.True(Pos(f).y < at.y - 0.5f);
+    }
+
     // ---- D8: boss 2 ----
 
     class Arena { public BO2Gun gun; public BO2Gear gear; public BO2Platform left, right; }
