@@ -49,6 +49,10 @@ public class projectileSnake : MonoBehaviour {
 			animator.Play ("FireDie");
 			GetComponent<Rigidbody2D> ().velocity = new Vector3 (0, 0, 0);
 			Destroy (gameObject, 1);
+			// Stopped as on a ray hit: no longer live, and the ray stop does not run after it.
+			checkGround = true;
+			gameObject.layer = LayerMask.NameToLayer ("Default");
+			gameObject.tag = "Untagged";
 		}
 	}
 }
