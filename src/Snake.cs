@@ -184,6 +184,8 @@ public class Snake : MonoBehaviour
     /// </summary>
     void OnTriggerEnter2D(Collider2D collider)
     {
+        // A snake already dying spawns no second effect in the 0.1 seconds before it goes.
+        if (snakeDie) return;
         if (collider.tag == "KillAll")
         {
             Instantiate(SnakeDie, GetComponent<Transform>().position, Quaternion.identity);

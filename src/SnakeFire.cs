@@ -401,7 +401,8 @@ public class SnakeFire: MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collider)
 	{
 		// Every kill path spawns the death effect, destroys the snake after 0.1 s and sets
-		// snakeDie.
+		// snakeDie, after which later triggers are ignored.
+		if(snakeDie == true) return;
 		if(collider.tag == "KillAll")
 		{
 			Instantiate(SnakeDie, GetComponent<Transform>().position, Quaternion.identity);

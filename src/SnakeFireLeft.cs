@@ -48,9 +48,10 @@ public class SnakeFireLeft : MonoBehaviour
         // This adds to any rotation the object already has in the scene rather than replacing it.
         GetComponent<Transform>().Rotate(0, 0, Rotate);
         // Reading the angle back means Rotate holds the combined rotation, normalised to 0–360 and
-        // cut to a whole number. For example, an object at 0 with Rotate set to -90 ends up as
-        // 270. Every 90 and 270 check below compares against this value.
-        Rotate = (int)GetComponent<Transform>().localRotation.eulerAngles.z;
+        // rounded to a whole number, so 89.99998 reads as 90. For example, an object at 0 with
+        // Rotate set to -90 ends up as 270. Every 90 and 270 check below compares against this
+        // value.
+        Rotate = (int)(GetComponent<Transform>().localRotation.eulerAngles.z + 0.5f);
         GetComponent<Transform>().localScale = new Vector3(1, Scale, 1);
         startVelocity = VelocityX;
         positionSnakeStart = transform.position.x;
@@ -509,7 +510,8 @@ public class SnakeFireLeft : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D collider)
     {
-
+        // A snake already dying spawns no second death effect in the 0.1 s before it goes.
+        if (snakeDie) return;
         if (collider.tag == "KillAll")
         {
             // The death effect is turned against Rotate. Destroy is delayed 0.1 s, and setting

@@ -145,6 +145,8 @@ public class SnakeLeft : MonoBehaviour {
 		}
 	}
 	void OnTriggerEnter2D (Collider2D collider) {
+		// A snake already dying spawns no second SnakeDie in the 0.1 s before it goes.
+		if (snakeDie) return;
 		if (collider.tag == "KillAll") {
 			// Death always spawns SnakeDie and destroys this object after 0.1 s; snakeDie stops
 			// Update from overriding the death with the walk or frozen animation.
