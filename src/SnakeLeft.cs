@@ -63,26 +63,30 @@ public class SnakeLeft : MonoBehaviour {
 			// reversed two seconds later by VelocityRight.
 			if (TF1.x - posStart >= Length) {
 				GetComponent<Rigidbody2D> ().Sleep ();
-				Sleep = true;
-				StartRight = true;
-				StartLeft = false;
-				Left = false;
-				// Invoke and the coroutine start every frame the snake sits past the end, so
-				// several reversals can be queued before it moves back inside the range.
-				Invoke ("VelocityRight", 2);
-				StartCoroutine ("WaitForSleep");
+				// The Sleep above holds the snake each frame it sits past the end; the turn, its
+				// Invoke and the coroutine start only on the first.
+				if (!StartRight) {
+					Sleep = true;
+					StartRight = true;
+					StartLeft = false;
+					Left = false;
+					Invoke ("VelocityRight", 2);
+					StartCoroutine ("WaitForSleep");
+				}
 			}
 		}
 		if (!Left) {
 			// Turning point on the start side: any x at or below posStart.
 			if (posStart - GetComponent<Transform>().position.x >= 0) {
 				GetComponent<Rigidbody2D> ().Sleep ();
-				Sleep = true;
-				StartLeft = true;
-				StartRight = false;
-				Left = true;
-				Invoke ("VelocityLeft", 2);
-				StartCoroutine ("WaitForSleep");
+				if (!StartLeft) {
+					Sleep = true;
+					StartLeft = true;
+					StartRight = false;
+					Left = true;
+					Invoke ("VelocityLeft", 2);
+					StartCoroutine ("WaitForSleep");
+				}
 			}
 		}
 		if (Left) {
@@ -141,6 +145,8 @@ public class SnakeLeft : MonoBehaviour {
 		}
 	}
 	void OnTriggerEnter2D (Collider2D collider) {
+		// A snake already dying spawns no second SnakeDie in the 0.1 s before it goes.
+		if (snakeDie) return;
 		if (collider.tag == "KillAll") {
 			// Death always spawns SnakeDie and destroys this object after 0.1 s; snakeDie stops
 			// Update from overriding the death with the walk or frozen animation.
@@ -363,12 +369,15 @@ public class SnakeLeft : MonoBehaviour {
 		enabled = true;
 		GetComponent<tk2dSpriteAnimator> ().enabled = true;
 		GetComponent<tk2dSprite> ().enabled = true;
-		startSnake = true;
+		// A frozen snake stays still; the thaw restarts it.
+		if (!checkIce) {
+			startSnake = true;
+		}
 	}
 
 	/// <summary>
 	/// Offscreen snakes stop updating, drawing and moving; OnBecameVisible restores all of it and
-	/// restarts the patrol.
+	/// restarts the patrol, unless the snake is frozen.
 	/// </summary>
 	public void OnBecameInvisible () {
 		enabled = false;

@@ -171,6 +171,25 @@ public class SnakesFishBossTests : SceneTest
         Assert.NotEqual(at, Pos(s));
     }
 
+    [Fact]
+    public void FrozenSnakeLeftStaysInItsCubeWhenItLeavesTheViewAndComesBack()
+    {
+        Player(20);
+        var cam = Obj("camera", 0, 0, "MainCamera");
+        Add<Camera>(cam);
+        var s = Snake("SnakeLeft", 2, 2);
+        Add<MeshRenderer>(s.gameObject);
+        Run(0.5f);
+        Ice(s);
+        Step();
+        var at = Pos(s);
+        cam.transform.position = new Vector3(40, 0, 0);
+        Step();
+        cam.transform.position = Vector3.zero;
+        Run(1f);
+        Assert.Equal(at, Pos(s));
+    }
+
     static GameObject Fireball()
     {
         var f = Body("fire", 0, 0, "Untagged", 0.3f, 0.3f);
@@ -573,6 +592,24 @@ public class SnakesFishBossTests : SceneTest
         Assert.Equal("Idle", Clip(f));
         Assert.True(f.GetComponent<BoxCollider2D>().enabled);
         Assert.True(Mathf.Abs(Pos(f).x - at.x) > 0.2f);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void RunningFishIcedOrKilledOnItsClimbBackStaysInIceOrFalls(bool iced)
+    {
+        var p = Player(1.2f, -3, 40);
+        var f = RunningFish();
+        Run(1f);
+        p.transform.position = new Vector3(10, -3, 0);
+        Run(0.3f); // t 1.3: landed under its start, climbing back
+        if (iced) Ice(f);
+        else { Killer("Kill", Pos(f)); Step(); }
+        var at = Pos(f);
+        Run(0.5f);
+        if (iced) Assert.Equal(at, Pos(f));
+        else Assert.True(Pos(f).y < at.y - 0.5f);
     }
 
     // ---- D8: boss 2 ----
