@@ -176,7 +176,7 @@ public class LevelPartsTests : SceneTest
     }
 
     [Fact]
-    public void CameraSwitchPipeToASideExitGivesGravityBack()
+    public void CameraSwitchPipeToASideExitGivesGravityBackAndTakesThePlayerInAgain()
     {
         var (mc, pipeIn, _) = Pipes("Right");
         Solid(20, -2, 10);
@@ -194,22 +194,8 @@ public class LevelPartsTests : SceneTest
         World.Run(1.5f);
         Assert.True(mc._controller.State.IsGrounded);
         Assert.Equal(y, mc.transform.position.y, 2);
-    }
-
-    [Fact]
-    public void CameraSwitchPipeTakesThePlayerInAgainOnTheWayBack()
-    {
-        var (mc, pipeIn, _) = Pipes("Right");
-        Solid(20, -2, 10);
-        var t = pipeIn.GetComponent<TelePortIn>();
-        t.CameraDownOut = true; t.Camera1 = Obj("camera1"); t.Camera2 = Obj("camera2");
-        World.Step();
-        Input.SetAxis("Vertical", -1);
-        World.Run(2.5f);
-        Input.SetAxis("Vertical", 0);
-        World.Run(1f);
-        Assert.False(mc.NeverDie);
-        mc.transform.position = new Vector3(0, 1, 0); // back on the pipe
+        Input.SetButton("Jump", false);
+        mc.transform.position = new Vector3(0, 1, 0); // back on the pipe, it takes the player in again
         World.Step();
         Input.SetAxis("Vertical", -1);
         World.Step();
