@@ -163,9 +163,9 @@ public class CameraTank : MonoBehaviour
     /// <summary>
     /// z is forced to -10 so the camera stays in front of the 2D scene.
     /// </summary>
-    public void SetPositionCameraTank(Vector3 x)
+    public void SetPositionCameraTank(Vector3 position)
     {
-        transform.position = new Vector3(x.x, x.y, -10);
+        transform.position = new Vector3(position.x, position.y, -10);
     }
 
 }

@@ -18,14 +18,14 @@ public class UIManager : MonoBehaviour
         Instance = this;
     }
 
-    public void SetActiveUIBlackImage(bool x)
+    public void SetActiveUIBlackImage(bool active)
     {
-        BlackImage.SetActive(x);
+        BlackImage.SetActive(active);
     }
 
-    public void SetActiveUITutorial(bool x)
+    public void SetActiveUITutorial(bool active)
     {
-        UITutorial.SetActive(x);
+        UITutorial.SetActive(active);
     }
 
     public void SetSpriteTutorial(int number)

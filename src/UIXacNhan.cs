@@ -33,14 +33,14 @@ public class UIXacNhan : MonoBehaviour
         ButtonOK.SetActive(false);
         ButtonKO.SetActive(false);
 	}
-    public void SetActiveUIXacNhan(bool x)
+    public void SetActiveUIXacNhan(bool active)
     {
-        textBuy.GetComponent<Text>().enabled = x;
-        imageBoard.GetComponent<Image>().enabled = x;
-        imageTitle.GetComponent<Image>().enabled = x;
-        imageWhite.GetComponent<Image>().enabled = x;
-        ButtonOK.SetActive(x);
-        ButtonKO.SetActive(x);
+        textBuy.GetComponent<Text>().enabled = active;
+        imageBoard.GetComponent<Image>().enabled = active;
+        imageTitle.GetComponent<Image>().enabled = active;
+        imageWhite.GetComponent<Image>().enabled = active;
+        ButtonOK.SetActive(active);
+        ButtonKO.SetActive(active);
     }
 	/// <summary>
 	/// Only the first set flag is served, so if several are set the lower-numbered one wins and the

@@ -51,8 +51,8 @@ public class UiDiamondIcon : MonoBehaviour {
         // After this, DiamondEmty is a destroyed object, which the else branch in Update skips.
         Destroy(DiamondEmty);
     }
-    public void SetDiamond(bool x)
+    public void SetDiamond(bool full)
     {
-        state = x;
+        state = full;
     }
 }
