@@ -9,7 +9,7 @@ public class UiDiamondIcon : MonoBehaviour {
     public Image DiamondEmty;
     public Image DiamondFull;
     public bool state;
-    private bool check;
+    private bool swapStarted;
     private float i;
 
 	// Use this for initialization
@@ -25,10 +25,10 @@ public class UiDiamondIcon : MonoBehaviour {
     {
         if (state)
         {
-            // The check latch makes the animate-then-swap sequence start only once per component.
-            if (!check)
+            // The swapStarted latch makes the animate-then-swap sequence start only once per component.
+            if (!swapStarted)
             {
-                check = true;
+                swapStarted = true;
                 if (DiamondEmty != null)
                 {
                     DiamondEmty.GetComponent<Image>().enabled = true;
