@@ -12,8 +12,8 @@ public class PersistentSingleton<T> : MonoBehaviour where T : Component
             T instance = FindObjectOfType<T>();
             if (instance == null)
             {
-                GameObject obj = new GameObject(typeof(T).Name);
-                instance = obj.AddComponent(typeof(T)) as T;
+                GameObject singletonObject = new GameObject(typeof(T).Name);
+                instance = singletonObject.AddComponent(typeof(T)) as T;
             }
             return instance;
         }
