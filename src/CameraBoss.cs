@@ -101,10 +101,7 @@ public class CameraBoss : MonoBehaviour
             _shakeDuration -= _shakeDecay * Time.deltaTime;
             newCameraPosition += shakeOffset;
 
-            float clampedX = newCameraPosition.x;
-            float clampedY = newCameraPosition.y;
-            float z = newCameraPosition.z;
-            this.transform.position = new Vector3(clampedX, clampedY, z);
+            this.transform.position = newCameraPosition;
         }
         else
         {
