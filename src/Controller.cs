@@ -86,14 +86,14 @@ public class Controller : MonoBehaviour
     static float Cast(BoxCollider2D box, Vector2 dir, float move, int mask, out Collider2D hit)
     {
         Bounds b = box.bounds;
-        bool x = dir.x != 0;
-        float half = x ? b.extents.x : b.extents.y, spread = (x ? b.extents.y : b.extents.x) - Skin;
+        bool horizontal = dir.x != 0;
+        float half = horizontal ? b.extents.x : b.extents.y, spread = (horizontal ? b.extents.y : b.extents.x) - Skin;
         float reach = half + move + Skin;
         hit = null;
         for (int i = 0; i < Rays; i++)
         {
             float o = Mathf.Lerp(-spread, spread, i / (Rays - 1f));
-            Vector2 origin = (Vector2)b.center + (x ? new Vector2(0, o) : new Vector2(o, 0));
+            Vector2 origin = (Vector2)b.center + (horizontal ? new Vector2(0, o) : new Vector2(o, 0));
             foreach (RaycastHit2D h in Physics2D.RaycastAll(origin, dir, reach, mask))
                 if (h.distance > 0 && !h.collider.isTrigger && !h.transform.IsChildOf(box.transform))
                 {
