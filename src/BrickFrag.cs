@@ -59,7 +59,7 @@ void Update () {
 				PersistentSingleton<SoundsManager>.Instance.PlaySound (Sounds, transform.position);
 			}
 			
-			GameObject a = (GameObject)Instantiate (item [0]);
+			GameObject a = Instantiate (item [0]);
 			a.transform.position = new Vector3 (transform.GetComponent<Transform> ().position.x,
 				                   transform.GetComponent<Transform> ().position.y, 0);
 
@@ -73,7 +73,7 @@ void Update () {
 				myAnim0 = a.transform.DOJump (brickfragEndValue1, 9f, 1, 1.5f);
 				myAnim0Rotate = a.transform.DORotate (brickFragRotate1, 3f, RotateMode.FastBeyond360);
 			}
-			GameObject b = (GameObject)Instantiate (item [1]);
+			GameObject b = Instantiate (item [1]);
 			
 			b.transform.position = new Vector3 (transform.GetComponent<Transform> ().position.x,
 				transform.GetComponent<Transform> ().position.y, 0);
@@ -85,7 +85,7 @@ void Update () {
 			}
 			brickfragEndValue2 = new Vector3 (transform.position.x + 2.5f, positionYBrick - 15, 0);
 			brickFragRotate2 = new Vector3 (0, 0, -1440);
-			GameObject c = (GameObject)Instantiate (item [2]);
+			GameObject c = Instantiate (item [2]);
 			
 			c.transform.position = new Vector3 (transform.GetComponent<Transform> ().position.x,
 				transform.GetComponent<Transform> ().position.y, 0);
@@ -95,7 +95,7 @@ void Update () {
 				myAnim2Rotate = c.transform.DORotate (brickFragRotate2, 3f, RotateMode.FastBeyond360);
 			}
 
-			GameObject d = (GameObject)Instantiate (item [3]);
+			GameObject d = Instantiate (item [3]);
 			
             d.transform.position = new Vector3 (transform.GetComponent<Transform> ().position.x,
                                                    transform.GetComponent<Transform> ().position.y, 0);

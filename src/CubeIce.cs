@@ -41,7 +41,7 @@ public class CubeIce : MonoBehaviour {
     {
         Vector3 pos;
         pos = transform.position;
-        EffecCube = Instantiate(EffectCubeDestroy, pos, Quaternion.identity) as GameObject;
+        EffecCube = Instantiate(EffectCubeDestroy, pos, Quaternion.identity);
         // The 0.1 s delay lets the spawned effect appear before the block disappears.
         Destroy(gameObject, 0.1f);
     }
