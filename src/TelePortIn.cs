@@ -297,7 +297,7 @@ public class TelePortIn : MonoBehaviour {
     /// <summary>
     /// Five 0.5 second waits, 2.5 seconds in total, matching the Invoke delay on the other path.
     /// </summary>
-    public IEnumerator ConverCamera( GameObject obj1  , GameObject obj2)
+    public IEnumerator ConverCamera( GameObject oldCamera  , GameObject newCamera)
     {
         for (float timeWait = 2.5f; timeWait > 0f; timeWait -= 0.5f)
         {
@@ -319,16 +319,16 @@ public class TelePortIn : MonoBehaviour {
 
         // The old camera is deactivated before the new one is enabled and told to follow, so only
         // one camera renders.
-        obj1.SetActive (false);
-        obj2.SetActive (true);
+        oldCamera.SetActive (false);
+        newCamera.SetActive (true);
 
-        if ( obj2.GetComponent<CameraController> () != null )
+        if ( newCamera.GetComponent<CameraController> () != null )
         {
-            obj2.GetComponent<CameraController> ().FollowsPlayer = true ;
+            newCamera.GetComponent<CameraController> ().FollowsPlayer = true ;
         }
-        if ( obj2.GetComponent<CameraTank> () != null )
+        if ( newCamera.GetComponent<CameraTank> () != null )
         {
-            obj2.GetComponent<CameraTank> ().FollowsPlayer = true ;
+            newCamera.GetComponent<CameraTank> ().FollowsPlayer = true ;
         }
         if ( groundTank != null )
         {
@@ -336,7 +336,7 @@ public class TelePortIn : MonoBehaviour {
         }
         // When leaving a CameraTank camera, the background is told to look up its camera again via
         // FindCamera.
-        if(obj1.GetComponent<CameraTank>() != null && BackGround != null )
+        if(oldCamera.GetComponent<CameraTank>() != null && BackGround != null )
         {
             BackGround.GetComponent<FindCamera> ().FindCameraInChil ();
         }

@@ -112,7 +112,7 @@ public class TelePortOut : MonoBehaviour {
     /// Seven 0.5 second waits, 3.5 seconds in total, then teleports to GameObjOut and switches
     /// cameras as in TelePortIn.
     /// </summary>
-    public IEnumerator ConverCamera(GameObject obj1 , GameObject obj2)
+    public IEnumerator ConverCamera(GameObject oldCamera , GameObject newCamera)
     {
         for (float timeWait = 3.5f; timeWait > 0f; timeWait -= 0.5f)
         {
@@ -131,12 +131,12 @@ public class TelePortOut : MonoBehaviour {
             PersistentSingleton<GameManager>.Instance.Player.transform.position = new Vector3 (GameObjOut.transform.position.x , GameObjOut.transform.position.y - 0.4f , 0) ;
         }
 
-        obj1.SetActive (false);
-        obj2.SetActive (true);
+        oldCamera.SetActive (false);
+        newCamera.SetActive (true);
 
-        if ( obj2.GetComponent<CameraController> () != null )
+        if ( newCamera.GetComponent<CameraController> () != null )
         {
-            obj2.GetComponent<CameraController> ().FollowsPlayer = true ;
+            newCamera.GetComponent<CameraController> ().FollowsPlayer = true ;
         }
         checkTimeWait = false ;
         yield return null ;
