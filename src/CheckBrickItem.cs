@@ -20,8 +20,7 @@ public class CheckBrickItem : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D collider){
 		if (collider.tag == "Player" && check==false) {
-			GameObject a = collider.gameObject;
-			status = a.GetComponent<MainCharacter>().status;
+			status = collider.gameObject.GetComponent<MainCharacter>().status;
 			Vector3 Postem = new Vector3(startPos.x,startPos.y+1,startPos.z);
 			if(status==0){
 				Instantiate(Item[0],Postem,Quaternion.identity);

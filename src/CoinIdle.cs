@@ -39,9 +39,7 @@ public class CoinIdle : MonoBehaviour
                 // The text is set on the prefab before it is cloned, so the copy carries the
                 // value.
                 textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
-                Vector3 pos;
-                pos = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                Instantiate(textPoint, pos, Quaternion.identity);
+                Instantiate(textPoint, new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z), Quaternion.identity);
             }
             Destroy(gameObject, 0.5f);
 			

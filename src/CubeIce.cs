@@ -39,9 +39,7 @@ public class CubeIce : MonoBehaviour {
     }
     public void CubeDestroy()
     {
-        Vector3 pos;
-        pos = transform.position;
-        EffecCube = Instantiate(EffectCubeDestroy, pos, Quaternion.identity);
+        EffecCube = Instantiate(EffectCubeDestroy, transform.position, Quaternion.identity);
         // The 0.1 s delay lets the spawned effect appear before the block disappears.
         Destroy(gameObject, 0.1f);
     }
