@@ -32,10 +32,10 @@ public class VineTransfer : MonoBehaviour {
         Vector2 offset = new Vector2(0, Time.time * rate);
         // Fetched every frame so newly spawned segments scroll too.
         Vine = GetComponentsInChildren<Renderer>();
-        foreach (Component i in Vine)
+        foreach (Component segment in Vine)
         {
-            Renderer Vine1 = (Renderer)i;
-            Vine1.material.mainTextureOffset = offset;
+            Renderer segmentRenderer = (Renderer)segment;
+            segmentRenderer.material.mainTextureOffset = offset;
         }
         // Covers all segments at 2.4 per segment; with 3 segments the size is 7.2 and the offset
         // is 2.4.
