@@ -56,9 +56,9 @@ public class RoadManager : MonoBehaviour
             }
             i++;
         }
-        for (int i1 = 0; i1 < Points.Count; i1++)
+        for (int pointIndex = 0; pointIndex < Points.Count; pointIndex++)
         {
-            UnityEngine.Object.Destroy(Points[i1]);
+            UnityEngine.Object.Destroy(Points[pointIndex]);
         }
         CalcuateDistances();
         Points.Clear();
