@@ -22,7 +22,7 @@ public class BrickFrag : MonoBehaviour {
 	public bool checkBrickfragcollider;
 	public bool CheckE00;
 	
-	private int i;
+	private int jumpCalls;
 	private Sequence myAnim0,
 	                 myAnim1,
 	                 myAnim2,
@@ -51,9 +51,9 @@ void Update () {
 		
 	}
 	public void BrickFragJump(){
-		// i counts calls and only the first one acts, so overlapping triggers from several sensors
+		// jumpCalls counts calls and only the first one acts, so overlapping triggers from several sensors
 		// break the brick once.
-		if (i == 0) {
+		if (jumpCalls == 0) {
 			checkBrickfragcollider = true;
 			if (Sounds != null) {
 				PersistentSingleton<SoundsManager>.Instance.PlaySound (Sounds, transform.position);
@@ -112,7 +112,7 @@ void Update () {
 				Destroy (this.gameObject, 0.1f);
 			}
 		}
-		i++;
+		jumpCalls++;
 	}
 	 
 	void OnTriggerEnter2D(Collider2D collider) {
