@@ -8,7 +8,7 @@ public class cloudGreen : MonoBehaviour {
     public bool cloudDie;
     public int timeDestroy;
     public tk2dSpriteAnimator animator;
-    int i ;
+    int angryFrames ;
     // Use this for initialization
     void Start () {
         animator = GetComponent<tk2dSpriteAnimator>();
@@ -19,18 +19,18 @@ public class cloudGreen : MonoBehaviour {
 	    if(check == true && cloudDie == false)
         {
             animator.Play("CloudAngry");
-            // i counts frames, not seconds, so the lifetime depends on frame rate; 60 at 60 fps is
+            // angryFrames counts frames, not seconds, so the lifetime depends on frame rate; 60 at 60 fps is
             // one second.
-            i++;
+            angryFrames++;
         }
         if(check == false && cloudDie == false)
         {
             animator.Play("CloudGreen");
             // Leaving resets the count, so the player must stay for timeDestroy frames without
             // stepping off.
-            i = 0;
+            angryFrames = 0;
         }
-        if (check == true && i == timeDestroy)
+        if (check == true && angryFrames == timeDestroy)
         {
             cloudDie = true;
             animator.Play("CloudDie");
