@@ -95,8 +95,8 @@ public class Brick : MonoBehaviour {
         // The index is read only after the 0.1 s wait, so a hit in that gap may find the items
         // already given out by the one before it.
         if (CheckBrickDisable.x > item.Length - 1) yield break;
-        GameObject Item = Instantiate(item[CheckBrickDisable.x]);
-        Item.transform.position = new Vector3(GetComponent<Transform>().position.x, GetComponent<Transform>().position.y +0.2f, 0f);
+        GameObject newItem = Instantiate(item[CheckBrickDisable.x]);
+        newItem.transform.position = new Vector3(GetComponent<Transform>().position.x, GetComponent<Transform>().position.y +0.2f, 0f);
         CheckBrickDisable.x++;
     }
     public void InstantiateIem() {
@@ -106,8 +106,8 @@ public class Brick : MonoBehaviour {
             StartCoroutine("WaitForInstantiate");
         }
         else {
-            GameObject Item = Instantiate(item[CheckBrickDisable.x]);
-            Item.transform.position = new Vector3(GetComponent<Transform>().position.x, GetComponent<Transform>().position.y, 0f);
+            GameObject newItem = Instantiate(item[CheckBrickDisable.x]);
+            newItem.transform.position = new Vector3(GetComponent<Transform>().position.x, GetComponent<Transform>().position.y, 0f);
             CheckBrickDisable.x++;
         }
         

@@ -23,8 +23,8 @@ public class check_GoldBrick : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collider){
 		Debug.Log("va cham");
 		if (collider.tag.Contains("Player")  && x <= brick.item.Length-1) {
-			GameObject a = Instantiate (brick.item [x]);
-			a.transform.position = new Vector3 (this.GetComponent<Transform>().position.x, 
+			GameObject newItem = Instantiate (brick.item [x]);
+			newItem.transform.position = new Vector3 (this.GetComponent<Transform>().position.x, 
 				this.GetComponent<Transform>().position.y+1.7f, 0);
 			x++;
 		}
