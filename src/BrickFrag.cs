@@ -22,7 +22,7 @@ public class BrickFrag : MonoBehaviour {
 	public bool checkBrickfragcollider;
 	public bool CheckE00;
 	
-	private int i;
+	private int jumpCalls;
 	private Sequence myAnim0,
 	                 myAnim1,
 	                 myAnim2,
@@ -51,15 +51,15 @@ void Update () {
 		
 	}
 	public void BrickFragJump(){
-		// i counts calls and only the first one acts, so overlapping triggers from several sensors
+		// jumpCalls counts calls and only the first one acts, so overlapping triggers from several sensors
 		// break the brick once.
-		if (i == 0) {
+		if (jumpCalls == 0) {
 			checkBrickfragcollider = true;
 			if (Sounds != null) {
 				PersistentSingleton<SoundsManager>.Instance.PlaySound (Sounds, transform.position);
 			}
 			
-			GameObject a = (GameObject)Instantiate (item [0]);
+			GameObject a = Instantiate (item [0]);
 			a.transform.position = new Vector3 (transform.GetComponent<Transform> ().position.x,
 				                   transform.GetComponent<Transform> ().position.y, 0);
 
@@ -73,7 +73,7 @@ void Update () {
 				myAnim0 = a.transform.DOJump (brickfragEndValue1, 9f, 1, 1.5f);
 				myAnim0Rotate = a.transform.DORotate (brickFragRotate1, 3f, RotateMode.FastBeyond360);
 			}
-			GameObject b = (GameObject)Instantiate (item [1]);
+			GameObject b = Instantiate (item [1]);
 			
 			b.transform.position = new Vector3 (transform.GetComponent<Transform> ().position.x,
 				transform.GetComponent<Transform> ().position.y, 0);
@@ -85,7 +85,7 @@ void Update () {
 			}
 			brickfragEndValue2 = new Vector3 (transform.position.x + 2.5f, positionYBrick - 15, 0);
 			brickFragRotate2 = new Vector3 (0, 0, -1440);
-			GameObject c = (GameObject)Instantiate (item [2]);
+			GameObject c = Instantiate (item [2]);
 			
 			c.transform.position = new Vector3 (transform.GetComponent<Transform> ().position.x,
 				transform.GetComponent<Transform> ().position.y, 0);
@@ -95,7 +95,7 @@ void Update () {
 				myAnim2Rotate = c.transform.DORotate (brickFragRotate2, 3f, RotateMode.FastBeyond360);
 			}
 
-			GameObject d = (GameObject)Instantiate (item [3]);
+			GameObject d = Instantiate (item [3]);
 			
             d.transform.position = new Vector3 (transform.GetComponent<Transform> ().position.x,
                                                    transform.GetComponent<Transform> ().position.y, 0);
@@ -112,7 +112,7 @@ void Update () {
 				Destroy (this.gameObject, 0.1f);
 			}
 		}
-		i++;
+		jumpCalls++;
 	}
 	 
 	void OnTriggerEnter2D(Collider2D collider) {
