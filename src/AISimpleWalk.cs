@@ -127,9 +127,9 @@ public class AISimpleWalk : MonoBehaviour
     /// <summary>
     /// Enables or disables flipping when another enemy is detected
     /// </summary>
-    public void SetCheckFlipEnemy(bool x)
+    public void SetCheckFlipEnemy(bool check)
     {
-        checkFlipEnemy = x;
+        checkFlipEnemy = check;
     }
     /// <summary>
     /// if the object's controller is colliding aside, and the object is facing that way, flips this object
@@ -172,14 +172,14 @@ public class AISimpleWalk : MonoBehaviour
     /// </summary>
     private void CheckRanger()
     {
-        Vector2 _holeDetectionRayOrigin = new Vector2(transform.position.x, transform.position.y + 0.2f);
+        Vector2 rayOrigin = new Vector2(transform.position.x, transform.position.y + 0.2f);
 
         // Ground is tested first. Ground within RayLength hides any player behind it and clears
         // ranger.
-        rayCheckGround = CorgiRayCast(_holeDetectionRayOrigin, _direction, RayLength, 1 << LayerMask.NameToLayer("Ground"), true, Color.yellow);
+        rayCheckGround = CorgiRayCast(rayOrigin, _direction, RayLength, 1 << LayerMask.NameToLayer("Ground"), true, Color.yellow);
         if (!rayCheckGround)
         {
-            ray = CorgiRayCast(_holeDetectionRayOrigin, _direction, RayLength, 1 << LayerMask.NameToLayer("Player"), true, Color.black);
+            ray = CorgiRayCast(rayOrigin, _direction, RayLength, 1 << LayerMask.NameToLayer("Player"), true, Color.black);
             if (ray)
             {
                 ranger = true;
@@ -269,10 +269,10 @@ public class AISimpleWalk : MonoBehaviour
     /// <summary>
     /// Get Bool from Enemy Controller
     /// </summary>
-    /// <param name="com"></param>
-    public void SetCheckRangerMove(bool com)
+    /// <param name="check"></param>
+    public void SetCheckRangerMove(bool check)
     {
-        checkRangerMove = com;
+        checkRangerMove = check;
     }
     void OnTriggerEnter2D(Collider2D coll)
     {
