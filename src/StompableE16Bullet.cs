@@ -51,8 +51,8 @@ public class StompableE16Bullet : MonoBehaviour
         bool hitAbove = false;
         int rayindex=0;
         // first, we determine the bounds of the cast (the left and right extremities of our collider)
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.min.x+Offset, _boxCollider.bounds.max.y);
-        Vector2 boundsBottomRight = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
+        Vector2 boundsTopLeft = new Vector2(_boxCollider.bounds.min.x+Offset, _boxCollider.bounds.max.y);
+        Vector2 boundsTopRight = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
@@ -60,7 +60,7 @@ public class StompableE16Bullet : MonoBehaviour
             // Spreads the origins evenly. With 5 rays, t is 0, 0.25, 0.5, 0.75 and 1, so a
             // 1-unit-wide box with Offset 0.1 gets origins 0.2 apart. NumberOfRays must be at
             // least 2, or the divisor is zero.
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsTopLeft, boundsTopRight, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.up, RayLenght, PlayerMask, true, Color.black);
             if(rays[i])
                 {
@@ -108,13 +108,13 @@ public class StompableE16Bullet : MonoBehaviour
         bool hitAbove = false;
         int rayindex = 0;
         // first, we determine the bounds of the cast (the left and right extremities of our collider)
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
-        Vector2 boundsBottomRight = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
+        Vector2 boundsTopLeft = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
+        Vector2 boundsTopRight = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsTopLeft, boundsTopRight, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.up, RayLenght, PlayerMask, true, Color.black);
             if (rays[i])
             {
@@ -158,13 +158,13 @@ public class StompableE16Bullet : MonoBehaviour
         bool hitAbove = false;
         int rayindex = 0;
         // first, we determine the bounds of the cast (the left and right extremities of our collider)
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.min.x + 0.05f, _boxCollider.bounds.max.y);
-        Vector2 boundsBottomRight = new Vector2(_boxCollider.bounds.max.x - 0.05f, _boxCollider.bounds.max.y);
+        Vector2 boundsTopLeft = new Vector2(_boxCollider.bounds.min.x + 0.05f, _boxCollider.bounds.max.y);
+        Vector2 boundsTopRight = new Vector2(_boxCollider.bounds.max.x - 0.05f, _boxCollider.bounds.max.y);
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsTopLeft, boundsTopRight, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.up, RayLenght, PlayerMask, true, Color.black);
             if (rays[i])
             {
@@ -203,23 +203,23 @@ public class StompableE16Bullet : MonoBehaviour
     protected virtual void CastRaysRight()
     {
         float RayLenght = 0.2f;
-        bool hitright = false;
+        bool hitSide = false;
         int rayindex = 0;
         // The side rays run vertically along the right edge, inset 0.1 at top and bottom, and use
         // PlayerMask1 instead of PlayerMask.
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.min.y + 0.1f);
-        Vector2 boundsBottomRight = new Vector2( _boxCollider.bounds.max.x, _boxCollider.bounds.max.y - 0.1f);
+        Vector2 boundsBottom = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.min.y + 0.1f);
+        Vector2 boundsTop = new Vector2( _boxCollider.bounds.max.x, _boxCollider.bounds.max.y - 0.1f);
 
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
 
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottom, boundsTop, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.right, RayLenght, PlayerMask1, true, Color.black);
             if (rays[i])
             {
-                hitright = true;
+                hitSide = true;
                 rayindex = i;
                 break;
             }
@@ -227,7 +227,7 @@ public class StompableE16Bullet : MonoBehaviour
         // There is no cooldown here. Each frame of contact starts another timer, and the first
         // timer clears hitRight 0.3 s after first contact. If the touch continues, the next frame
         // sets it again.
-        if (hitright)
+        if (hitSide)
         {
             Controller c = rays[rayindex].collider.GetComponent<Controller>();
 
@@ -246,28 +246,28 @@ public class StompableE16Bullet : MonoBehaviour
     protected virtual void CastRaysLeft()
     {
         float RayLenght = 0.2f;
-        bool hitleft = false;
+        bool hitSide = false;
         int rayindex = 0;
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.min.y + 0.1f);
-        Vector2 boundsBottomRight = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.max.y - 0.1f);
+        Vector2 boundsBottom = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.min.y + 0.1f);
+        Vector2 boundsTop = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.max.y - 0.1f);
 
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
 
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottom, boundsTop, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.left, RayLenght, PlayerMask1, true, Color.black);
             if (rays[i])
             {
-                hitleft = true;
+                hitSide = true;
                 rayindex = i;
                 break;
             }
         }
         // This mirrors the right side: each frame of contact starts a new 0.3 s timer, and the
         // oldest timer clears the flag.
-        if (hitleft)
+        if (hitSide)
         {
             Controller c = rays[rayindex].collider.GetComponent<Controller>();
 

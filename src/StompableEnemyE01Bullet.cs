@@ -48,15 +48,15 @@ public class StompableEnemyE01Bullet : MonoBehaviour
         bool hitAbove = false;
         int rayindex=0;
         // first, we determine the bounds of the cast (the left and right extremities of our collider)
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.min.x+Offset, _boxCollider.bounds.max.y);
-        Vector2 boundsBottomRight = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
+        Vector2 boundsTopLeft = new Vector2(_boxCollider.bounds.min.x+Offset, _boxCollider.bounds.max.y);
+        Vector2 boundsTopRight = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
         {
             // With 5 rays, t steps by 0.25 from the left origin to the right one. NumberOfRays
             // must be at least 2, or the divisor is zero.
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsTopLeft, boundsTopRight, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.up, RayLenght, PlayerMask, true, Color.black);
             if(rays[i])
                 {
@@ -103,13 +103,13 @@ public class StompableEnemyE01Bullet : MonoBehaviour
         bool hitAbove = false;
         int rayindex = 0;
         // first, we determine the bounds of the cast (the left and right extremities of our collider)
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
-        Vector2 boundsBottomRight = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
+        Vector2 boundsTopLeft = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
+        Vector2 boundsTopRight = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsTopLeft, boundsTopRight, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.up, RayLenght, PlayerMask, true, Color.black);
             if (rays[i])
             {
@@ -154,13 +154,13 @@ public class StompableEnemyE01Bullet : MonoBehaviour
         bool hitAbove = false;
         int rayindex = 0;
         // first, we determine the bounds of the cast (the left and right extremities of our collider)
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.min.x + 0.05f, _boxCollider.bounds.max.y);
-        Vector2 boundsBottomRight = new Vector2(_boxCollider.bounds.max.x - 0.05f, _boxCollider.bounds.max.y);
+        Vector2 boundsTopLeft = new Vector2(_boxCollider.bounds.min.x + 0.05f, _boxCollider.bounds.max.y);
+        Vector2 boundsTopRight = new Vector2(_boxCollider.bounds.max.x - 0.05f, _boxCollider.bounds.max.y);
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsTopLeft, boundsTopRight, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.up, RayLenght, PlayerMask, true, Color.black);
             if (rays[i])
             {
@@ -199,30 +199,30 @@ public class StompableEnemyE01Bullet : MonoBehaviour
     protected virtual void CastRaysRight()
     {
         float RayLenght = 0.2f;
-        bool hitright = false;
+        bool hitSide = false;
         int rayindex = 0;
         // These rays are spread vertically along the right edge, 0.1 in from top and bottom, on
         // PlayerMask1.
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.min.y + 0.1f);
-        Vector2 boundsBottomRight = new Vector2( _boxCollider.bounds.max.x, _boxCollider.bounds.max.y - 0.1f);
+        Vector2 boundsBottom = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.min.y + 0.1f);
+        Vector2 boundsTop = new Vector2( _boxCollider.bounds.max.x, _boxCollider.bounds.max.y - 0.1f);
 
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
 
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottom, boundsTop, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.right, RayLenght, PlayerMask1, true, Color.black);
             if (rays[i])
             {
-                hitright = true;
+                hitSide = true;
                 rayindex = i;
                 break;
             }
         }
         // There is no cooldown. Steady contact starts a timer every frame, and the first timer
         // clears hitRight 0.3 s after first contact until the next frame sets it again.
-        if (hitright)
+        if (hitSide)
         {
             Controller c = rays[rayindex].collider.GetComponent<Controller>();
 
@@ -241,27 +241,27 @@ public class StompableEnemyE01Bullet : MonoBehaviour
     protected virtual void CastRaysLeft()
     {
         float RayLenght = 0.2f;
-        bool hitleft = false;
+        bool hitSide = false;
         int rayindex = 0;
-        Vector2 boundsBottomLeft = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.min.y + 0.1f);
-        Vector2 boundsBottomRight = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.max.y - 0.1f);
+        Vector2 boundsBottom = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.min.y + 0.1f);
+        Vector2 boundsTop = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.max.y - 0.1f);
 
         RaycastHit2D[] rays = new RaycastHit2D[NumberOfRays];
 
         // next, we cast a NumberOfRays rays between those bounds, and see if they hit something
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottomLeft, boundsBottomRight, (float)i / (float)(NumberOfRays - 1));
+            Vector2 rayOriginPoint = Vector2.Lerp(boundsBottom, boundsTop, (float)i / (float)(NumberOfRays - 1));
             rays[i] = CorgiRayCast(rayOriginPoint, Vector2.left, RayLenght, PlayerMask1, true, Color.black);
             if (rays[i])
             {
-                hitleft = true;
+                hitSide = true;
                 rayindex = i;
                 break;
             }
         }
         // Steady contact keeps restarting timers, and the oldest timer clears hitLeft after 0.3 s.
-        if (hitleft)
+        if (hitSide)
         {
             Controller c = rays[rayindex].collider.GetComponent<Controller>();
 
