@@ -72,23 +72,23 @@ public class Stompable : MonoBehaviour
 
         // With the default Offset of 0.1 and a collider 1 unit wide, rays start at x = min+0.1 and
         // run to max-0.1 in steps of 0.2 for five rays.
-        Vector2 rayOriginPoint = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
-        Vector2 rayOriginPoint1 = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
+        Vector2 startPoint = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
+        Vector2 endPoint = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
 
         // An array to store all the hits
-        RaycastHit2D[] raycastHit2D = new RaycastHit2D[NumberOfRays]; ;
+        RaycastHit2D[] hits = new RaycastHit2D[NumberOfRays]; ;
 
         //cast several rays above the character
         for (int i = 0; i < NumberOfRays; i++)
         {
             // Lerp fraction goes 0, 0.25, 0.5, 0.75, 1 for five rays, covering both ends of the
             // span.
-            Vector2 rayOriginPointLerp = Vector2.Lerp(rayOriginPoint, rayOriginPoint1, (float)i / ((float)NumberOfRays - 1));
+            Vector2 rayOriginPointLerp = Vector2.Lerp(startPoint, endPoint, (float)i / ((float)NumberOfRays - 1));
 
-            raycastHit2D[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
+            hits[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
 
             //if it's hit something, store its index and break out of the loop
-            if (raycastHit2D[i])
+            if (hits[i])
             {
                 detectedHit = true;
                 index = i;
@@ -108,7 +108,7 @@ public class Stompable : MonoBehaviour
 
                 StartCoroutine("WaitForCheck");
 
-                Controller controller = raycastHit2D[index].collider.GetComponent<Controller>();
+                Controller controller = hits[index].collider.GetComponent<Controller>();
                 if (controller != null && teen)
                 {
                     
@@ -157,21 +157,21 @@ public class Stompable : MonoBehaviour
         bool detectedHit = false;
         int index = 0;
 
-        Vector2 rayOriginPoint = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
-        Vector2 rayOriginPoint1 = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
+        Vector2 startPoint = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
+        Vector2 endPoint = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
 
         // An array to store all the hits
-        RaycastHit2D[] raycastHit2D = new RaycastHit2D[NumberOfRays]; ;
+        RaycastHit2D[] hits = new RaycastHit2D[NumberOfRays]; ;
 
         //cast several rays above the character
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPointLerp = Vector2.Lerp(rayOriginPoint, rayOriginPoint1, (float)i / ((float)NumberOfRays - 1));
+            Vector2 rayOriginPointLerp = Vector2.Lerp(startPoint, endPoint, (float)i / ((float)NumberOfRays - 1));
 
-            raycastHit2D[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
+            hits[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
 
             //if it's hit something, store its index and break out of the loop
-            if (raycastHit2D[i])
+            if (hits[i])
             {
                 detectedHit = true;
                 index = i;
@@ -189,7 +189,7 @@ public class Stompable : MonoBehaviour
 
                 StartCoroutine("WaitForCheckSleep");
 
-                Controller controller = raycastHit2D[index].collider.GetComponent<Controller>();
+                Controller controller = hits[index].collider.GetComponent<Controller>();
                 if (controller != null && teen)
                 {
                     
@@ -239,21 +239,21 @@ public class Stompable : MonoBehaviour
 
         // Narrower inset and shorter ray than the other top casts, so spinning enemies need a more
         // central landing.
-        Vector2 rayOriginPoint = new Vector2(_boxCollider.bounds.min.x + 0.05f, _boxCollider.bounds.max.y);
-        Vector2 rayOriginPoint1 = new Vector2(_boxCollider.bounds.max.x - 0.05f, _boxCollider.bounds.max.y);
+        Vector2 startPoint = new Vector2(_boxCollider.bounds.min.x + 0.05f, _boxCollider.bounds.max.y);
+        Vector2 endPoint = new Vector2(_boxCollider.bounds.max.x - 0.05f, _boxCollider.bounds.max.y);
 
         // An array to store all the hits
-        RaycastHit2D[] raycastHit2D = new RaycastHit2D[NumberOfRays]; ;
+        RaycastHit2D[] hits = new RaycastHit2D[NumberOfRays]; ;
 
         //cast several rays above the character
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPointLerp = Vector2.Lerp(rayOriginPoint, rayOriginPoint1, (float)i / ((float)NumberOfRays - 1));
+            Vector2 rayOriginPointLerp = Vector2.Lerp(startPoint, endPoint, (float)i / ((float)NumberOfRays - 1));
 
-            raycastHit2D[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
+            hits[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
 
             //if it's hit something, store its index and break out of the loop
-            if (raycastHit2D[i])
+            if (hits[i])
             {
                 detectedHit = true;
                 index = i;
@@ -269,7 +269,7 @@ public class Stompable : MonoBehaviour
 
                 StartCoroutine("WaitForCheckSpin");
 
-                Controller controller = raycastHit2D[index].collider.GetComponent<Controller>();
+                Controller controller = hits[index].collider.GetComponent<Controller>();
                 if (controller != null && teen)
                 {
                     
@@ -320,21 +320,21 @@ public class Stompable : MonoBehaviour
 
         // The 0.1 vertical inset keeps the side rays off the top and bottom edges, so a stomp or
         // the floor does not trigger them.
-        Vector2 rayOriginPoint = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.min.y + 0.1f);
-        Vector2 rayOriginPoint1 = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.max.y - 0.1f);
+        Vector2 startPoint = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.min.y + 0.1f);
+        Vector2 endPoint = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.max.y - 0.1f);
 
         // An array to store all the hits
-        RaycastHit2D[] raycastHit2D = new RaycastHit2D[NumberOfRays]; ;
+        RaycastHit2D[] hits = new RaycastHit2D[NumberOfRays]; ;
 
         //cast several rays to the right of the character
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPointLerp = Vector2.Lerp(rayOriginPoint, rayOriginPoint1, (float)i / ((float)NumberOfRays - 1));
+            Vector2 rayOriginPointLerp = Vector2.Lerp(startPoint, endPoint, (float)i / ((float)NumberOfRays - 1));
 
-            raycastHit2D[i] = CorgiRayCast(rayOriginPointLerp, Vector2.right, rayLength, PlayerMask1, true, Color.black);
+            hits[i] = CorgiRayCast(rayOriginPointLerp, Vector2.right, rayLength, PlayerMask1, true, Color.black);
 
             //if it's hit something, store its index and break out of the loop
-            if (raycastHit2D[i])
+            if (hits[i])
             {
                 detectedHit = true;
                 index = i;
@@ -344,7 +344,7 @@ public class Stompable : MonoBehaviour
 
         if (detectedHit)
         {
-            Controller controller = raycastHit2D[index].collider.GetComponent<Controller>();
+            Controller controller = hits[index].collider.GetComponent<Controller>();
             if (controller != null)
             {
                 hitRight = true;
@@ -371,21 +371,21 @@ public class Stompable : MonoBehaviour
         bool detectedHit = false;
         int index = 0;
 
-        Vector2 rayOriginPoint = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.min.y + 0.1f);
-        Vector2 rayOriginPoint1 = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.max.y - 0.1f);
+        Vector2 startPoint = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.min.y + 0.1f);
+        Vector2 endPoint = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.max.y - 0.1f);
 
         // An array to store all the hits
-        RaycastHit2D[] raycastHit2D = new RaycastHit2D[NumberOfRays]; ;
+        RaycastHit2D[] hits = new RaycastHit2D[NumberOfRays]; ;
 
         //cast several rays to the left of the character
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPointLerp = Vector2.Lerp(rayOriginPoint, rayOriginPoint1, (float)i / ((float)NumberOfRays - 1));
+            Vector2 rayOriginPointLerp = Vector2.Lerp(startPoint, endPoint, (float)i / ((float)NumberOfRays - 1));
 
-            raycastHit2D[i] = CorgiRayCast(rayOriginPointLerp, Vector2.left, rayLength, PlayerMask1, true, Color.black);
+            hits[i] = CorgiRayCast(rayOriginPointLerp, Vector2.left, rayLength, PlayerMask1, true, Color.black);
 
             //if it's hit something, store its index and break out of the loop
-            if (raycastHit2D[i])
+            if (hits[i])
             {
                 detectedHit = true;
                 index = i;
@@ -395,7 +395,7 @@ public class Stompable : MonoBehaviour
 
         if (detectedHit)
         {
-            Controller controller = raycastHit2D[index].collider.GetComponent<Controller>();
+            Controller controller = hits[index].collider.GetComponent<Controller>();
             if (controller != null)
             {
                 hitLeft = true;

@@ -49,22 +49,22 @@ public class Stompable2 : MonoBehaviour
         bool detectedHit = false;
         int index = 0;
 
-        Vector2 rayOriginPoint = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
-        Vector2 rayOriginPoint1 = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
+        Vector2 startPoint = new Vector2(_boxCollider.bounds.min.x + Offset, _boxCollider.bounds.max.y);
+        Vector2 endPoint = new Vector2(_boxCollider.bounds.max.x - Offset, _boxCollider.bounds.max.y);
 
         // An array to store all the hits
-        RaycastHit2D[] raycastHit2D = new RaycastHit2D[NumberOfRays]; ;
+        RaycastHit2D[] hits = new RaycastHit2D[NumberOfRays]; ;
 
         //cast several rays above the character
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPointLerp = Vector2.Lerp(rayOriginPoint, rayOriginPoint1, (float)i / ((float)NumberOfRays - 1));
+            Vector2 rayOriginPointLerp = Vector2.Lerp(startPoint, endPoint, (float)i / ((float)NumberOfRays - 1));
 
-            raycastHit2D[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
+            hits[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
 
             //if it's hit a living, falling player, store its index and break out of the loop
-            if (raycastHit2D[i] && !raycastHit2D[i].collider.gameObject.GetComponent<MainCharacter>().BehaviorState.IsDead
-                && raycastHit2D[i].collider.gameObject.GetComponent<Controller>().State.IsFalling)
+            if (hits[i] && !hits[i].collider.gameObject.GetComponent<MainCharacter>().BehaviorState.IsDead
+                && hits[i].collider.gameObject.GetComponent<Controller>().State.IsFalling)
             {
                 detectedHit = true;
                 index = i;
@@ -82,7 +82,7 @@ public class Stompable2 : MonoBehaviour
 
             StartCoroutine("WaitForCheck");
 
-            Controller controller = raycastHit2D[index].collider.GetComponent<Controller>();
+            Controller controller = hits[index].collider.GetComponent<Controller>();
             if (controller != null && teen)
             {
                 hit = true;

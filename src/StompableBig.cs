@@ -53,21 +53,21 @@ public class StompableBig : MonoBehaviour
 
         // Offset widens the top span outward here but insets the side spans vertically below, so
         // one value shapes both.
-        Vector2 rayOriginPoint = new Vector2(_boxCollider.bounds.min.x - Offset, _boxCollider.bounds.max.y);
-        Vector2 rayOriginPoint1 = new Vector2(_boxCollider.bounds.max.x + Offset, _boxCollider.bounds.max.y);
+        Vector2 startPoint = new Vector2(_boxCollider.bounds.min.x - Offset, _boxCollider.bounds.max.y);
+        Vector2 endPoint = new Vector2(_boxCollider.bounds.max.x + Offset, _boxCollider.bounds.max.y);
 
         // An array to store all the hits
-        RaycastHit2D[] raycastHit2D = new RaycastHit2D[NumberOfRays]; ;
+        RaycastHit2D[] hits = new RaycastHit2D[NumberOfRays]; ;
 
         //cast several rays above the character
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPointLerp = Vector2.Lerp(rayOriginPoint, rayOriginPoint1, (float)i / ((float)NumberOfRays - 1));
+            Vector2 rayOriginPointLerp = Vector2.Lerp(startPoint, endPoint, (float)i / ((float)NumberOfRays - 1));
 
-            raycastHit2D[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
+            hits[i] = CorgiRayCast(rayOriginPointLerp, Vector2.up, rayLength, PlayerMask, true, Color.black);
 
             //if it's hit something, store its index and break out of the loop
-            if (raycastHit2D[i])
+            if (hits[i])
             {
                 detectedHit = true;
                 index = i;
@@ -85,7 +85,7 @@ public class StompableBig : MonoBehaviour
 
             StartCoroutine("WaitForCheck");
 
-            Controller controller = raycastHit2D[index].collider.GetComponent<Controller>();
+            Controller controller = hits[index].collider.GetComponent<Controller>();
             if (controller != null && teen)
             {
                 hit = true;
@@ -122,21 +122,21 @@ public class StompableBig : MonoBehaviour
         bool detectedHit = false;
         int index = 0;
 
-        Vector2 rayOriginPoint = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.min.y + Offset);
-        Vector2 rayOriginPoint1 = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.max.y - Offset);
+        Vector2 startPoint = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.min.y + Offset);
+        Vector2 endPoint = new Vector2(_boxCollider.bounds.max.x, _boxCollider.bounds.max.y - Offset);
 
         // An array to store all the hits
-        RaycastHit2D[] raycastHit2D = new RaycastHit2D[NumberOfRays]; ;
+        RaycastHit2D[] hits = new RaycastHit2D[NumberOfRays]; ;
 
         //cast several rays to the right of the character
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPointLerp = Vector2.Lerp(rayOriginPoint, rayOriginPoint1, (float)i / ((float)NumberOfRays - 1));
+            Vector2 rayOriginPointLerp = Vector2.Lerp(startPoint, endPoint, (float)i / ((float)NumberOfRays - 1));
 
-            raycastHit2D[i] = CorgiRayCast(rayOriginPointLerp, Vector2.right, rayLength, PlayerMask1, true, Color.black);
+            hits[i] = CorgiRayCast(rayOriginPointLerp, Vector2.right, rayLength, PlayerMask1, true, Color.black);
 
             //if it's hit something, store its index and break out of the loop
-            if (raycastHit2D[i])
+            if (hits[i])
             {
                 detectedHit = true;
                 index = i;
@@ -146,7 +146,7 @@ public class StompableBig : MonoBehaviour
 
         if (detectedHit)
         {
-            Controller controller = raycastHit2D[index].collider.GetComponent<Controller>();
+            Controller controller = hits[index].collider.GetComponent<Controller>();
             // hitRight is suppressed during the stomp cooldown, so a landing player sliding off
             // the side does not also count as a side hit.
             if (controller != null && check)
@@ -173,21 +173,21 @@ public class StompableBig : MonoBehaviour
         bool detectedHit = false;
         int index = 0;
 
-        Vector2 rayOriginPoint = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.min.y + Offset);
-        Vector2 rayOriginPoint1 = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.max.y - Offset);
+        Vector2 startPoint = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.min.y + Offset);
+        Vector2 endPoint = new Vector2(_boxCollider.bounds.min.x, _boxCollider.bounds.max.y - Offset);
 
         // An array to store all the hits
-        RaycastHit2D[] raycastHit2D = new RaycastHit2D[NumberOfRays]; ;
+        RaycastHit2D[] hits = new RaycastHit2D[NumberOfRays]; ;
 
         //cast several rays to the left of the character
         for (int i = 0; i < NumberOfRays; i++)
         {
-            Vector2 rayOriginPointLerp = Vector2.Lerp(rayOriginPoint, rayOriginPoint1, (float)i / ((float)NumberOfRays - 1));
+            Vector2 rayOriginPointLerp = Vector2.Lerp(startPoint, endPoint, (float)i / ((float)NumberOfRays - 1));
 
-            raycastHit2D[i] = CorgiRayCast(rayOriginPointLerp, Vector2.left, rayLength, PlayerMask1, true, Color.black);
+            hits[i] = CorgiRayCast(rayOriginPointLerp, Vector2.left, rayLength, PlayerMask1, true, Color.black);
 
             //if it's hit something, store its index and break out of the loop
-            if (raycastHit2D[i])
+            if (hits[i])
             {
                 detectedHit = true;
                 index = i;
@@ -197,7 +197,7 @@ public class StompableBig : MonoBehaviour
 
         if (detectedHit)
         {
-            Controller controller = raycastHit2D[index].collider.GetComponent<Controller>();
+            Controller controller = hits[index].collider.GetComponent<Controller>();
             // hitLeft has no cooldown check, unlike CastRaysRight.
             if (controller != null)
             {
