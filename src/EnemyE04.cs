@@ -345,11 +345,11 @@ public class EnemyE04 : MonoBehaviour {
 
         // Direction points away from a blocked side and keeps its last value when no ray hits. The
         // right check runs second, so it wins when both sides hit.
-        if ((bool) rayCheckLeft1 || (bool) rayCheckLeft2) {
+        if (rayCheckLeft1 || rayCheckLeft2) {
             direction = 1;
         }
 
-        if ((bool) rayCheckRight1 || (bool) rayCheckRight2) {
+        if (rayCheckRight1 || rayCheckRight2) {
             direction = -1;
         }
     }

@@ -253,7 +253,7 @@ public class EnemyE08C : MonoBehaviour
 	{
 		Vector3 posClone;
 		posClone = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
-		cloneIce = Instantiate (CubeIce, posClone, Quaternion.identity) as GameObject;
+		cloneIce = Instantiate (CubeIce, posClone, Quaternion.identity);
 		Vector3 vec;
 		// The ice cube sits 0.4 units above the enemy's origin and moves 0.03 units along x scaled
 		// by localScale.x, so the offset follows the facing.
@@ -641,7 +641,7 @@ public class EnemyE08C : MonoBehaviour
 		Vector2 posEffect;
 		posEffect = new Vector2 (transform.position.x, transform.position.y + 0.2f);
 		GameObject cloneAttackEffect;
-		cloneAttackEffect = Instantiate (Hiteffect, posEffect, Quaternion.identity) as GameObject;
+		cloneAttackEffect = Instantiate (Hiteffect, posEffect, Quaternion.identity);
 		// The effect is destroyed after 0.5 s; the null check skips this when no effect was made.
 		if (cloneAttackEffect != null) {
 			Destroy (cloneAttackEffect, 0.5f);

@@ -115,7 +115,7 @@ public class EnemyE08Ice : MonoBehaviour
 				PersistentSingleton<GameManager>.Instance.AddPoints(PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 				textPoint.GetComponent<MoveText>().SetText(PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 				Vector3 moveTextPosition = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-				GameObject moveText = (GameObject)Instantiate(textPoint, moveTextPosition, Quaternion.identity);
+				GameObject moveText = Instantiate(textPoint, moveTextPosition, Quaternion.identity);
 				PersistentSingleton<GameManager>.Instance.demEnemy++;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
 			}
@@ -215,7 +215,7 @@ public class EnemyE08Ice : MonoBehaviour
 	private void Fire()
 	{
 		Vector3 myVector3 = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-		GameObject clone = (GameObject)Instantiate(FireE08, myVector3, Quaternion.identity);
+		GameObject clone = Instantiate(FireE08, myVector3, Quaternion.identity);
 		if (aiSimpleWalk.GoesRightInitially)
 		{
 			clone.GetComponent<AISimpleWalk>().GoesRightInitially = true;
@@ -263,7 +263,7 @@ public class EnemyE08Ice : MonoBehaviour
 	public void Ice()
 	{
 		Vector3 vector3 = transform.position;
-		cloneIce = (GameObject)Instantiate(CubeIce, vector3, Quaternion.identity);
+		cloneIce = Instantiate(CubeIce, vector3, Quaternion.identity);
 		// The cube is placed 0.4 units above the pivot, nudged 0.03 units per unit of scale x. It
 		// is parented so it moves with the enemy and is destroyed when the freeze ends or the
 		// enemy dies.
@@ -764,7 +764,7 @@ public class EnemyE08Ice : MonoBehaviour
 				PersistentSingleton<GameManager>.Instance.AddPoints(PointsToAdd);
 				textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
 				Vector3 moveTextPosition = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-				GameObject moveText = (GameObject)Instantiate(textPoint, moveTextPosition, Quaternion.identity);
+				GameObject moveText = Instantiate(textPoint, moveTextPosition, Quaternion.identity);
 			}
 
 			gameObject.layer = 0;
@@ -822,7 +822,7 @@ public class EnemyE08Ice : MonoBehaviour
 	private void HitDie()
 	{
 		Vector2 effectPoin = new Vector2(transform.position.x, transform.position.y + 0.2f);
-		GameObject effectBoom = (GameObject)Instantiate(Hiteffect, effectPoin, Quaternion.identity);
+		GameObject effectBoom = Instantiate(Hiteffect, effectPoin, Quaternion.identity);
 		// Instantiate of a null prefab throws before this check is reached, so Hiteffect must be
 		// assigned.
 		if (effectBoom != null)
@@ -865,7 +865,7 @@ public class EnemyE08Ice : MonoBehaviour
 			{
 				checkBurn = true;
 				Vector3 vector3 = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-				GameObject clone = (GameObject)Instantiate(FireBurn, vector3, Quaternion.identity);
+				GameObject clone = Instantiate(FireBurn, vector3, Quaternion.identity);
 				clone.transform.SetParent(this.transform);
 				Destroy(gameObject, 0.5f);
 			}

@@ -339,7 +339,7 @@ public class EnemyE10 : MonoBehaviour {
 			
 			
 		
-		var projectile = Instantiate(FireE10,instantiationEffect, Quaternion.identity) as GameObject;
+		var projectile = Instantiate(FireE10,instantiationEffect, Quaternion.identity);
 		projectile.GetComponent<FireE10>().SetTimeDestroy(2);
 	}
 	
@@ -940,7 +940,7 @@ public class EnemyE10 : MonoBehaviour {
 	public void Ice()
 	{
 		Vector3 instantiationIce=transform.position;
-		cloneIce=Instantiate(CubeIce,instantiationIce, Quaternion.identity) as GameObject;
+		cloneIce=Instantiate(CubeIce,instantiationIce, Quaternion.identity);
 		
 		
 		Vector3 instantiationCube;
@@ -1065,7 +1065,7 @@ public class EnemyE10 : MonoBehaviour {
 				
 				instantiationEffect=new Vector3(bien.x,transform.position.y+0.8f,transform.position.z);
 				
-				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity) as GameObject;
+				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity);
 				
 				PersistentSingleton<GameManager>.Instance.demEnemy++;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy*=2;
@@ -1117,7 +1117,7 @@ public class EnemyE10 : MonoBehaviour {
 				
 				instantiationEffect=new Vector3(bien.x,transform.position.y+0.8f,transform.position.z);
 				
-				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity) as GameObject;
+				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity);
 			}
 			gameObject.tag="Untagged";
 			
@@ -1203,7 +1203,7 @@ public class EnemyE10 : MonoBehaviour {
 		
 		HitEffect=new Vector2(bien.x,transform.position.y+0.2f);
 		
-		var FxHit=Instantiate (Hiteffect, HitEffect, Quaternion.identity) as GameObject;
+		var FxHit=Instantiate (Hiteffect, HitEffect, Quaternion.identity);
 		
 		if(FxHit!=null)
 		{
@@ -1270,7 +1270,7 @@ public class EnemyE10 : MonoBehaviour {
 
 				instantiationFlash=new Vector3(bien2.x,transform.position.y,transform.position.z);
 
-				var clonFlash=Instantiate(FireBurn,instantiationFlash, Quaternion.identity) as GameObject;
+				var clonFlash=Instantiate(FireBurn,instantiationFlash, Quaternion.identity);
 				
 
 				clonFlash.transform.SetParent(transform);
