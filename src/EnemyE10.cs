@@ -332,10 +332,8 @@ public class EnemyE10 : MonoBehaviour {
 	{
 		Vector2 instantiationEffect;
 		
-		Vector3 bien=transform.position;
-		
 		// The fireball starts 1.55 units above the pivot and is removed after 2 s.
-		instantiationEffect=new Vector2(bien.x,transform.position.y+1.55f);
+		instantiationEffect=new Vector2(transform.position.x,transform.position.y+1.55f);
 			
 			
 		
@@ -945,11 +943,9 @@ public class EnemyE10 : MonoBehaviour {
 		
 		Vector3 instantiationCube;
 		
-		Vector3 bien=transform.position;
-		
 		// The ice block is placed 0.75 units above the pivot. Because it is parented, it follows
 		// the enemy when the enemy is carried.
-		instantiationCube=new Vector3(bien.x,transform.position.y+0.75f,transform.position.z);
+		instantiationCube=new Vector3(transform.position.x,transform.position.y+0.75f,transform.position.z);
 		
 		cloneIce.transform.SetParent(transform);
 		//thiết lập vị trí hiệu ứng cube ice trong không gian với điểm cần đến
@@ -1061,9 +1057,7 @@ public class EnemyE10 : MonoBehaviour {
 				
 				Vector3 instantiationEffect;
 				
-				Vector3 bien=transform.position;
-				
-				instantiationEffect=new Vector3(bien.x,transform.position.y+0.8f,transform.position.z);
+				instantiationEffect=new Vector3(transform.position.x,transform.position.y+0.8f,transform.position.z);
 				
 				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity);
 				
@@ -1113,9 +1107,7 @@ public class EnemyE10 : MonoBehaviour {
 				
 				
 				
-				Vector3 bien=transform.position;
-				
-				instantiationEffect=new Vector3(bien.x,transform.position.y+0.8f,transform.position.z);
+				instantiationEffect=new Vector3(transform.position.x,transform.position.y+0.8f,transform.position.z);
 				
 				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity);
 			}
@@ -1133,11 +1125,10 @@ public class EnemyE10 : MonoBehaviour {
 			//y di chuyen
 			Vector3 endValue;
 			
-			Vector3 instantiationEnValue=transform.position;
 			// The body is thrown sideways by direction times EndValueDie.x and raised by
 			// EndValueDie.y. Example: at x=5 with direction -1 and EndValueDie.x 3, it lands at
 			// x=2.
-			endValue=new Vector3(instantiationEnValue.x+direction*EndValueDie.x,transform.position.y+EndValueDie.y,0);
+			endValue=new Vector3(transform.position.x+direction*EndValueDie.x,transform.position.y+EndValueDie.y,0);
 			
 			// This waits until the current jump has stopped playing before starting a new one, so
 			// the per-frame calls of Die do not stack jumps on top of each other.
@@ -1159,18 +1150,13 @@ public class EnemyE10 : MonoBehaviour {
 	{
 		Vector2 rayOriginPoint;
 		
-		Vector3 bien=transform.position;
-		
-		float varX=bien.x;
 		// Two rays, at heights 0.15 and 0.55, catch low walls and higher walls. If both sides hit,
 		// right wins because it is checked last.
-		rayOriginPoint =new Vector2(varX,transform.position.y+0.15f);
+		rayOriginPoint =new Vector2(transform.position.x,transform.position.y+0.15f);
 		
 		Vector2 rayOriginPoint2;
 		
-		Vector3 bien2=transform.position;
-		
-		rayOriginPoint2=new Vector2(bien2.x,transform.position.y+0.55f);
+		rayOriginPoint2=new Vector2(transform.position.x,transform.position.y+0.55f);
 		
 		rayCheckRight1 = CorgiRayCast (rayOriginPoint, Vector2.right, RayLength, LayerMask, true, Color.yellow);
 		rayCheckLeft1 = CorgiRayCast (rayOriginPoint, Vector2.left, RayLength, LayerMask, true, Color.yellow);
@@ -1199,9 +1185,7 @@ public class EnemyE10 : MonoBehaviour {
 	{
 		Vector2 HitEffect;
 		
-		Vector3 bien=transform.position;
-		
-		HitEffect=new Vector2(bien.x,transform.position.y+0.2f);
+		HitEffect=new Vector2(transform.position.x,transform.position.y+0.2f);
 		
 		var FxHit=Instantiate (Hiteffect, HitEffect, Quaternion.identity);
 		
@@ -1266,9 +1250,7 @@ public class EnemyE10 : MonoBehaviour {
 				
 				Vector3 instantiationFlash;
 
-				Vector3 bien2=transform.position;
-
-				instantiationFlash=new Vector3(bien2.x,transform.position.y,transform.position.z);
+				instantiationFlash=new Vector3(transform.position.x,transform.position.y,transform.position.z);
 
 				var clonFlash=Instantiate(FireBurn,instantiationFlash, Quaternion.identity);
 				
