@@ -979,8 +979,8 @@ public class EnemyE10 : MonoBehaviour {
 				checkaddtest=true;
 				// The impulse is scaled by 100 on both axes. Example: with ThrowForceX 2 the push
 				// is (200,100). Update keeps adding ThrowForceX while the body is in the air.
-				Vector2 colly =new Vector2(ThrowForceX*100,100);
-				GetComponent<Rigidbody2D>().AddForce(colly);
+				Vector2 throwImpulse =new Vector2(ThrowForceX*100,100);
+				GetComponent<Rigidbody2D>().AddForce(throwImpulse);
 				
 			
 				_controller.SetVerticalForce(ThrowForce.y);
@@ -1183,11 +1183,11 @@ public class EnemyE10 : MonoBehaviour {
     }
 	void HitDie()
 	{
-		Vector2 HitEffect;
+		Vector2 hitPosition;
 		
-		HitEffect=new Vector2(transform.position.x,transform.position.y+0.2f);
+		hitPosition=new Vector2(transform.position.x,transform.position.y+0.2f);
 		
-		var FxHit=Instantiate (Hiteffect, HitEffect, Quaternion.identity);
+		var FxHit=Instantiate (Hiteffect, hitPosition, Quaternion.identity);
 		
 		if(FxHit!=null)
 		{
