@@ -331,17 +331,16 @@ public class EnemyE04 : MonoBehaviour {
 
     /// <summary>
     /// The sensing rays are cast left and right at two heights, 0.15 and 0.55 above the pivot.
-    /// rayOriginRight is the lower origin and rayOriginLeft the upper one; both are used in both
-    /// directions.
+    /// Both origins are used in both directions.
     /// </summary>
     void RaycastCheckDirection() {
-        Vector2 rayOriginRight = new Vector2(transform.position.x, transform.position.y + .15f);
-        Vector2 rayOriginLeft = new Vector2(transform.position.x, transform.position.y + .55f);
+        Vector2 rayOriginLow = new Vector2(transform.position.x, transform.position.y + .15f);
+        Vector2 rayOriginHigh = new Vector2(transform.position.x, transform.position.y + .55f);
 
-        rayCheckRight1 = CorgiRayCast(rayOriginRight, Vector2.right, RayLength, LayerMask, true, Color.yellow);
-        rayCheckLeft1 = CorgiRayCast(rayOriginRight, Vector2.left, RayLength, LayerMask, true, Color.yellow);
-        rayCheckRight2 = CorgiRayCast(rayOriginLeft, Vector2.right, RayLength, LayerMask, true, Color.yellow);
-        rayCheckLeft2 = CorgiRayCast(rayOriginLeft, Vector2.left, RayLength, LayerMask, true, Color.yellow);
+        rayCheckRight1 = CorgiRayCast(rayOriginLow, Vector2.right, RayLength, LayerMask, true, Color.yellow);
+        rayCheckLeft1 = CorgiRayCast(rayOriginLow, Vector2.left, RayLength, LayerMask, true, Color.yellow);
+        rayCheckRight2 = CorgiRayCast(rayOriginHigh, Vector2.right, RayLength, LayerMask, true, Color.yellow);
+        rayCheckLeft2 = CorgiRayCast(rayOriginHigh, Vector2.left, RayLength, LayerMask, true, Color.yellow);
 
         // Direction points away from a blocked side and keeps its last value when no ray hits. The
         // right check runs second, so it wins when both sides hit.
@@ -862,14 +861,14 @@ public class EnemyE04 : MonoBehaviour {
 
     /// <summary>
     /// The cube is a child, so it follows the enemy, and it sits 0.03 right of and 0.4 above the
-    /// enemy's pivot. scale holds that position.
+    /// enemy's pivot.
     /// </summary>
     public void Ice() {
         Vector3 pos = transform.position;
         cloneIce = Instantiate(CubeIce, pos, Quaternion.identity);
-        Vector3 scale = new Vector3(transform.position.x + .03f, transform.position.y + .4f, transform.position.z);
+        Vector3 icePosition = new Vector3(transform.position.x + .03f, transform.position.y + .4f, transform.position.z);
         cloneIce.transform.SetParent(this.transform);
-        cloneIce.transform.position = scale;
+        cloneIce.transform.position = icePosition;
     }
 
 
