@@ -109,7 +109,7 @@ public class EnemyE08Ice : MonoBehaviour
 			if (!checkDie2)
 			{
 				checkDie2 = true;
-				// Die2 pays double the current PointDemEnemy, then doubles it at 114, so
+				// Die2 pays double the current PointDemEnemy, then doubles it below, so
 				// successive Die2 deaths pay more each time: with 10 the payouts are 20, 40, 80.
 				// checkDie2 keeps this to once per enemy, although this block runs every frame.
 				PersistentSingleton<GameManager>.Instance.AddPoints(PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
@@ -214,8 +214,8 @@ public class EnemyE08Ice : MonoBehaviour
 	}
 	private void Fire()
 	{
-		Vector3 myVector3 = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-		GameObject clone = Instantiate(FireE08, myVector3, Quaternion.identity);
+		Vector3 firePosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		GameObject clone = Instantiate(FireE08, firePosition, Quaternion.identity);
 		if (aiSimpleWalk.GoesRightInitially)
 		{
 			clone.GetComponent<AISimpleWalk>().GoesRightInitially = true;
@@ -262,8 +262,8 @@ public class EnemyE08Ice : MonoBehaviour
 	}
 	public void Ice()
 	{
-		Vector3 vector3 = transform.position;
-		cloneIce = Instantiate(CubeIce, vector3, Quaternion.identity);
+		Vector3 spawnPosition = transform.position;
+		cloneIce = Instantiate(CubeIce, spawnPosition, Quaternion.identity);
 		// The cube is placed 0.4 units above the pivot, nudged 0.03 units per unit of scale x. It
 		// is parented so it moves with the enemy and is destroyed when the freeze ends or the
 		// enemy dies.
@@ -546,7 +546,7 @@ public class EnemyE08Ice : MonoBehaviour
 			if (gameObj.GetComponent<EnemyE07B>() != null && collider2D.tag == "Enemy")
 			{
 				// The FrozenHold value is read from an EnemyE07 component. The same reasoning as
-				// at 392 applies.
+				// for EnemyE16IdleBullet applies.
 				if (gameObj.GetComponent<EnemyE07B>().EnemyState.Frozen && gameObj.GetComponent<EnemyE07>().FrozenHold)
 				{
 					EnemyState.Die1 = true;
@@ -821,8 +821,8 @@ public class EnemyE08Ice : MonoBehaviour
 	public GameObject Hiteffect;
 	private void HitDie()
 	{
-		Vector2 effectPoin = new Vector2(transform.position.x, transform.position.y + 0.2f);
-		GameObject effectBoom = Instantiate(Hiteffect, effectPoin, Quaternion.identity);
+		Vector2 effectPoint = new Vector2(transform.position.x, transform.position.y + 0.2f);
+		GameObject effectBoom = Instantiate(Hiteffect, effectPoint, Quaternion.identity);
 		// Instantiate of a null prefab throws before this check is reached, so Hiteffect must be
 		// assigned.
 		if (effectBoom != null)
@@ -864,8 +864,8 @@ public class EnemyE08Ice : MonoBehaviour
 			if (!checkBurn)
 			{
 				checkBurn = true;
-				Vector3 vector3 = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-				GameObject clone = Instantiate(FireBurn, vector3, Quaternion.identity);
+				Vector3 burnPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+				GameObject clone = Instantiate(FireBurn, burnPosition, Quaternion.identity);
 				clone.transform.SetParent(this.transform);
 				Destroy(gameObject, 0.5f);
 			}
