@@ -607,16 +607,16 @@ public class EnemyE08C : MonoBehaviour
 	public LayerMask LayerMask = 0;
 	void RaycastCheckDirection()
 	{
-		Vector2 raycastOrigins;
+		Vector2 raycastOrigin1;
 		// Two ray heights, 0.15 and 0.55 units above the origin, catch both low and tall obstacles
 		// on either side.
-		raycastOrigins = new Vector2 (transform.position.x, transform.position.y + 0.15f);
-		Vector2 raycastOrigins0;
-		raycastOrigins0 = new Vector2 (transform.position.x, transform.position.y + 0.55f);
-		rayCheckRight1 = CorgiRayCast (raycastOrigins, Vector2.right, RayLength, LayerMask, true, Color.yellow);
-		rayCheckLeft1 = CorgiRayCast (raycastOrigins, Vector2.left, RayLength, LayerMask, true, Color.yellow);
-		rayCheckRight2 = CorgiRayCast (raycastOrigins0, Vector2.right, RayLength, LayerMask, true, Color.yellow);
-		rayCheckLeft2 = CorgiRayCast (raycastOrigins0, Vector2.left, RayLength, LayerMask, true, Color.yellow);
+		raycastOrigin1 = new Vector2 (transform.position.x, transform.position.y + 0.15f);
+		Vector2 raycastOrigin2;
+		raycastOrigin2 = new Vector2 (transform.position.x, transform.position.y + 0.55f);
+		rayCheckRight1 = CorgiRayCast (raycastOrigin1, Vector2.right, RayLength, LayerMask, true, Color.yellow);
+		rayCheckLeft1 = CorgiRayCast (raycastOrigin1, Vector2.left, RayLength, LayerMask, true, Color.yellow);
+		rayCheckRight2 = CorgiRayCast (raycastOrigin2, Vector2.right, RayLength, LayerMask, true, Color.yellow);
+		rayCheckLeft2 = CorgiRayCast (raycastOrigin2, Vector2.left, RayLength, LayerMask, true, Color.yellow);
 
 		// Right is checked after left, so when both sides are blocked direction ends at -1.
 		if (rayCheckLeft1 || rayCheckLeft2) {
@@ -683,10 +683,10 @@ public class EnemyE08C : MonoBehaviour
 				checkBurn = true;
 				Vector3 posClone;
 				posClone = new Vector3 (transform.position.x ,transform.position.y,transform.position.z );	
-				GameObject cloneEnemyEO8 = Instantiate (FireBurn, posClone,Quaternion.identity);
+				GameObject cloneFireBurn = Instantiate (FireBurn, posClone,Quaternion.identity);
 				// The flame is parented to the enemy so it follows the body and goes with it when
 				// the object is destroyed 0.5 s later.
-				cloneEnemyEO8.transform.SetParent (transform);
+				cloneFireBurn.transform.SetParent (transform);
 				Destroy (gameObject,0.5f);
 			}
 		}
