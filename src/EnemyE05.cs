@@ -185,16 +185,14 @@ public class EnemyE05 : MonoBehaviour
 	}
 	public void Ice()
 	{
-		GameObject Go;
 		Vector3 pos = transform.position;
 
 		cloneIce=Instantiate(CubeIce, pos, Quaternion.identity);
-		Go = cloneIce;
-		Vector3 positionNewGo;
+		Vector3 icePosition;
 		// The ice sits 0.75 above the enemy, and parenting makes it follow the enemy.
-		positionNewGo=new Vector3(transform.position.x,transform.position.y+0.75f,transform.position.z);
-		Go.transform.SetParent (this.transform);
-		Go.transform.position = positionNewGo;
+		icePosition=new Vector3(transform.position.x,transform.position.y+0.75f,transform.position.z);
+		cloneIce.transform.SetParent (this.transform);
+		cloneIce.transform.position = icePosition;
 	}
 	IEnumerator WaitForDie()
 	{
