@@ -68,9 +68,9 @@ public class FireE10 : MonoBehaviour {
       }
    }
 
-   public void SetTimeDestroy(float tg)
+   public void SetTimeDestroy(float seconds)
    {
-      TimeDestroy = tg;
+      TimeDestroy = seconds;
    }
 
    /// <summary>
