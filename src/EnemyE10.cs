@@ -332,14 +332,12 @@ public class EnemyE10 : MonoBehaviour {
 	{
 		Vector2 instantiationEffect;
 		
-		Vector3 bien=transform.position;
-		
 		// The fireball starts 1.55 units above the pivot and is removed after 2 s.
-		instantiationEffect=new Vector2(bien.x,transform.position.y+1.55f);
+		instantiationEffect=new Vector2(transform.position.x,transform.position.y+1.55f);
 			
 			
 		
-		var projectile = Instantiate(FireE10,instantiationEffect, Quaternion.identity) as GameObject;
+		var projectile = Instantiate(FireE10,instantiationEffect, Quaternion.identity);
 		projectile.GetComponent<FireE10>().SetTimeDestroy(2);
 	}
 	
@@ -940,16 +938,14 @@ public class EnemyE10 : MonoBehaviour {
 	public void Ice()
 	{
 		Vector3 instantiationIce=transform.position;
-		cloneIce=Instantiate(CubeIce,instantiationIce, Quaternion.identity) as GameObject;
+		cloneIce=Instantiate(CubeIce,instantiationIce, Quaternion.identity);
 		
 		
 		Vector3 instantiationCube;
 		
-		Vector3 bien=transform.position;
-		
 		// The ice block is placed 0.75 units above the pivot. Because it is parented, it follows
 		// the enemy when the enemy is carried.
-		instantiationCube=new Vector3(bien.x,transform.position.y+0.75f,transform.position.z);
+		instantiationCube=new Vector3(transform.position.x,transform.position.y+0.75f,transform.position.z);
 		
 		cloneIce.transform.SetParent(transform);
 		//thiết lập vị trí hiệu ứng cube ice trong không gian với điểm cần đến
@@ -983,8 +979,8 @@ public class EnemyE10 : MonoBehaviour {
 				checkaddtest=true;
 				// The impulse is scaled by 100 on both axes. Example: with ThrowForceX 2 the push
 				// is (200,100). Update keeps adding ThrowForceX while the body is in the air.
-				Vector2 colly =new Vector2(ThrowForceX*100,100);
-				GetComponent<Rigidbody2D>().AddForce(colly);
+				Vector2 throwImpulse =new Vector2(ThrowForceX*100,100);
+				GetComponent<Rigidbody2D>().AddForce(throwImpulse);
 				
 			
 				_controller.SetVerticalForce(ThrowForce.y);
@@ -1061,11 +1057,9 @@ public class EnemyE10 : MonoBehaviour {
 				
 				Vector3 instantiationEffect;
 				
-				Vector3 bien=transform.position;
+				instantiationEffect=new Vector3(transform.position.x,transform.position.y+0.8f,transform.position.z);
 				
-				instantiationEffect=new Vector3(bien.x,transform.position.y+0.8f,transform.position.z);
-				
-				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity) as GameObject;
+				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity);
 				
 				PersistentSingleton<GameManager>.Instance.demEnemy++;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy*=2;
@@ -1113,11 +1107,9 @@ public class EnemyE10 : MonoBehaviour {
 				
 				
 				
-				Vector3 bien=transform.position;
+				instantiationEffect=new Vector3(transform.position.x,transform.position.y+0.8f,transform.position.z);
 				
-				instantiationEffect=new Vector3(bien.x,transform.position.y+0.8f,transform.position.z);
-				
-				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity) as GameObject;
+				var clonEff=Instantiate(textPoint,instantiationEffect, Quaternion.identity);
 			}
 			gameObject.tag="Untagged";
 			
@@ -1133,11 +1125,10 @@ public class EnemyE10 : MonoBehaviour {
 			//y di chuyen
 			Vector3 endValue;
 			
-			Vector3 instantiationEnValue=transform.position;
 			// The body is thrown sideways by direction times EndValueDie.x and raised by
 			// EndValueDie.y. Example: at x=5 with direction -1 and EndValueDie.x 3, it lands at
 			// x=2.
-			endValue=new Vector3(instantiationEnValue.x+direction*EndValueDie.x,transform.position.y+EndValueDie.y,0);
+			endValue=new Vector3(transform.position.x+direction*EndValueDie.x,transform.position.y+EndValueDie.y,0);
 			
 			// This waits until the current jump has stopped playing before starting a new one, so
 			// the per-frame calls of Die do not stack jumps on top of each other.
@@ -1159,18 +1150,13 @@ public class EnemyE10 : MonoBehaviour {
 	{
 		Vector2 rayOriginPoint;
 		
-		Vector3 bien=transform.position;
-		
-		float varX=bien.x;
 		// Two rays, at heights 0.15 and 0.55, catch low walls and higher walls. If both sides hit,
 		// right wins because it is checked last.
-		rayOriginPoint =new Vector2(varX,transform.position.y+0.15f);
+		rayOriginPoint =new Vector2(transform.position.x,transform.position.y+0.15f);
 		
 		Vector2 rayOriginPoint2;
 		
-		Vector3 bien2=transform.position;
-		
-		rayOriginPoint2=new Vector2(bien2.x,transform.position.y+0.55f);
+		rayOriginPoint2=new Vector2(transform.position.x,transform.position.y+0.55f);
 		
 		rayCheckRight1 = CorgiRayCast (rayOriginPoint, Vector2.right, RayLength, LayerMask, true, Color.yellow);
 		rayCheckLeft1 = CorgiRayCast (rayOriginPoint, Vector2.left, RayLength, LayerMask, true, Color.yellow);
@@ -1197,13 +1183,11 @@ public class EnemyE10 : MonoBehaviour {
     }
 	void HitDie()
 	{
-		Vector2 HitEffect;
+		Vector2 hitPosition;
 		
-		Vector3 bien=transform.position;
+		hitPosition=new Vector2(transform.position.x,transform.position.y+0.2f);
 		
-		HitEffect=new Vector2(bien.x,transform.position.y+0.2f);
-		
-		var FxHit=Instantiate (Hiteffect, HitEffect, Quaternion.identity) as GameObject;
+		var FxHit=Instantiate (Hiteffect, hitPosition, Quaternion.identity);
 		
 		if(FxHit!=null)
 		{
@@ -1266,11 +1250,9 @@ public class EnemyE10 : MonoBehaviour {
 				
 				Vector3 instantiationFlash;
 
-				Vector3 bien2=transform.position;
+				instantiationFlash=new Vector3(transform.position.x,transform.position.y,transform.position.z);
 
-				instantiationFlash=new Vector3(bien2.x,transform.position.y,transform.position.z);
-
-				var clonFlash=Instantiate(FireBurn,instantiationFlash, Quaternion.identity) as GameObject;
+				var clonFlash=Instantiate(FireBurn,instantiationFlash, Quaternion.identity);
 				
 
 				clonFlash.transform.SetParent(transform);
