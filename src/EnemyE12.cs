@@ -560,7 +560,7 @@ public class EnemyE12 : MonoBehaviour
                 // value of PointsToAdd.
                 textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
                 Vector3 pos1 = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                var GameObj = Instantiate(textPoint, pos1, Quaternion.identity);
+                Instantiate(textPoint, pos1, Quaternion.identity);
                 Debug.Log("ssss");
             }
 
@@ -667,7 +667,7 @@ public class EnemyE12 : MonoBehaviour
     {
         Vector3 pos = transform.position;
 
-        cloneIce = (GameObject) Instantiate(CubeIce, pos, Quaternion.identity);
+        cloneIce = Instantiate(CubeIce, pos, Quaternion.identity);
         Vector3 offset = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         // The ice is a child of the enemy, so it follows when the enemy is carried or thrown.
         cloneIce.transform.SetParent(transform);
@@ -1053,7 +1053,7 @@ public class EnemyE12 : MonoBehaviour
             {
                 checkBurn = true;
                 Vector3 offset = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-                GameObject Burn = (GameObject) Instantiate(FireBurn, offset, Quaternion.identity);
+                GameObject Burn = Instantiate(FireBurn, offset, Quaternion.identity);
                 Burn.transform.SetParent(transform);
                 Destroy(gameObject, 0.5f);
             }

@@ -540,7 +540,7 @@ EnemyState.DieBurn=true;
                 // value.
                 textPoint.GetComponent<MoveText>().SetText(PersistentSingleton<GameManager>.Instance.PointDemEnemy*2 );
                 Vector3 newPos = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                GameObject objectPoint = Instantiate(textPoint, newPos, Quaternion.identity);
+                Instantiate(textPoint, newPos, Quaternion.identity);
                 PersistentSingleton<GameManager>.Instance.demEnemy++;
                 PersistentSingleton<GameManager>.Instance.PointDemEnemy*=2;
 
@@ -577,7 +577,7 @@ EnemyState.DieBurn=true;
                 PersistentSingleton<GameManager>.Instance.AddPoints(PointsToAdd);
                 textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
                 Vector3 newPos = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                GameObject objectPoint = Instantiate(textPoint, newPos, Quaternion.identity);
+                Instantiate(textPoint, newPos, Quaternion.identity);
             }
             gameObject.tag = "Untagged";
             checkIce = false;

@@ -833,7 +833,7 @@ public class EnemyE14 : MonoBehaviour
                 PersistentSingleton<GameManager>.Instance.AddPoints(PointsToAdd);
                 textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
                 Vector3 vt =  new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                GameObject t = Instantiate(textPoint, vt, Quaternion.identity); 
+                Instantiate(textPoint, vt, Quaternion.identity); 
             }
 
             gameObject.tag = "Untagged";
@@ -921,7 +921,7 @@ public class EnemyE14 : MonoBehaviour
                 PersistentSingleton<GameManager>.Instance.AddPoints(PersistentSingleton<GameManager>.Instance.PointDemEnemy*2);
                 textPoint.GetComponent<MoveText>().SetText(PersistentSingleton<GameManager>.Instance.PointDemEnemy*2);
                 Vector3 vt =  new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                GameObject t = Instantiate(textPoint, vt, Quaternion.identity); 
+                Instantiate(textPoint, vt, Quaternion.identity); 
                 PersistentSingleton<GameManager>.Instance.demEnemy++;
                 PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
             }

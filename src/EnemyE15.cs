@@ -427,7 +427,7 @@ public class EnemyE15 : MonoBehaviour
 	public void Ice()
 	{
 		Vector3 startPosition = transform.position;
-		cloneIce = Instantiate(CubeIce, startPosition, Quaternion.identity) as GameObject;
+		cloneIce = Instantiate(CubeIce, startPosition, Quaternion.identity);
 		Vector3 pos = transform.position;
 		// The ice block sits 0.75 above the pivot and is parented so it moves with the enemy.
 		// Update destroys it once Frozen clears.
@@ -441,7 +441,7 @@ public class EnemyE15 : MonoBehaviour
 		Vector2 startPosition;
 		Vector3 pos = transform.position;
 		startPosition = new Vector2(pos.x, transform.position.y + 0.5f);
-		GameObject Next = (GameObject)Instantiate(FireE15, startPosition, Quaternion.identity);
+		GameObject Next = Instantiate(FireE15, startPosition, Quaternion.identity);
 		// The fireball's direction comes from the sign of the enemy's x scale.
 		Next.GetComponent<FireE15>().SetDirection(transform.localScale.x);
 	}
@@ -968,7 +968,7 @@ public class EnemyE15 : MonoBehaviour
 				// PointsToAdd.
 				textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
 				Vector3 startPosition = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-				GameObject Next = (GameObject)Instantiate(textPoint, startPosition, Quaternion.identity);
+				Instantiate(textPoint, startPosition, Quaternion.identity);
 
 			}
 			gameObject.tag = "Untagged";
@@ -1039,7 +1039,7 @@ public class EnemyE15 : MonoBehaviour
 		Vector2 startPosition;
 		Vector3 pos = transform.position;
 		startPosition = new Vector2(pos.x, transform.position.y + 0.2f);
-		GameObject Big = (GameObject)Instantiate(Hiteffect, startPosition, Quaternion.identity);
+		GameObject Big = Instantiate(Hiteffect, startPosition, Quaternion.identity);
 		if (Big != null)
 		{
 			Destroy(Big, 0.5f);
@@ -1132,7 +1132,7 @@ public class EnemyE15 : MonoBehaviour
 				PersistentSingleton<GameManager>.Instance.AddPoints(PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 				textPoint.GetComponent<MoveText>().SetText(PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 				Vector3 startPosition = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-				GameObject Next = (GameObject)Instantiate(textPoint, startPosition, Quaternion.identity);
+				Instantiate(textPoint, startPosition, Quaternion.identity);
 				PersistentSingleton<GameManager>.Instance.demEnemy++;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
 			}
@@ -1171,7 +1171,7 @@ public class EnemyE15 : MonoBehaviour
 			{
 				checkBurn = true;
 				Vector3 startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-				GameObject Next = (GameObject)Instantiate(FireBurn, startPosition, Quaternion.identity);
+				GameObject Next = Instantiate(FireBurn, startPosition, Quaternion.identity);
 				Next.transform.SetParent(transform);
 				Destroy(gameObject,0.5f);
 			}

@@ -189,7 +189,7 @@ public class EnemyE18 : MonoBehaviour {
 	GameObject cloneIce;
 	public void Ice(){
 		Vector3 cubePos = transform.position;
-		cloneIce = (Instantiate (CubeIce, cubePos, Quaternion.identity) as GameObject);
+		cloneIce = Instantiate (CubeIce, cubePos, Quaternion.identity);
 		Vector3 tempCubePos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 		cloneIce.transform.SetParent(transform);
 		cloneIce.transform.position = tempCubePos;
@@ -250,7 +250,7 @@ public class EnemyE18 : MonoBehaviour {
 				checkDie1 = true;
 				PersistentSingleton<GameManager> .Instance.AddPoints (PointsToAdd);
 				textPoint.GetComponent<MoveText> ().SetText (PointsToAdd);
-				GameObject clone = (Instantiate (textPoint, transform.position, Quaternion.identity) as GameObject);
+				Instantiate (textPoint, transform.position, Quaternion.identity);
 			}
 			checkIce = false;
 			EnemyState.Idle = false;
@@ -276,7 +276,7 @@ public class EnemyE18 : MonoBehaviour {
 				PersistentSingleton<GameManager> .Instance.AddPoints (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 				textPoint.GetComponent<MoveText> ().SetText (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
                 Vector3 positionHit3 = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
-                GameObject clone = (Instantiate(textPoint, positionHit3, Quaternion.identity) as GameObject);
+                Instantiate(textPoint, positionHit3, Quaternion.identity);
                 PersistentSingleton<GameManager> .Instance.demEnemy += 1;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
 			}
