@@ -1031,14 +1031,14 @@ public class EnemyE12 : MonoBehaviour
         }
     }
 
-    public void SetHold(bool bom)
+    public void SetHold(bool value)
     {
-        hold = bom;
+        hold = value;
     }
 
-    public void SetHoldUp(bool x)
+    public void SetHoldUp(bool value)
     {
-        HoldUp = x;
+        HoldUp = value;
     }
 
     void DieBurn()

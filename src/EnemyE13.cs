@@ -504,9 +504,9 @@ EnemyState.DieBurn=true;
         }
 
     }
-    public void SetHold(bool bom)
+    public void SetHold(bool value)
     {
-        hold = bom;
+        hold = value;
     }
 
     void TurnOffGravity()
@@ -649,9 +649,9 @@ EnemyState.DieBurn=true;
         if (effect != null)
             Destroy(effect, .5f);
     }
-    public void SetHoldUp(bool x)
+    public void SetHoldUp(bool value)
     {
-        HoldUp = x;
+        HoldUp = value;
     }
     public float ThrowForceUp;
     private bool HoldUp;

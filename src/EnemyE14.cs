@@ -810,9 +810,9 @@ public class EnemyE14 : MonoBehaviour
         
     }
    
-    public void SetHold(bool bom)
+    public void SetHold(bool value)
     {
-        hold = bom;
+        hold = value;
     }
 
     public float HightDie;
@@ -943,9 +943,9 @@ public class EnemyE14 : MonoBehaviour
     public float ThrowForceUp;
     private bool HoldUp;
 
-    public void SetHoldUp(bool x)
+    public void SetHoldUp(bool value)
     {
-        HoldUp = x;
+        HoldUp = value;
     }
 
     private bool checkBurn;

@@ -1112,9 +1112,9 @@ public class EnemyE15 : MonoBehaviour
 
 	}
 
-	public void SetHold(bool bom)
+	public void SetHold(bool value)
 	{
-		hold1 = bom;
+		hold1 = value;
 	}
 
 	/// <summary>

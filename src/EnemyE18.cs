@@ -231,8 +231,8 @@ public class EnemyE18 : MonoBehaviour {
 			Destroy (gameObject);
 		}
 	}
-	public void SetHold(bool bom){
-		hold = bom;
+	public void SetHold(bool value){
+		hold = value;
 	}
 	bool checkHoldDown;
 

@@ -42,7 +42,7 @@ public class FireE15 : MonoBehaviour {
    /// <summary>
    /// Only takes effect if called before Start; _direction defaults to 0.
    /// </summary>
-   public void SetDirection (float x) {
-      _direction = x;
+   public void SetDirection (float direction) {
+      _direction = direction;
    }
 }

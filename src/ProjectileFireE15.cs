@@ -20,8 +20,8 @@ public class ProjectileFireE15 : MonoBehaviour {
         this.speed = speed;
     }
 
-    public void SetDirection (float x) {
-        direction = x;
+    public void SetDirection (float direction) {
+        this.direction = direction;
     }
 
     public void SetHeight (float h) {
