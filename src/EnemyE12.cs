@@ -598,16 +598,16 @@ public class EnemyE12 : MonoBehaviour
 
     void RaycastCheckDirection()
     {
-        var spriteLeft1 = new Vector2(transform.position.x, transform.position.y + 0.15f);
-        var spriteLeft2 = new Vector2(transform.position.x, transform.position.y + 0.55f);
+        var lowOrigin = new Vector2(transform.position.x, transform.position.y + 0.15f);
+        var highOrigin = new Vector2(transform.position.x, transform.position.y + 0.55f);
 
-        rayCheckRight1 = CorgiRayCast(spriteLeft1, Vector2.right, RayLength,
+        rayCheckRight1 = CorgiRayCast(lowOrigin, Vector2.right, RayLength,
             LayerMask, true, Color.yellow);
-        rayCheckLeft1 = CorgiRayCast(spriteLeft1, Vector2.left, RayLength,
+        rayCheckLeft1 = CorgiRayCast(lowOrigin, Vector2.left, RayLength,
             LayerMask, true, Color.yellow);
-        rayCheckRight2 = CorgiRayCast(spriteLeft2, Vector2.right, RayLength,
+        rayCheckRight2 = CorgiRayCast(highOrigin, Vector2.right, RayLength,
             LayerMask, true, Color.yellow);
-        rayCheckLeft2 = CorgiRayCast(spriteLeft2, Vector2.left, RayLength,
+        rayCheckLeft2 = CorgiRayCast(highOrigin, Vector2.left, RayLength,
             LayerMask, true, Color.yellow);
 
         // Direction points away from whatever the side rays hit. If both sides hit, the right
@@ -625,8 +625,8 @@ public class EnemyE12 : MonoBehaviour
 
     void HitDie()
     {
-        var spriteLeftCenter = new Vector2(transform.position.x, transform.position.y + 0.2f);
-        GameObject go = Instantiate(Hiteffect, spriteLeftCenter, Quaternion.identity);
+        var effectPos = new Vector2(transform.position.x, transform.position.y + 0.2f);
+        GameObject go = Instantiate(Hiteffect, effectPos, Quaternion.identity);
         if (go != null)
         {
             Destroy(go, 0.5f);

@@ -285,8 +285,8 @@ public float SpeedIdle;
     private bool checkIce;
     public void Ice()
     {
-        Vector3 startPos = transform.position;
-        cloneIce = Instantiate(CubeIce, startPos, Quaternion.identity);
+        Vector3 pos = transform.position;
+        cloneIce = Instantiate(CubeIce, pos, Quaternion.identity);
 
         // The ice cube sits 0.75 above the pivot and is parented so it moves with the enemy.
         Vector3 newPos = new Vector3(transform.position.x, transform.position.y + 0.75f, transform.position.z);
@@ -643,9 +643,9 @@ EnemyState.DieBurn=true;
     public GameObject Hiteffect;
       void HitDie()
     {
-        Vector2 obj = new Vector2(transform.position.x, transform.position.y + 0.2f);
+        Vector2 effectPos = new Vector2(transform.position.x, transform.position.y + 0.2f);
         // The hit effect is removed after 0.5 s.
-        GameObject effect = Instantiate(Hiteffect, obj, Quaternion.identity);
+        GameObject effect = Instantiate(Hiteffect, effectPos, Quaternion.identity);
         if (effect != null)
             Destroy(effect, .5f);
     }

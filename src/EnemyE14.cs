@@ -775,7 +775,7 @@ public class EnemyE14 : MonoBehaviour
     {
         // Throw impulse: 100 horizontally times the player's facing sign (localScale.x), and 200
         // upward. For example, a player facing left (-1) gives (-100, 200).
-        Vector2 Jump = new Vector2(100f*player.transform.localScale.x, 200f);
+        Vector2 throwForce = new Vector2(100f*player.transform.localScale.x, 200f);
         // hold is a one-shot request from SetHold. It releases the block, marks it FrozenHold so
         // it kills other enemies it hits, and throws it forward, or straight up with ThrowForceUp
         // when HoldUp is set.
@@ -787,7 +787,7 @@ public class EnemyE14 : MonoBehaviour
             if (!HoldUp)
             {
                 direction = player.transform.localScale.x;
-                GetComponent<Rigidbody2D>().AddForce(Jump);
+                GetComponent<Rigidbody2D>().AddForce(throwForce);
             }
             else
             {
@@ -867,12 +867,12 @@ public class EnemyE14 : MonoBehaviour
     public LayerMask LayerMask = 0;
     private void RaycastCheckDirection()
     {
-        Vector2 vector1 = new Vector2(transform.position.x, transform.position.y + 0.15f);
-        Vector2 vector2 = new Vector2(transform.position.x, transform.position.y + 0.55f);
-        rayCheckRight1 = CorgiRayCast(vector1, Vector2.right * 1, RayLength, LayerMask, true, Color.yellow);
-        rayCheckLeft1 = CorgiRayCast(vector1, Vector2.left * 1, RayLength, LayerMask, true, Color.yellow);
-        rayCheckRight2 = CorgiRayCast(vector2, Vector2.right * 1, RayLength, LayerMask, true, Color.yellow);
-        rayCheckLeft2 = CorgiRayCast(vector2, Vector2.left * 1, RayLength, LayerMask, true, Color.yellow);
+        Vector2 lowOrigin = new Vector2(transform.position.x, transform.position.y + 0.15f);
+        Vector2 highOrigin = new Vector2(transform.position.x, transform.position.y + 0.55f);
+        rayCheckRight1 = CorgiRayCast(lowOrigin, Vector2.right * 1, RayLength, LayerMask, true, Color.yellow);
+        rayCheckLeft1 = CorgiRayCast(lowOrigin, Vector2.left * 1, RayLength, LayerMask, true, Color.yellow);
+        rayCheckRight2 = CorgiRayCast(highOrigin, Vector2.right * 1, RayLength, LayerMask, true, Color.yellow);
+        rayCheckLeft2 = CorgiRayCast(highOrigin, Vector2.left * 1, RayLength, LayerMask, true, Color.yellow);
         // The right check runs after the left one, so when walls are on both sides, direction ends
         // up -1.
         if (rayCheckLeft1 || rayCheckLeft2)
@@ -896,8 +896,8 @@ public class EnemyE14 : MonoBehaviour
     public GameObject Hiteffect;
     private void HitDie()
     {
-        Vector2 vector2 = new Vector2(transform.position.x, transform.position.y + 0.2f);
-        GameObject _hiteffect = Instantiate(Hiteffect, vector2, Quaternion.identity);
+        Vector2 effectPos = new Vector2(transform.position.x, transform.position.y + 0.2f);
+        GameObject _hiteffect = Instantiate(Hiteffect, effectPos, Quaternion.identity);
         // The spawned hit effect lasts 0.5 s.
         if (_hiteffect != null)
         {
@@ -963,8 +963,8 @@ public class EnemyE14 : MonoBehaviour
             {
                 checkBurn = true;
                 Vector3 vt =  new Vector3(transform.position.x, transform.position.y, transform.position.z);
-                GameObject t = Instantiate( FireBurn, vt, Quaternion.identity);
-                t.transform.SetParent(transform);
+                GameObject fire = Instantiate( FireBurn, vt, Quaternion.identity);
+                fire.transform.SetParent(transform);
                 Destroy(gameObject,0.5f);
             }
 

@@ -441,9 +441,9 @@ public class EnemyE15 : MonoBehaviour
 		Vector2 startPosition;
 		Vector3 pos = transform.position;
 		startPosition = new Vector2(pos.x, transform.position.y + 0.5f);
-		GameObject Next = Instantiate(FireE15, startPosition, Quaternion.identity);
+		GameObject fire = Instantiate(FireE15, startPosition, Quaternion.identity);
 		// The fireball's direction comes from the sign of the enemy's x scale.
-		Next.GetComponent<FireE15>().SetDirection(transform.localScale.x);
+		fire.GetComponent<FireE15>().SetDirection(transform.localScale.x);
 	}
 
 	/// <summary>
@@ -982,13 +982,13 @@ public class EnemyE15 : MonoBehaviour
 			// The death jump lands EndValueDie away, mirrored by direction. For example, x 10,
 			// direction -1 and EndValueDie (2, -5) give a target of (8, y - 5), with z forced to
 			// 0.
-			Vector3 EndValueDieX = new Vector3(transform.position.x + direction * EndValueDie.x, transform.position.y + EndValueDie.y, 0);
+			Vector3 endPos = new Vector3(transform.position.x + direction * EndValueDie.x, transform.position.y + EndValueDie.y, 0);
 			if (myAnim0 == null || !myAnim0.IsPlaying())
 			{
 				// The 2 s jump matches the 2 s in WaitForDie, so the object deactivates as the
 				// tween ends. The tween is only restarted when none is playing, because Die runs
 				// every frame.
-				myAnim0 = transform.DOJump(EndValueDieX, HightDie, 1, 2f, false);
+				myAnim0 = transform.DOJump(endPos, HightDie, 1, 2f, false);
 			}
 			if (EnemyStomp != null && checksound == false)
 			{
@@ -1039,10 +1039,10 @@ public class EnemyE15 : MonoBehaviour
 		Vector2 startPosition;
 		Vector3 pos = transform.position;
 		startPosition = new Vector2(pos.x, transform.position.y + 0.2f);
-		GameObject Big = Instantiate(Hiteffect, startPosition, Quaternion.identity);
-		if (Big != null)
+		GameObject effect = Instantiate(Hiteffect, startPosition, Quaternion.identity);
+		if (effect != null)
 		{
-			Destroy(Big, 0.5f);
+			Destroy(effect, 0.5f);
 		}
 	}
 
@@ -1171,8 +1171,8 @@ public class EnemyE15 : MonoBehaviour
 			{
 				checkBurn = true;
 				Vector3 startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-				GameObject Next = Instantiate(FireBurn, startPosition, Quaternion.identity);
-				Next.transform.SetParent(transform);
+				GameObject fire = Instantiate(FireBurn, startPosition, Quaternion.identity);
+				fire.transform.SetParent(transform);
 				Destroy(gameObject,0.5f);
 			}
 		}

@@ -275,8 +275,8 @@ public class EnemyE18 : MonoBehaviour {
 				// example, 100 awards 200, and the next stomp kill awards 400.
 				PersistentSingleton<GameManager> .Instance.AddPoints (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 				textPoint.GetComponent<MoveText> ().SetText (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
-                Vector3 positionHit3 = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
-                Instantiate(textPoint, positionHit3, Quaternion.identity);
+                Vector3 textPos = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
+                Instantiate(textPoint, textPos, Quaternion.identity);
                 PersistentSingleton<GameManager> .Instance.demEnemy += 1;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
 			}
