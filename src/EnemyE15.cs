@@ -16,7 +16,7 @@ public class EnemyE15 : MonoBehaviour
 	private bool startEnemy = true;
 	private bool check = true;
 	private bool coFire;
-	private bool co;
+	private bool digCycle;
 	private GameObject player_go;
 	public bool walk; // trạng thaí walk
 	public bool idle;// trạng thaí idle
@@ -31,7 +31,7 @@ public class EnemyE15 : MonoBehaviour
 
 	private bool hold;
 	private bool checkParent;
-	private bool checkaddtest;
+	private bool pushingThrow;
 	private float direction;
 	private GameObject gameObj;
 	private bool checksound;
@@ -88,7 +88,7 @@ public class EnemyE15 : MonoBehaviour
 	void Update()
 	{
 		// While a thrown enemy is airborne, ThrowForceX is added every frame, not just once.
-		if (checkaddtest && !_controller.State.IsGrounded)
+		if (pushingThrow && !_controller.State.IsGrounded)
 		{
 			_controller.AddHorizontalForce(ThrowForceX);
 		}
@@ -104,22 +104,22 @@ public class EnemyE15 : MonoBehaviour
 
 		if (CheckPlayerLeft() || CheckPlayerRight())
 		{
-			// co gates the dig-up so only one climb-and-throw cycle runs at a time.
-			if (CheckRangerPlayer() && !co)
+			// digCycle gates the dig-up so only one climb-and-throw cycle runs at a time.
+			if (CheckRangerPlayer() && !digCycle)
 			{
 				if (EnemyState.Walk)
 				{
 					EnemyState.Walk = false;
 					EnemyState.Idle = false;
 					EnemyState.DigUp = true;
-					co = true;
+					digCycle = true;
 				}
 				else if (EnemyState.Idle)
 				{
 					EnemyState.Walk = false;
 					EnemyState.Idle = false;
 					EnemyState.DigUp = true;
-					co = true;
+					digCycle = true;
 				}
 			}
 		}
@@ -290,8 +290,8 @@ public class EnemyE15 : MonoBehaviour
 			if (!stompable.hit)
 			{
 				EnemyState.Walk = false;
-				// Clearing co lets the next dig-up start once the enemy has gone back down.
-				co = false;
+				// Clearing digCycle lets the next dig-up start once the enemy has gone back down.
+				digCycle = false;
 				StartCoroutine("WaitForDigDown");
 			}
 		}
@@ -1090,7 +1090,7 @@ public class EnemyE15 : MonoBehaviour
 			TurnOnGravity();
 			GetComponent<Rigidbody2D>().isKinematic = false;
 			GetComponent<Rigidbody2D>().AddForce(force);
-			checkaddtest = true;
+			pushingThrow = true;
 			_controller.SetVerticalForce(ThrowForce.y);
 			hold1 = false;
 			checkHoldDown = true;
@@ -1102,7 +1102,7 @@ public class EnemyE15 : MonoBehaviour
 		{
 			if (_controller.State.IsGrounded)
 			{
-				checkaddtest = false;
+				pushingThrow = false;
 				FrozenHold = false;
 				EnemyState.Die1 = true;
 				EnemyState.Frozen = false;
