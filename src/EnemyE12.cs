@@ -560,7 +560,7 @@ public class EnemyE12 : MonoBehaviour
                 // value of PointsToAdd.
                 textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
                 Vector3 pos1 = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                var GameObj = Instantiate(textPoint, pos1, Quaternion.identity);
+                Instantiate(textPoint, pos1, Quaternion.identity);
                 Debug.Log("ssss");
             }
 
@@ -598,16 +598,16 @@ public class EnemyE12 : MonoBehaviour
 
     void RaycastCheckDirection()
     {
-        var spriteLeft1 = new Vector2(transform.position.x, transform.position.y + 0.15f);
-        var spriteLeft2 = new Vector2(transform.position.x, transform.position.y + 0.55f);
+        var lowOrigin = new Vector2(transform.position.x, transform.position.y + 0.15f);
+        var highOrigin = new Vector2(transform.position.x, transform.position.y + 0.55f);
 
-        rayCheckRight1 = CorgiRayCast(spriteLeft1, Vector2.right, RayLength,
+        rayCheckRight1 = CorgiRayCast(lowOrigin, Vector2.right, RayLength,
             LayerMask, true, Color.yellow);
-        rayCheckLeft1 = CorgiRayCast(spriteLeft1, Vector2.left, RayLength,
+        rayCheckLeft1 = CorgiRayCast(lowOrigin, Vector2.left, RayLength,
             LayerMask, true, Color.yellow);
-        rayCheckRight2 = CorgiRayCast(spriteLeft2, Vector2.right, RayLength,
+        rayCheckRight2 = CorgiRayCast(highOrigin, Vector2.right, RayLength,
             LayerMask, true, Color.yellow);
-        rayCheckLeft2 = CorgiRayCast(spriteLeft2, Vector2.left, RayLength,
+        rayCheckLeft2 = CorgiRayCast(highOrigin, Vector2.left, RayLength,
             LayerMask, true, Color.yellow);
 
         // Direction points away from whatever the side rays hit. If both sides hit, the right
@@ -625,8 +625,8 @@ public class EnemyE12 : MonoBehaviour
 
     void HitDie()
     {
-        var spriteLeftCenter = new Vector2(transform.position.x, transform.position.y + 0.2f);
-        GameObject go = Instantiate(Hiteffect, spriteLeftCenter, Quaternion.identity);
+        var effectPos = new Vector2(transform.position.x, transform.position.y + 0.2f);
+        GameObject go = Instantiate(Hiteffect, effectPos, Quaternion.identity);
         if (go != null)
         {
             Destroy(go, 0.5f);
@@ -667,7 +667,7 @@ public class EnemyE12 : MonoBehaviour
     {
         Vector3 pos = transform.position;
 
-        cloneIce = (GameObject) Instantiate(CubeIce, pos, Quaternion.identity);
+        cloneIce = Instantiate(CubeIce, pos, Quaternion.identity);
         Vector3 offset = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         // The ice is a child of the enemy, so it follows when the enemy is carried or thrown.
         cloneIce.transform.SetParent(transform);
@@ -1031,14 +1031,14 @@ public class EnemyE12 : MonoBehaviour
         }
     }
 
-    public void SetHold(bool bom)
+    public void SetHold(bool value)
     {
-        hold = bom;
+        hold = value;
     }
 
-    public void SetHoldUp(bool x)
+    public void SetHoldUp(bool value)
     {
-        HoldUp = x;
+        HoldUp = value;
     }
 
     void DieBurn()
@@ -1053,7 +1053,7 @@ public class EnemyE12 : MonoBehaviour
             {
                 checkBurn = true;
                 Vector3 offset = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-                GameObject Burn = (GameObject) Instantiate(FireBurn, offset, Quaternion.identity);
+                GameObject Burn = Instantiate(FireBurn, offset, Quaternion.identity);
                 Burn.transform.SetParent(transform);
                 Destroy(gameObject, 0.5f);
             }

@@ -285,8 +285,8 @@ public float SpeedIdle;
     private bool checkIce;
     public void Ice()
     {
-        Vector3 startPos = transform.position;
-        cloneIce = Instantiate(CubeIce, startPos, Quaternion.identity);
+        Vector3 pos = transform.position;
+        cloneIce = Instantiate(CubeIce, pos, Quaternion.identity);
 
         // The ice cube sits 0.75 above the pivot and is parented so it moves with the enemy.
         Vector3 newPos = new Vector3(transform.position.x, transform.position.y + 0.75f, transform.position.z);
@@ -504,9 +504,9 @@ EnemyState.DieBurn=true;
         }
 
     }
-    public void SetHold(bool bom)
+    public void SetHold(bool value)
     {
-        hold = bom;
+        hold = value;
     }
 
     void TurnOffGravity()
@@ -540,7 +540,7 @@ EnemyState.DieBurn=true;
                 // value.
                 textPoint.GetComponent<MoveText>().SetText(PersistentSingleton<GameManager>.Instance.PointDemEnemy*2 );
                 Vector3 newPos = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                GameObject objectPoint = Instantiate(textPoint, newPos, Quaternion.identity);
+                Instantiate(textPoint, newPos, Quaternion.identity);
                 PersistentSingleton<GameManager>.Instance.demEnemy++;
                 PersistentSingleton<GameManager>.Instance.PointDemEnemy*=2;
 
@@ -577,7 +577,7 @@ EnemyState.DieBurn=true;
                 PersistentSingleton<GameManager>.Instance.AddPoints(PointsToAdd);
                 textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
                 Vector3 newPos = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                GameObject objectPoint = Instantiate(textPoint, newPos, Quaternion.identity);
+                Instantiate(textPoint, newPos, Quaternion.identity);
             }
             gameObject.tag = "Untagged";
             checkIce = false;
@@ -643,15 +643,15 @@ EnemyState.DieBurn=true;
     public GameObject Hiteffect;
       void HitDie()
     {
-        Vector2 obj = new Vector2(transform.position.x, transform.position.y + 0.2f);
+        Vector2 effectPos = new Vector2(transform.position.x, transform.position.y + 0.2f);
         // The hit effect is removed after 0.5 s.
-        GameObject effect = Instantiate(Hiteffect, obj, Quaternion.identity);
+        GameObject effect = Instantiate(Hiteffect, effectPos, Quaternion.identity);
         if (effect != null)
             Destroy(effect, .5f);
     }
-    public void SetHoldUp(bool x)
+    public void SetHoldUp(bool value)
     {
-        HoldUp = x;
+        HoldUp = value;
     }
     public float ThrowForceUp;
     private bool HoldUp;

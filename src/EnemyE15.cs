@@ -16,7 +16,7 @@ public class EnemyE15 : MonoBehaviour
 	private bool startEnemy = true;
 	private bool check = true;
 	private bool coFire;
-	private bool co;
+	private bool digCycle;
 	private GameObject player_go;
 	public bool walk; // trạng thaí walk
 	public bool idle;// trạng thaí idle
@@ -31,7 +31,7 @@ public class EnemyE15 : MonoBehaviour
 
 	private bool hold;
 	private bool checkParent;
-	private bool checkaddtest;
+	private bool pushingThrow;
 	private float direction;
 	private GameObject gameObj;
 	private bool checksound;
@@ -88,7 +88,7 @@ public class EnemyE15 : MonoBehaviour
 	void Update()
 	{
 		// While a thrown enemy is airborne, ThrowForceX is added every frame, not just once.
-		if (checkaddtest && !_controller.State.IsGrounded)
+		if (pushingThrow && !_controller.State.IsGrounded)
 		{
 			_controller.AddHorizontalForce(ThrowForceX);
 		}
@@ -104,22 +104,22 @@ public class EnemyE15 : MonoBehaviour
 
 		if (CheckPlayerLeft() || CheckPlayerRight())
 		{
-			// co gates the dig-up so only one climb-and-throw cycle runs at a time.
-			if (CheckRangerPlayer() && !co)
+			// digCycle gates the dig-up so only one climb-and-throw cycle runs at a time.
+			if (CheckRangerPlayer() && !digCycle)
 			{
 				if (EnemyState.Walk)
 				{
 					EnemyState.Walk = false;
 					EnemyState.Idle = false;
 					EnemyState.DigUp = true;
-					co = true;
+					digCycle = true;
 				}
 				else if (EnemyState.Idle)
 				{
 					EnemyState.Walk = false;
 					EnemyState.Idle = false;
 					EnemyState.DigUp = true;
-					co = true;
+					digCycle = true;
 				}
 			}
 		}
@@ -290,8 +290,8 @@ public class EnemyE15 : MonoBehaviour
 			if (!stompable.hit)
 			{
 				EnemyState.Walk = false;
-				// Clearing co lets the next dig-up start once the enemy has gone back down.
-				co = false;
+				// Clearing digCycle lets the next dig-up start once the enemy has gone back down.
+				digCycle = false;
 				StartCoroutine("WaitForDigDown");
 			}
 		}
@@ -427,7 +427,7 @@ public class EnemyE15 : MonoBehaviour
 	public void Ice()
 	{
 		Vector3 startPosition = transform.position;
-		cloneIce = Instantiate(CubeIce, startPosition, Quaternion.identity) as GameObject;
+		cloneIce = Instantiate(CubeIce, startPosition, Quaternion.identity);
 		Vector3 pos = transform.position;
 		// The ice block sits 0.75 above the pivot and is parented so it moves with the enemy.
 		// Update destroys it once Frozen clears.
@@ -441,9 +441,9 @@ public class EnemyE15 : MonoBehaviour
 		Vector2 startPosition;
 		Vector3 pos = transform.position;
 		startPosition = new Vector2(pos.x, transform.position.y + 0.5f);
-		GameObject Next = (GameObject)Instantiate(FireE15, startPosition, Quaternion.identity);
+		GameObject fire = Instantiate(FireE15, startPosition, Quaternion.identity);
 		// The fireball's direction comes from the sign of the enemy's x scale.
-		Next.GetComponent<FireE15>().SetDirection(transform.localScale.x);
+		fire.GetComponent<FireE15>().SetDirection(transform.localScale.x);
 	}
 
 	/// <summary>
@@ -968,7 +968,7 @@ public class EnemyE15 : MonoBehaviour
 				// PointsToAdd.
 				textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
 				Vector3 startPosition = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-				GameObject Next = (GameObject)Instantiate(textPoint, startPosition, Quaternion.identity);
+				Instantiate(textPoint, startPosition, Quaternion.identity);
 
 			}
 			gameObject.tag = "Untagged";
@@ -982,13 +982,13 @@ public class EnemyE15 : MonoBehaviour
 			// The death jump lands EndValueDie away, mirrored by direction. For example, x 10,
 			// direction -1 and EndValueDie (2, -5) give a target of (8, y - 5), with z forced to
 			// 0.
-			Vector3 EndValueDieX = new Vector3(transform.position.x + direction * EndValueDie.x, transform.position.y + EndValueDie.y, 0);
+			Vector3 endPos = new Vector3(transform.position.x + direction * EndValueDie.x, transform.position.y + EndValueDie.y, 0);
 			if (myAnim0 == null || !myAnim0.IsPlaying())
 			{
 				// The 2 s jump matches the 2 s in WaitForDie, so the object deactivates as the
 				// tween ends. The tween is only restarted when none is playing, because Die runs
 				// every frame.
-				myAnim0 = transform.DOJump(EndValueDieX, HightDie, 1, 2f, false);
+				myAnim0 = transform.DOJump(endPos, HightDie, 1, 2f, false);
 			}
 			if (EnemyStomp != null && checksound == false)
 			{
@@ -1039,10 +1039,10 @@ public class EnemyE15 : MonoBehaviour
 		Vector2 startPosition;
 		Vector3 pos = transform.position;
 		startPosition = new Vector2(pos.x, transform.position.y + 0.2f);
-		GameObject Big = (GameObject)Instantiate(Hiteffect, startPosition, Quaternion.identity);
-		if (Big != null)
+		GameObject effect = Instantiate(Hiteffect, startPosition, Quaternion.identity);
+		if (effect != null)
 		{
-			Destroy(Big, 0.5f);
+			Destroy(effect, 0.5f);
 		}
 	}
 
@@ -1090,7 +1090,7 @@ public class EnemyE15 : MonoBehaviour
 			TurnOnGravity();
 			GetComponent<Rigidbody2D>().isKinematic = false;
 			GetComponent<Rigidbody2D>().AddForce(force);
-			checkaddtest = true;
+			pushingThrow = true;
 			_controller.SetVerticalForce(ThrowForce.y);
 			hold1 = false;
 			checkHoldDown = true;
@@ -1102,7 +1102,7 @@ public class EnemyE15 : MonoBehaviour
 		{
 			if (_controller.State.IsGrounded)
 			{
-				checkaddtest = false;
+				pushingThrow = false;
 				FrozenHold = false;
 				EnemyState.Die1 = true;
 				EnemyState.Frozen = false;
@@ -1112,9 +1112,9 @@ public class EnemyE15 : MonoBehaviour
 
 	}
 
-	public void SetHold(bool bom)
+	public void SetHold(bool value)
 	{
-		hold1 = bom;
+		hold1 = value;
 	}
 
 	/// <summary>
@@ -1132,7 +1132,7 @@ public class EnemyE15 : MonoBehaviour
 				PersistentSingleton<GameManager>.Instance.AddPoints(PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 				textPoint.GetComponent<MoveText>().SetText(PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 				Vector3 startPosition = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-				GameObject Next = (GameObject)Instantiate(textPoint, startPosition, Quaternion.identity);
+				Instantiate(textPoint, startPosition, Quaternion.identity);
 				PersistentSingleton<GameManager>.Instance.demEnemy++;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
 			}
@@ -1171,8 +1171,8 @@ public class EnemyE15 : MonoBehaviour
 			{
 				checkBurn = true;
 				Vector3 startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-				GameObject Next = (GameObject)Instantiate(FireBurn, startPosition, Quaternion.identity);
-				Next.transform.SetParent(transform);
+				GameObject fire = Instantiate(FireBurn, startPosition, Quaternion.identity);
+				fire.transform.SetParent(transform);
 				Destroy(gameObject,0.5f);
 			}
 		}

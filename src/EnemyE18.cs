@@ -189,7 +189,7 @@ public class EnemyE18 : MonoBehaviour {
 	GameObject cloneIce;
 	public void Ice(){
 		Vector3 cubePos = transform.position;
-		cloneIce = (Instantiate (CubeIce, cubePos, Quaternion.identity) as GameObject);
+		cloneIce = Instantiate (CubeIce, cubePos, Quaternion.identity);
 		Vector3 tempCubePos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 		cloneIce.transform.SetParent(transform);
 		cloneIce.transform.position = tempCubePos;
@@ -231,8 +231,8 @@ public class EnemyE18 : MonoBehaviour {
 			Destroy (gameObject);
 		}
 	}
-	public void SetHold(bool bom){
-		hold = bom;
+	public void SetHold(bool value){
+		hold = value;
 	}
 	bool checkHoldDown;
 
@@ -250,7 +250,7 @@ public class EnemyE18 : MonoBehaviour {
 				checkDie1 = true;
 				PersistentSingleton<GameManager> .Instance.AddPoints (PointsToAdd);
 				textPoint.GetComponent<MoveText> ().SetText (PointsToAdd);
-				GameObject clone = (Instantiate (textPoint, transform.position, Quaternion.identity) as GameObject);
+				Instantiate (textPoint, transform.position, Quaternion.identity);
 			}
 			checkIce = false;
 			EnemyState.Idle = false;
@@ -275,8 +275,8 @@ public class EnemyE18 : MonoBehaviour {
 				// example, 100 awards 200, and the next stomp kill awards 400.
 				PersistentSingleton<GameManager> .Instance.AddPoints (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 				textPoint.GetComponent<MoveText> ().SetText (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
-                Vector3 positionHit3 = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
-                GameObject clone = (Instantiate(textPoint, positionHit3, Quaternion.identity) as GameObject);
+                Vector3 textPos = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
+                Instantiate(textPoint, textPos, Quaternion.identity);
                 PersistentSingleton<GameManager> .Instance.demEnemy += 1;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
 			}
