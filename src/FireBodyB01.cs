@@ -79,7 +79,7 @@ public class FireBodyB01 : MonoBehaviour {
 						PersistentSingleton<GameManager>.Instance.AddPoints (PointsToAdd);
 						textPoint.GetComponent<MoveText> ().SetText (PointsToAdd);
 						Vector3 positionHit = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
-						GameObject clone = (Instantiate (textPoint, positionHit, Quaternion.identity) as GameObject);
+						GameObject clone = Instantiate (textPoint, positionHit, Quaternion.identity);
 						gameObject.tag = "Untagged";
 						gameObject.layer = 0;
 					}
@@ -91,7 +91,7 @@ public class FireBodyB01 : MonoBehaviour {
 						PersistentSingleton<GameManager> .Instance.AddPoints (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 						textPoint.GetComponent<MoveText> ().SetText (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 						Vector3 positionHit3 = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
-						GameObject clone = (Instantiate(textPoint, positionHit3, Quaternion.identity) as GameObject);
+						GameObject clone = Instantiate(textPoint, positionHit3, Quaternion.identity);
 						PersistentSingleton<GameManager> .Instance.demEnemy += 1;
 						PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
 					}
@@ -102,7 +102,7 @@ public class FireBodyB01 : MonoBehaviour {
 	GameObject cloneIce;
 	void Ice(){
 		Vector3 cubePos = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
-		cloneIce = (Instantiate (IceCube, cubePos, Quaternion.identity) as GameObject);
+		cloneIce = Instantiate (IceCube, cubePos, Quaternion.identity);
 		cloneIce.transform.SetParent (transform);
 		// The cube sits 0.4 units above the enemy's origin and follows it as a child.
 		cloneIce.transform.position = new Vector3 (transform.position.x, transform.position.y+0.4f, transform.position.z);

@@ -39,7 +39,7 @@ public class FishParent : MonoBehaviour {
             // With timeWait 2 the period is 120 frames, so a fish spawns each time the count
             // reaches 121, 241, 361 and so on.
             if (Convert.ToInt64(checkTime % (60 * timeWait)) == 1) {
-                GameObject F = Instantiate(Fish) as GameObject;
+                GameObject F = Instantiate(Fish);
                 F.transform.position = transform.position;
                 if (checkSide) {
                     // Abs values force a rightward jump whatever signs the inspector holds; the

@@ -36,7 +36,7 @@ public class Snake : MonoBehaviour
     {
         // Only the y scale comes from Scale. The Scale check in Update auto-starts motion only
         // when Scale is exactly 1.
-        GetComponent<Transform>().localScale = new Vector3((float)1.0f,(float)Scale, (float)1.0f);
+        GetComponent<Transform>().localScale = new Vector3(1.0f,Scale, 1.0f);
         // Keeps the configured speed, because VelocityY is later flipped to negative for the way
         // down.
         startVelocity = VelocityY;
@@ -70,7 +70,7 @@ public class Snake : MonoBehaviour
         // stopped or frozen, the collider is off, so no triggers fire.
         if (startSnake)
         {
-            GetComponent<Rigidbody2D>().velocity = new Vector2((float)0f, (float)VelocityY);
+            GetComponent<Rigidbody2D>().velocity = new Vector2(0f, VelocityY);
             GetComponent<BoxCollider2D>().enabled = true;
         }
         else GetComponent<BoxCollider2D>().enabled = false;
@@ -426,7 +426,7 @@ public class Snake : MonoBehaviour
     public void Ice()
     {
         Vector3 pos = transform.position;
-        cloneIce = (GameObject)Instantiate(CubeIce, pos, Quaternion.identity);
+        cloneIce = Instantiate(CubeIce, pos, Quaternion.identity);
         Vector3 posAnim;
         posAnim = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
         cloneIce.transform.SetParent(transform);

@@ -298,28 +298,28 @@ public class SnakeFire: MonoBehaviour {
 
 	void snakeFireLeftLow()
 	{
-		GameObject cloneFire = Instantiate(Fire) as GameObject;
+		GameObject cloneFire = Instantiate(Fire);
 		cloneFire.transform.position = new Vector3(GetComponent<Transform>().position.x,GetComponent<Transform>().position.y,0);
 		cloneFire.GetComponent<Rigidbody2D>().velocity = new Vector2(-speedFireX,-speedFireY);
 	}
 
 	void snakeFireLeftHigh()
 	{
-		GameObject cloneFire = Instantiate(Fire) as GameObject;
+		GameObject cloneFire = Instantiate(Fire);
 		cloneFire.transform.position = new Vector3(GetComponent<Transform>().position.x,GetComponent<Transform>().position.y,0);
 		cloneFire.GetComponent<Rigidbody2D>().velocity = new Vector2(-speedFireX,speedFireY);
 	}
 
 	void snakeFireRightLow()
 	{
-		GameObject cloneFire = Instantiate(Fire) as GameObject;
+		GameObject cloneFire = Instantiate(Fire);
 		cloneFire.transform.position = new Vector3(GetComponent<Transform>().position.x,GetComponent<Transform>().position.y,0);
 		cloneFire.GetComponent<Rigidbody2D>().velocity = new Vector2(speedFireX,-speedFireY);
 	}
 
 	void snakeFireRightHigh()
 	{
-		GameObject cloneFire = Instantiate(Fire) as GameObject;
+		GameObject cloneFire = Instantiate(Fire);
 		cloneFire.transform.position = new Vector3(GetComponent<Transform>().position.x,GetComponent<Transform>().position.y,0);
 		cloneFire.GetComponent<Rigidbody2D>().velocity = new Vector2(speedFireX,speedFireY);
 	}
@@ -337,7 +337,7 @@ public class SnakeFire: MonoBehaviour {
 		// The block is created at the snake, then parented and raised by distanceCubeIce, so it
 		// follows the snake while frozen.
 		Vector3 positionClone = transform.position;
-		cloneIce = Instantiate(CubeIce, positionClone, Quaternion.identity)as GameObject;
+		cloneIce = Instantiate(CubeIce, positionClone, Quaternion.identity);
 		Vector3 iceP = new Vector3(transform.position.x,  transform.position.y + distanceCubeIce, transform.position.z);
 		cloneIce.transform.parent = transform;
 		cloneIce.transform.position = iceP;

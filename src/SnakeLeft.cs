@@ -339,7 +339,7 @@ public class SnakeLeft : MonoBehaviour {
 		Vector3 V3 = transform.position;
 		// The cube is parented to the snake so it follows it, offset along world x by
 		// distanceCubeIce.
-		cloneIce = Instantiate (CubeIce, V3, Quaternion.Euler (0,0,90)) as GameObject;
+		cloneIce = Instantiate (CubeIce, V3, Quaternion.Euler (0,0,90));
 		Vector3 V33;
 		Vector3 V31 = transform.position;
 		V33 = new Vector3 (V31.x + distanceCubeIce, transform.position.y, transform.position.z);

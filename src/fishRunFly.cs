@@ -197,7 +197,7 @@ public class FishRunFly : MonoBehaviour {
     /// </summary>
     public void Ice() {
         Vector3 CloneIcePosition = transform.position;
-        CloneIce = Instantiate(CubeIce, CloneIcePosition, Quaternion.Euler(0, 0, 90)) as GameObject;
+        CloneIce = Instantiate(CubeIce, CloneIcePosition, Quaternion.Euler(0, 0, 90));
         Vector3 tempPosition;
         tempPosition = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
         CloneIce.transform.SetParent(this.transform);
