@@ -101,8 +101,7 @@ public class FireBodyB01 : MonoBehaviour {
 	}
 	GameObject cloneIce;
 	void Ice(){
-		Vector3 cubePos = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
-		cloneIce = Instantiate (IceCube, cubePos, Quaternion.identity);
+		cloneIce = Instantiate (IceCube, transform.position, Quaternion.identity);
 		cloneIce.transform.SetParent (transform);
 		// The cube sits 0.4 units above the enemy's origin and follows it as a child.
 		cloneIce.transform.position = new Vector3 (transform.position.x, transform.position.y+0.4f, transform.position.z);

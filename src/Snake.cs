@@ -425,12 +425,10 @@ public class Snake : MonoBehaviour
     /// </summary>
     public void Ice()
     {
-        Vector3 pos = transform.position;
-        cloneIce = Instantiate(CubeIce, pos, Quaternion.identity);
-        Vector3 posAnim;
-        posAnim = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
+        cloneIce = Instantiate(CubeIce, transform.position, Quaternion.identity);
+        Vector3 iceCubePosition = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
         cloneIce.transform.SetParent(transform);
-        cloneIce.transform.position = posAnim;
+        cloneIce.transform.position = iceCubePosition;
     }
     /// <summary>
     /// The freeze lasts 8 seconds. After that the ice block is removed and movement resumes.

@@ -336,11 +336,10 @@ public class SnakeFire: MonoBehaviour {
 	{
 		// The block is created at the snake, then parented and raised by distanceCubeIce, so it
 		// follows the snake while frozen.
-		Vector3 positionClone = transform.position;
-		cloneIce = Instantiate(CubeIce, positionClone, Quaternion.identity);
-		Vector3 iceP = new Vector3(transform.position.x,  transform.position.y + distanceCubeIce, transform.position.z);
+		cloneIce = Instantiate(CubeIce, transform.position, Quaternion.identity);
+		Vector3 iceCubePosition = new Vector3(transform.position.x,  transform.position.y + distanceCubeIce, transform.position.z);
 		cloneIce.transform.parent = transform;
-		cloneIce.transform.position = iceP;
+		cloneIce.transform.position = iceCubePosition;
 	}
 
 	IEnumerator WaitForFrozen()  

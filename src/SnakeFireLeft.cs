@@ -446,11 +446,10 @@ public class SnakeFireLeft : MonoBehaviour
     }
     public void Ice()
     {
-        Vector3 transformPosition = transform.position;
         // The cube gets a fixed 90 degree turn regardless of Rotate. It is parented so it moves
         // with the snake and is destroyed with it. Its world position is set after parenting,
         // offset by distanceCubeIce along world x.
-        cloneIce = Instantiate(CubeIce, transformPosition, Quaternion.Euler(0, 0, 90));
+        cloneIce = Instantiate(CubeIce, transform.position, Quaternion.Euler(0, 0, 90));
         Vector3 iceCubePosition = new Vector3(transform.position.x + distanceCubeIce, transform.position.y, transform.position.z);
         cloneIce.transform.SetParent(transform);
         cloneIce.transform.position = iceCubePosition;

@@ -336,15 +336,12 @@ public class SnakeLeft : MonoBehaviour {
 		}
 	}
 	public void Ice(){
-		Vector3 V3 = transform.position;
 		// The cube is parented to the snake so it follows it, offset along world x by
 		// distanceCubeIce.
-		cloneIce = Instantiate (CubeIce, V3, Quaternion.Euler (0,0,90));
-		Vector3 V33;
-		Vector3 V31 = transform.position;
-		V33 = new Vector3 (V31.x + distanceCubeIce, transform.position.y, transform.position.z);
+		cloneIce = Instantiate (CubeIce, transform.position, Quaternion.Euler (0,0,90));
+		Vector3 iceCubePosition = new Vector3 (transform.position.x + distanceCubeIce, transform.position.y, transform.position.z);
 		cloneIce.transform.SetParent (transform);
-		cloneIce.transform.position = V33;
+		cloneIce.transform.position = iceCubePosition;
 	}
 	IEnumerator WaitForFrozen() {
 		// Frozen lasts eight seconds, then the cube is removed and patrol resumes.

@@ -196,12 +196,10 @@ public class FishRunFly : MonoBehaviour {
     /// WaitForFrozen.
     /// </summary>
     public void Ice() {
-        Vector3 CloneIcePosition = transform.position;
-        CloneIce = Instantiate(CubeIce, CloneIcePosition, Quaternion.Euler(0, 0, 90));
-        Vector3 tempPosition;
-        tempPosition = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
+        CloneIce = Instantiate(CubeIce, transform.position, Quaternion.Euler(0, 0, 90));
+        Vector3 iceCubePosition = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
         CloneIce.transform.SetParent(this.transform);
-        CloneIce.transform.position = tempPosition;
+        CloneIce.transform.position = iceCubePosition;
         Destroy(CloneIce, 6);
 
     }
