@@ -26,29 +26,27 @@ public class FishParent : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        Vector3 position = transform.position;
-        if (position.x <= Mainchar.transform.position.x) {
+        if (transform.position.x <= Mainchar.transform.position.x) {
             checkSide = true;
         }
         {
-            Vector3 position1 = transform.position;
-            if (position1.x > Mainchar.transform.position.x) {
+            if (transform.position.x > Mainchar.transform.position.x) {
                 checkSide = false;
             }
             checkTime++;
             // With timeWait 2 the period is 120 frames, so a fish spawns each time the count
             // reaches 121, 241, 361 and so on.
             if (Convert.ToInt64(checkTime % (60 * timeWait)) == 1) {
-                GameObject F = Instantiate(Fish);
-                F.transform.position = transform.position;
+                GameObject fish = Instantiate(Fish);
+                fish.transform.position = transform.position;
                 if (checkSide) {
                     // Abs values force a rightward jump whatever signs the inspector holds; the
                     // branch below forces leftward.
-                    F.GetComponent<FishFly>().DistanceJumpX = UnityEngine.Random.Range(Mathf.Abs(DistanceJumpXMin), Mathf.Abs(DistanceJumpXMax));
+                    fish.GetComponent<FishFly>().DistanceJumpX = UnityEngine.Random.Range(Mathf.Abs(DistanceJumpXMin), Mathf.Abs(DistanceJumpXMax));
                 } else {
-                    F.GetComponent<FishFly>().DistanceJumpX = UnityEngine.Random.Range(-Mathf.Abs(DistanceJumpXMin), -Mathf.Abs(DistanceJumpXMax));
+                    fish.GetComponent<FishFly>().DistanceJumpX = UnityEngine.Random.Range(-Mathf.Abs(DistanceJumpXMin), -Mathf.Abs(DistanceJumpXMax));
                 }
-                F.GetComponent<FishFly>().JumpPower = UnityEngine.Random.Range(JumpPowerMin, JumpPowerMax);
+                fish.GetComponent<FishFly>().JumpPower = UnityEngine.Random.Range(JumpPowerMin, JumpPowerMax);
 
             }
         }

@@ -32,8 +32,7 @@ public class SnakeLeft : MonoBehaviour {
 		Mainchar = GameObject.FindGameObjectWithTag ("Player");
 	}
 	void Update(){
-		Vector3 TF = GetComponent<Transform> ().position;
-		if (Mathf.Abs (TF.x - Mainchar.transform.position.x) <= 1) {
+		if (Mathf.Abs (GetComponent<Transform> ().position.x - Mainchar.transform.position.x) <= 1) {
 			check = true;
 		} else {
 			check = false;
@@ -58,10 +57,9 @@ public class SnakeLeft : MonoBehaviour {
 			gameObject.layer = LayerMask.NameToLayer ("Enemy");
 		}
 		if (Left) {
-			Vector3 TF1 = GetComponent<Transform> ().position;
 			// Far end reached, e.g. posStart 3 and Length 4 give a turn at x >= 7; VelocityX is
 			// reversed two seconds later by VelocityRight.
-			if (TF1.x - posStart >= Length) {
+			if (GetComponent<Transform> ().position.x - posStart >= Length) {
 				GetComponent<Rigidbody2D> ().Sleep ();
 				// The Sleep above holds the snake each frame it sits past the end; the turn, its
 				// Invoke and the coroutine start only on the first.
@@ -90,10 +88,9 @@ public class SnakeLeft : MonoBehaviour {
 			}
 		}
 		if (Left) {
-			Vector3 TF1 = GetComponent<Transform> ().position;
 			// Sleep blocks these re-assignments for one second after a turn so they cannot undo it
 			// before the delayed Invoke fires.
-			if (TF1.x - posStart < Length && !Sleep && StartLeft) {
+			if (GetComponent<Transform> ().position.x - posStart < Length && !Sleep && StartLeft) {
 				VelocityX = startVelocity;
 			}
 		}
@@ -120,11 +117,10 @@ public class SnakeLeft : MonoBehaviour {
 		if (Rotate == 90) {
 			if (!checkIce) {
 				if (check) {
-					Vector3 TF1 = GetComponent<Transform> ().position;
 					// Only with the player within 1 unit and the snake at the far end (within
 					// 0.01) does it hold still; the return skips nothing after this, as this block
 					// is last.
-					if (Mathf.Abs (TF1.x - posStart - Length) <= 0.01f) {
+					if (Mathf.Abs (GetComponent<Transform> ().position.x - posStart - Length) <= 0.01f) {
 						startSnake = false;
 						return;
 					}

@@ -359,8 +359,7 @@ public class FishRunFly : MonoBehaviour {
     /// mid-jump or diving, keeps updating and can return.
     /// </summary>
     public void OnBecameInvisible() {
-        Vector3 position1 = transform.position;
-        if (position1.y >= startPositionY) {
+        if (transform.position.y >= startPositionY) {
             this.enabled = false;
             this.GetComponent<tk2dSpriteAnimator>().enabled = false;
             this.GetComponent<tk2dSprite>().enabled = false;
