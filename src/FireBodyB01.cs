@@ -79,7 +79,7 @@ public class FireBodyB01 : MonoBehaviour {
 						PersistentSingleton<GameManager>.Instance.AddPoints (PointsToAdd);
 						textPoint.GetComponent<MoveText> ().SetText (PointsToAdd);
 						Vector3 positionHit = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
-						GameObject clone = Instantiate (textPoint, positionHit, Quaternion.identity);
+						Instantiate (textPoint, positionHit, Quaternion.identity);
 						gameObject.tag = "Untagged";
 						gameObject.layer = 0;
 					}
@@ -90,8 +90,8 @@ public class FireBodyB01 : MonoBehaviour {
 						checkDie2 = true;
 						PersistentSingleton<GameManager> .Instance.AddPoints (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
 						textPoint.GetComponent<MoveText> ().SetText (PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
-						Vector3 positionHit3 = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
-						GameObject clone = Instantiate(textPoint, positionHit3, Quaternion.identity);
+						Vector3 positionHit = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
+						Instantiate(textPoint, positionHit, Quaternion.identity);
 						PersistentSingleton<GameManager> .Instance.demEnemy += 1;
 						PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
 					}

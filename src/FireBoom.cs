@@ -28,7 +28,6 @@ public class FireBoom : MonoBehaviour {
    private bool checkBoom3;
    private bool hold1;
    private bool checkHold;
-   private Vector2 vec;
    public Vector2 ThrowForce;
    public Vector2 Speed;
    private RaycastHit2D rayCheckPlayer;
@@ -70,8 +69,7 @@ public class FireBoom : MonoBehaviour {
       if (hold1) {
          this.gameObject.transform.SetParent (null);
          TurnOnGravity ();
-         vec = new Vector2 (player.localScale.x * ThrowForce.x, ThrowForce.y);
-         _controller.SetForce (vec);
+         _controller.SetForce (new Vector2 (player.localScale.x * ThrowForce.x, ThrowForce.y));
          hold1 = false;
          checkHold = true;
       }
@@ -223,15 +221,15 @@ public class FireBoom : MonoBehaviour {
    /// it is carried.
    /// </summary>
    private void RayCastCheck () {
-      Vector2 rayCastOffsetVector1 = new Vector2 (transform.position.x - 0.3f, transform.position.y + 0.9f);
-      Vector2 rayCastOffsetVector5 = new Vector2 (transform.position.x - 0.4f, transform.position.y + 0.8f);
-      Vector2 rayCastOffsetVector4 = new Vector2 (transform.position.x + 0.3f, transform.position.y - 0.1f);
-      Vector2 rayCastOffsetVector2 = new Vector2 (transform.position.x + 0.4f, transform.position.y);
+      Vector2 rayCastOffsetVectorUp = new Vector2 (transform.position.x - 0.3f, transform.position.y + 0.9f);
+      Vector2 rayCastOffsetVectorLeft = new Vector2 (transform.position.x - 0.4f, transform.position.y + 0.8f);
+      Vector2 rayCastOffsetVectorDown = new Vector2 (transform.position.x + 0.3f, transform.position.y - 0.1f);
+      Vector2 rayCastOffsetVectorRight = new Vector2 (transform.position.x + 0.4f, transform.position.y);
 
-      rayUp = CorgiRayCast (rayCastOffsetVector1, Vector2.right, 0.6f, LayerMask, true, Color.yellow);
-      rayLeft = CorgiRayCast (rayCastOffsetVector5, Vector2.down, 0.8f, LayerMask, true, Color.yellow);
-      rayRight = CorgiRayCast (rayCastOffsetVector2, Vector2.up, 0.8f, LayerMask, true, Color.yellow);
-      rayDown = CorgiRayCast (rayCastOffsetVector4, Vector2.left, 0.6f, LayerMask, true, Color.yellow);
+      rayUp = CorgiRayCast (rayCastOffsetVectorUp, Vector2.right, 0.6f, LayerMask, true, Color.yellow);
+      rayLeft = CorgiRayCast (rayCastOffsetVectorLeft, Vector2.down, 0.8f, LayerMask, true, Color.yellow);
+      rayRight = CorgiRayCast (rayCastOffsetVectorRight, Vector2.up, 0.8f, LayerMask, true, Color.yellow);
+      rayDown = CorgiRayCast (rayCastOffsetVectorDown, Vector2.left, 0.6f, LayerMask, true, Color.yellow);
 
       if (rayRight) {
          _controller.SetHorizontalForce (-1);

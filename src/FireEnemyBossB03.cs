@@ -31,10 +31,10 @@ public class FireEnemyBossB03 : MonoBehaviour {
    }   
 
    public void CheckRayCast () {
-      Vector2 rayCastOffsetVecto = new Vector2 (transform.position.x, transform.position.y);
-      rayCheckRight = CorgiRayCast (rayCastOffsetVecto, Vector2.right, RayLength, LayerMask, true, Color.yellow);
-      rayCheckLeft = CorgiRayCast (rayCastOffsetVecto, Vector2.left, RayLength, LayerMask, true, Color.yellow);
-      rayCheckDown = CorgiRayCast (rayCastOffsetVecto, Vector2.down, RayLength, LayerMask, true, Color.red);
+      Vector2 rayCastOffsetVector = new Vector2 (transform.position.x, transform.position.y);
+      rayCheckRight = CorgiRayCast (rayCastOffsetVector, Vector2.right, RayLength, LayerMask, true, Color.yellow);
+      rayCheckLeft = CorgiRayCast (rayCastOffsetVector, Vector2.left, RayLength, LayerMask, true, Color.yellow);
+      rayCheckDown = CorgiRayCast (rayCastOffsetVector, Vector2.down, RayLength, LayerMask, true, Color.red);
    }
 
 
