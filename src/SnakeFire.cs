@@ -53,9 +53,8 @@ public class SnakeFire: MonoBehaviour {
 	void Update () {
 
 		//Chỉ hoạt động khi player nằm trong khoàng cách nhất định
-		Vector3 p = transform.GetComponent<Transform>().position;
 		// Only horizontal distance counts here; the player may be at any height.
-		if(Mathf.Abs(p.x-MainCharactor.transform.position.x) <= 1)
+		if(Mathf.Abs(transform.GetComponent<Transform>().position.x-MainCharactor.transform.position.x) <= 1)
 		{
 			checkPlayer = true;	
 		}else
