@@ -53,9 +53,8 @@ public class SnakeFire: MonoBehaviour {
 	void Update () {
 
 		//Chỉ hoạt động khi player nằm trong khoàng cách nhất định
-		Vector3 p = transform.GetComponent<Transform>().position;
 		// Only horizontal distance counts here; the player may be at any height.
-		if(Mathf.Abs(p.x-MainCharactor.transform.position.x) <= 1)
+		if(Mathf.Abs(transform.GetComponent<Transform>().position.x-MainCharactor.transform.position.x) <= 1)
 		{
 			checkPlayer = true;	
 		}else
@@ -298,28 +297,28 @@ public class SnakeFire: MonoBehaviour {
 
 	void snakeFireLeftLow()
 	{
-		GameObject cloneFire = Instantiate(Fire) as GameObject;
+		GameObject cloneFire = Instantiate(Fire);
 		cloneFire.transform.position = new Vector3(GetComponent<Transform>().position.x,GetComponent<Transform>().position.y,0);
 		cloneFire.GetComponent<Rigidbody2D>().velocity = new Vector2(-speedFireX,-speedFireY);
 	}
 
 	void snakeFireLeftHigh()
 	{
-		GameObject cloneFire = Instantiate(Fire) as GameObject;
+		GameObject cloneFire = Instantiate(Fire);
 		cloneFire.transform.position = new Vector3(GetComponent<Transform>().position.x,GetComponent<Transform>().position.y,0);
 		cloneFire.GetComponent<Rigidbody2D>().velocity = new Vector2(-speedFireX,speedFireY);
 	}
 
 	void snakeFireRightLow()
 	{
-		GameObject cloneFire = Instantiate(Fire) as GameObject;
+		GameObject cloneFire = Instantiate(Fire);
 		cloneFire.transform.position = new Vector3(GetComponent<Transform>().position.x,GetComponent<Transform>().position.y,0);
 		cloneFire.GetComponent<Rigidbody2D>().velocity = new Vector2(speedFireX,-speedFireY);
 	}
 
 	void snakeFireRightHigh()
 	{
-		GameObject cloneFire = Instantiate(Fire) as GameObject;
+		GameObject cloneFire = Instantiate(Fire);
 		cloneFire.transform.position = new Vector3(GetComponent<Transform>().position.x,GetComponent<Transform>().position.y,0);
 		cloneFire.GetComponent<Rigidbody2D>().velocity = new Vector2(speedFireX,speedFireY);
 	}
@@ -336,11 +335,10 @@ public class SnakeFire: MonoBehaviour {
 	{
 		// The block is created at the snake, then parented and raised by distanceCubeIce, so it
 		// follows the snake while frozen.
-		Vector3 positionClone = transform.position;
-		cloneIce = Instantiate(CubeIce, positionClone, Quaternion.identity)as GameObject;
-		Vector3 iceP = new Vector3(transform.position.x,  transform.position.y + distanceCubeIce, transform.position.z);
+		cloneIce = Instantiate(CubeIce, transform.position, Quaternion.identity);
+		Vector3 iceCubePosition = new Vector3(transform.position.x,  transform.position.y + distanceCubeIce, transform.position.z);
 		cloneIce.transform.parent = transform;
-		cloneIce.transform.position = iceP;
+		cloneIce.transform.position = iceCubePosition;
 	}
 
 	IEnumerator WaitForFrozen()  

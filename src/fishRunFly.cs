@@ -196,12 +196,10 @@ public class FishRunFly : MonoBehaviour {
     /// WaitForFrozen.
     /// </summary>
     public void Ice() {
-        Vector3 CloneIcePosition = transform.position;
-        CloneIce = Instantiate(CubeIce, CloneIcePosition, Quaternion.Euler(0, 0, 90)) as GameObject;
-        Vector3 tempPosition;
-        tempPosition = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
+        CloneIce = Instantiate(CubeIce, transform.position, Quaternion.Euler(0, 0, 90));
+        Vector3 iceCubePosition = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
         CloneIce.transform.SetParent(this.transform);
-        CloneIce.transform.position = tempPosition;
+        CloneIce.transform.position = iceCubePosition;
         Destroy(CloneIce, 6);
 
     }
@@ -361,8 +359,7 @@ public class FishRunFly : MonoBehaviour {
     /// mid-jump or diving, keeps updating and can return.
     /// </summary>
     public void OnBecameInvisible() {
-        Vector3 position1 = transform.position;
-        if (position1.y >= startPositionY) {
+        if (transform.position.y >= startPositionY) {
             this.enabled = false;
             this.GetComponent<tk2dSpriteAnimator>().enabled = false;
             this.GetComponent<tk2dSprite>().enabled = false;
