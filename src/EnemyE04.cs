@@ -23,7 +23,7 @@ public class EnemyE04 : MonoBehaviour {
 
     public GameObject ground;
     bool checkParent;
-    bool checkaddtest;
+    bool pushingThrow;
     bool playClip;
     bool throwDie;
 
@@ -98,7 +98,7 @@ public class EnemyE04 : MonoBehaviour {
         // After a sideways throw the horizontal force is reapplied every frame until it lands.
         // ThrowForceX follows the player's facing, so with localScale.x -1 and ThrowForce.x 8 it
         // moves at -8.
-        if (checkaddtest) {
+        if (pushingThrow) {
             if (!_controller.State.IsGrounded) {
                 _controller.SetHorizontalForce(ThrowForceX);
             }
@@ -165,10 +165,10 @@ public class EnemyE04 : MonoBehaviour {
             ThrowForceX = player.transform.localScale.x * ThrowForce.x;
             direction = player.transform.localScale.x;
             TurnOnGravity();
-            // An upward throw uses ThrowForceUp only, and checkaddtest stays unset, so no
+            // An upward throw uses ThrowForceUp only, and pushingThrow stays unset, so no
             // horizontal force is added in flight.
             if (!HoldUp) {
-                checkaddtest = true;
+                pushingThrow = true;
                 _controller.SetVerticalForce(ThrowForce.y);
             }
             else {
@@ -184,7 +184,7 @@ public class EnemyE04 : MonoBehaviour {
         // cleared, Die1 starts the knockout arc, and throwDie makes the cube break instead of
         // vanishing.
         if (checkHoldDown && EnemyState.Frozen && _controller.State.IsGrounded) {
-            checkaddtest = false;
+            pushingThrow = false;
             holding = false;
             FrozenHold = false;
             EnemyState.Frozen = false;
@@ -875,8 +875,8 @@ public class EnemyE04 : MonoBehaviour {
     /// <summary>
     /// A carrier calls this, and the throw itself happens on the next Update.
     /// </summary>
-    public void SetHold(bool bom) {
-        hold = bom;
+    public void SetHold(bool value) {
+        hold = value;
     }
 
 
@@ -937,8 +937,8 @@ public class EnemyE04 : MonoBehaviour {
     /// <summary>
     /// This chooses a straight-up throw for the next hold release.
     /// </summary>
-    public void SetHoldUp(bool x) {
-        HoldUp = x;
+    public void SetHoldUp(bool value) {
+        HoldUp = value;
     }
 
     /// <summary>

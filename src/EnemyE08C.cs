@@ -665,9 +665,9 @@ public class EnemyE08C : MonoBehaviour
 	}
 
 	bool HoldUp;
-	public void SetHoldUp(bool x)
+	public void SetHoldUp(bool value)
 	{
-		HoldUp = x;
+		HoldUp = value;
 	}
 
 	bool checkBurn;

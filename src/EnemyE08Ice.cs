@@ -847,9 +847,9 @@ public class EnemyE08Ice : MonoBehaviour
 		GetComponent<Rigidbody2D>().gravityScale = 1;
 		_controller.Gravity = -15f;
 	}
-	public void SetHoldUp(bool x)
+	public void SetHoldUp(bool value)
 	{
-		HoldUp = x;
+		HoldUp = value;
 	}
 	private bool checkBurn;
 	public GameObject FireBurn;

@@ -40,7 +40,7 @@ public class EnemyE10 : MonoBehaviour {
 	private bool checkDie1;
 	private bool checkDie2;
 	
-	private bool checkaddtest;
+	private bool pushingThrow;
 	
 	//mặc đinh hướng gameobject
 	private float direction=1;
@@ -113,7 +113,7 @@ public class EnemyE10 : MonoBehaviour {
 	{
 		// Keeps the horizontal throw push going every frame until the thrown body touches ground,
 		// so the arc does not stall halfway.
-		if(checkaddtest && !_controller.State.IsGrounded)
+		if(pushingThrow && !_controller.State.IsGrounded)
 		{
 			_controller.AddHorizontalForce(ThrowForceX);
 		}
@@ -976,7 +976,7 @@ public class EnemyE10 : MonoBehaviour {
 				
 				
 				
-				checkaddtest=true;
+				pushingThrow=true;
 				// The impulse is scaled by 100 on both axes. Example: with ThrowForceX 2 the push
 				// is (200,100). Update keeps adding ThrowForceX while the body is in the air.
 				Vector2 throwImpulse =new Vector2(ThrowForceX*100,100);
@@ -1002,16 +1002,16 @@ public class EnemyE10 : MonoBehaviour {
 		if(checkHoldDown && _controller.State.IsGrounded)
 		{
 			
-			checkaddtest=false;
+			pushingThrow=false;
 			FrozenHold=false;
 			EnemyState.Frozen=false;
 			EnemyState.Die1=true;
 		}
 	}
 	
-	public void SetHold(bool bom)
+	public void SetHold(bool value)
 	{
-		hold=bom;
+		hold=value;
 
 	}
 	//dừng trọng lực
@@ -1195,9 +1195,9 @@ public class EnemyE10 : MonoBehaviour {
 		}
 	}
 	
-	public void SetHoldUp(bool x)
+	public void SetHoldUp(bool value)
 	{
-		HoldUp=x;
+		HoldUp=value;
 	}
 	
 	public void OnBecameVisible()

@@ -193,8 +193,8 @@ public class FireBoom : MonoBehaviour {
    /// <summary>
    /// Called by the carrier; passing true schedules a throw on the next Update.
    /// </summary>
-   public void SetHold (bool bom) {
-      hold1 = bom;
+   public void SetHold (bool value) {
+      hold1 = value;
    }
 
    void Run () {
